@@ -1,0 +1,40 @@
+using Galdalor.Sesam.HydroMesh.Models;
+
+using Galdalor.Sesam.HydroMesh.Geometries;
+
+namespace Galdalor.Sesam.HydroMesh.Models
+{
+	public enum Orientation
+	{
+		/// <summary>
+		/// Same values as WaterlineOrientation and ISectionPatch.OrientationFlag: 1 is port and -1
+		/// is starboard.
+		/// </summary>
+		None = 0,
+		PortSide = 1,
+		StarboardSide = -1
+	}
+
+	public enum SurfaceBoundaryType
+	{
+		None = 0,
+		Circular = 1,
+		Rectangular = 2
+	}
+
+	public enum MeshingAlgorithmOptions
+	{
+		Poisson = 0,          // Poisson will distribute node (even) and discrete the poisson equation
+		/// <summary>
+		/// Takes the value 1 automatically.
+		/// </summary>
+		LinearInterpolation
+	};
+
+	public enum MeshPatchType
+	{
+		Neumann = 0,
+		FreeSuface = 1,
+		Channel = 2
+	}
+}
