@@ -86,7 +86,7 @@ public class Waterline : Polyline, IWaterline
         {
             // Without a partner, the line closes on itself: the last point takes the first point's
             // Y and keeps its own X.
-            if (Points[0].IsNear(Points[Points.Count - 1], NearTolerance, ignoreY: true))
+            if (Points[0].IsNear(Points[Points.Count - 1], NearTolerance, onlyX: true))
             {
                 this.MoveLastPointTo(new Point3D(Points[Points.Count - 1].X, Points[0].Y));
             }
