@@ -1,6 +1,5 @@
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Solvers;
-using OBBEBEX.One.Geometry.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -523,7 +522,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
             var patch = new SectionPatch("", orientationFlag, 1, polyline.Points.Count - 1, 1, new List<ISection>(), 1, 1);
             foreach (var point in polyline.Points)
             {
-                patch.AddSection(new Section("", WetCondition.PartiallyWet, orientationFlag == 1 ? Orientation.AntiClockWise : Orientation.ClockWise, new List<Point3D>()));
+                patch.AddSection(new Section("", WetCondition.PartiallyWet, orientationFlag == 1 ? Orientation.PortSide : Orientation.StarboardSide, new List<Point3D>()));
                 patch.Sections[patch.Sections.Count - 1].AddPoint(new Point3D(point.X, point.Y, z: -1));
                 patch.Sections[patch.Sections.Count - 1].AddPoint(new Point3D(point.X, point.Y, z: 1));
             }

@@ -1,7 +1,7 @@
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Serialization;
 using Galdalor.Sesam.HydroMesh.Utils;
-using OBBEBEX.One.Geometry;
+//TMP using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.IO.NET;
@@ -26,7 +26,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
         {
             // The transformer comes from the same defaults later given to
             // CreateSurfaceMeshSetting.
-            var transformer = LocalToGlobalTransformer.CreateTransformer(defaults);
+            var transformer = PlnToSsgTransformer.CreateTransformer(defaults);
             var fileVisitor = new WaterLineFromFEMFileBuilder(superElementModel, transformer, ignoreAllDry);
             return fileVisitor.CreateSurfaceMeshSetting(defaults);
         }

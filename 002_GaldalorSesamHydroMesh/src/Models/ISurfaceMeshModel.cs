@@ -15,7 +15,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 
 		IList<Polyline> PatchSplittingCurves { get; }
 
-		IList<SurfaceMeshPatch> RealizedPatches { get; }
+		IList<MeshPatchBase> RealizedPatches { get; }
 
 		double MinimumAspectRatio { get; set; }
 

@@ -68,7 +68,7 @@ public class PatchRingEdgeHelper : IPatchRingEdgeHelper
     /// </summary>
     private Scale GetScale()
     {
-        return new Scale(PTX1: 0, PTY1:1, PTZ1: 0)
+        return new Scale(0, 1, 0)
         {
             ALWL = Math.Abs(waterlines.EffectiveHullMaxX - waterlines.EffectiveHullMinX),
             XMID = (waterlines.EffectiveHullMaxX + waterlines.EffectiveHullMinX) / 2,

@@ -1,3 +1,4 @@
+using System;
 using Galdalor.Sesam.HydroMesh.Models;
 
 using Galdalor.Sesam.HydroMesh.Geometries;
@@ -36,5 +37,32 @@ namespace Galdalor.Sesam.HydroMesh.Models
 		Neumann = 0,
 		FreeSuface = 1,
 		Channel = 2
+	}
+
+	public class SurfaceMeshPatch : MeshPatchBase
+	{
+		public SurfaceMeshPatch(double size)
+		{
+			throw new NotImplementedException();
+		}
+
+		public StretchMethod StretchMethod { get; set; } = Constants.DEFAULT_STRETCH_METHOD;
+		public MeshingAlgorithmOptions Algorithm { get; set; }
+		public double RadialA { get; set; } = Constants.DEFAULT_POISSON_A;
+		public double RadialC { get; set; } = Constants.DEFAULT_POISSON_C;
+		public double CircumferentialA { get; set; } = Constants.DEFAULT_POISSON_A;
+		public double CircumferentialC { get; set; } = Constants.DEFAULT_POISSON_C;
+		public PatchBoundaryCondition[] BoundaryConditions { get; set; }
+
+		public override Point3D this[int row, int column]
+		{
+			get => throw new NotImplementedException();
+			set => throw new NotImplementedException();
+		}
+
+		public void UpdateMesh()
+		{
+			throw new NotImplementedException();
+		}
 	}
 }

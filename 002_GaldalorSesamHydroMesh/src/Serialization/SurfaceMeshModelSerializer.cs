@@ -132,7 +132,7 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                     if (_setting != null && _setting.TransformationParameters != null && setting != null)
                     {
 
-                        var newParameters = LocalToGlobalTransformer.CreateTransformer(setting.TransformationParameters).Parameters;
+                        var newParameters = PlnToSsgTransformer.CreateTransformer(setting.TransformationParameters).Parameters;
                         // Waterlines are regenerated when the transformation built from the dry
                         // settings differs from the stored one, or when the symmetry differs.
                         _setting.NeedsToRecreateWaterlines =
@@ -237,7 +237,7 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                     // by each model. Otherwise the models' own parameters are saved unchanged.
                     if (defaultValues != null)
                     {
-                        var newParameters = LocalToGlobalTransformer.CreateTransformer(defaultValues).Parameters;
+                        var newParameters = PlnToSsgTransformer.CreateTransformer(defaultValues).Parameters;
                         setting.TransformationParameters = newParameters;
                     }
                     settings2.Add(setting);

@@ -10,4 +10,17 @@ namespace Galdalor.Sesam.HydroMesh.Utils
         /// </summary>
         DoubleSymmetric = YZSymmetricOnly + XZSymmetricOnly
     }
+
+    public static class SymmetryExtensions
+    {
+        public static bool IsXZsymmetric(this Symmetry symmetry)
+        {
+            return (symmetry & Symmetry.XZSymmetricOnly) != 0;
+        }
+
+        public static bool IsYZsymmetric(this Symmetry symmetry)
+        {
+            return (symmetry & Symmetry.YZSymmetricOnly) != 0;
+        }
+    }
 }
