@@ -1,7 +1,7 @@
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Serialization;
 using Galdalor.Sesam.HydroMesh.Utils;
-//TMP using OBBEBEX.One.Geometry;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.IO.NET;
