@@ -1,0 +1,94 @@
+using Galdalor.Sesam.HydroMesh;
+using Galdalor.Sesam.HydroMesh.IO;
+using Galdalor.Sesam.HydroMesh.Models;
+using System;
+using System.IO;
+using Xunit;
+
+namespace HydroMesh.Tests
+{
+    public class DefaultsAndDispatchTests
+    {
+        private static DefaultValues Read(params string[] lines)
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, lines);
+            return DefaultsReader.ReadDefaultValues(file);
+        }
+
+        [Fact]
+        public void ReaderMapsEveryKindOfKey()
+        {
+            var d = Read("&nemhyd", "filename = 'ship.pln'", "rad = 3", "minwk = 6", "scrad = 1.5", "heel = -2",
+                "nbx = 20", "nbz = 4 6", "zlevel = -1.5", "nbxratio = 1 2", "rotatefirst = T", "usetranslation = F", "isx = 0", "/");
+            Assert.Equal("ship.pln", d.FileName);
+            Assert.Equal("ship", d.FilePrefix);
+            Assert.Equal(3, d.Radius);
+            Assert.Equal(3, d.OuterRadius);
+            Assert.Equal(6, d.Minwk);
+            Assert.Equal(1.5, d.Scrad);
+            Assert.Equal(-2, d.Heel);
+            Assert.Equal(new[] { 20 }, d.Nbx);
+            Assert.Equal(new[] { 4, 6 }, d.Nbz);
+            Assert.Equal(new[] { -1.5 }, d.Zlevel);
+            Assert.Equal(new[] { 1.0, 2.0 }, d.NbxRatio);
+            Assert.True(d.RotateFirst);
+            Assert.False(d.UseTranslation);
+            Assert.Equal(0, d.Isx);
+            Assert.Null(d.Isy);
+            Assert.Equal(Constants.MINIMUM_PATCH_ELEMENTS, d.Minrec);
+            Assert.Equal(Constants.DEFAULT_ASPECT_RATIO, d.MinAspect);
+        }
+
+        [Fact]
+        public void HandleReadGivesAnEmptyObjectOnAMissingOrMalformedFile()
+        {
+            var missing = ModelMesher.HandleRead("nofile", () => DefaultsReader.ReadDefaultValues(Path.Combine(Path.GetTempPath(), "no-such-defaults")));
+            Assert.Equal("", missing.FileName);
+            var bad = ModelMesher.HandleRead("bad", new Galdalor.Sesam.HydroMesh.Utils.Func<DefaultValues>(() => throw new FormatException("bad line")));
+            Assert.NotNull(bad);
+            Assert.Equal("", bad.FileName);
+        }
+
+        [Theory]
+        [InlineData("", "Invalid file name in defaults file!")]
+        [InlineData("ship.AUTO", "Invalid file name in defaults file!")]
+        [InlineData("model.fem", "Error in creating hull surface fem file!")]
+        [InlineData("x.txt", "should ends with .xml")]
+        [InlineData("x.xml 0", "Ignoring invalid fem file prefix")]
+        [InlineData("x.xml 1001", "Ignoring invalid fem file prefix")]
+        [InlineData("x.xml x", "Ignoring invalid fem file prefix")]
+        public void MeshWorkerDispatchesOnTheArguments(string args, string expected)
+        {
+            var log = RunInEmptyFolder(() => MeshWorker.CreateMesh(args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
+            Assert.Contains(expected, log);
+        }
+
+        [Fact]
+        public void AValidPrefixIsTakenSilently()
+        {
+            var log = RunInEmptyFolder(() => MeshWorker.CreateMesh("x.xml", "5"));
+            Assert.DoesNotContain("Ignoring", log);
+            Assert.Contains("Error in free surface meshing!", log);
+        }
+
+        internal static string RunInEmptyFolder(Action run)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            var cwd = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = folder;
+                SesamLog.InitializeLog();
+                run();
+                SesamLog.Current.CloseLog();
+                return File.ReadAllText(Path.Combine(folder, "HydroMesh.log"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+        }
+    }
+}
