@@ -9,10 +9,23 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     }
 
     /// <summary>
-    /// A shell element: its type and its nodes' indices.
+    /// A shell element: its type and its nodes' indices (the internal node numbers of the file).
     /// </summary>
     public class Plate
     {
+        /// <summary>
+        /// The FEM element type numbers (GELMNT1 ELTYP) read as shells: 3 CSTA, 5 ILST, 7 IQQE, 9 LQUA
+        /// (membranes), 24 FQUS, 25 FTRS, 26 SCTS, 27 MCTS, 28 SCQS, 29 MCQS, 34 LCTS, 35 LCQS (shells),
+        /// 43 AXLS, 44 AXQQ (axisymmetric, corner and midside nodes alternate).
+        /// </summary>
+        internal static readonly Dictionary<int, ElementType> FemElementTypes = new Dictionary<int, ElementType>
+        {
+            { 3, ElementType.TRIA3_CL }, { 5, ElementType.TRIA6_CL }, { 7, ElementType.TQUAD8LST }, { 9, ElementType.TQUAD4 },
+            { 24, ElementType.QUAD4 }, { 25, ElementType.TRIA3 }, { 26, ElementType.TRIA6 }, { 27, ElementType.TRIA6_SH },
+            { 28, ElementType.TQUAD8 }, { 29, ElementType.TQUAD4UHEX }, { 34, ElementType.TRIA3UST }, { 35, ElementType.TQUAD4LST },
+            { 43, ElementType.TRIA3_AX }, { 44, ElementType.QUAD4_AX }
+        };
+
         public ElementType ElementType { get; set; }
         public List<int> NodeIndices { get; set; } = new List<int>();
 
@@ -20,5 +33,14 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         {
             return NodeIndices.Count;
         }
+    }
+
+    /// <summary>
+    /// A pressure load (BQDP) on one element in one load case.
+    /// </summary>
+    public class PressureLoad
+    {
+        public int LoadCase { get; set; }
+        public int ElementNumber { get; set; }
     }
 }
