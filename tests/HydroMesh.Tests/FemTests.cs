@@ -2,12 +2,14 @@ using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.Geometries;
 using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
+using Galdalor.Sesam.HydroMesh.Serialization;
 using Galdalor.Sesam.HydroMesh.Utils;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.IO.NET;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -45,6 +47,33 @@ namespace HydroMesh.Tests
             var connectivity = ConnectivityMatrixHelper.ConnectMatrix(Symmetry.XZSymmetricOnly, new[] { patch });
             Assert.Equal(connectivity.Select(Math.Abs), model.Plates.Values.SelectMany(x => x.NodeIndices));
             Assert.All(model.Plates.Values, x => Assert.Equal(ElementType.QUAD4, x.ElementType));
+        }
+
+        static string Card(string name, params double[] fields)
+        {
+            return name.PadRight(8) + string.Concat(fields.Select(x => x.ToString(CultureInfo.InvariantCulture).PadLeft(16)));
+        }
+
+        static SurfaceMeshModelSetting Read(bool ignoreAllDry, params string[] cards)
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, cards);
+            var defaults = new DefaultValues { Lcno = new List<int> { 3, 1 } };
+            return FemFileReader.ReadSetting(SuperElementModel.Load(new SuperElementProvider(file), null, null, null, false), defaults, ignoreAllDry);
+        }
+
+        [Theory]
+        [InlineData(-1, 1, 24, 2, false, Error.Type.NoDummyHydroPressureFound)]
+        [InlineData(0, 0, 24, 1, false, Error.Type.ElementInWaterLinePlane)]
+        [InlineData(0, 1, 24, 1, false, Error.Type.InconsistenPressure)]
+        [InlineData(0, 1, 24, 1, true, null)]
+        [InlineData(-1, 1, 15, 1, false, Error.Type.UnsupportedElements)]
+        public void WetElementsThatGiveNoWaterlineAreReported(double zLow, double zHigh, int elementType, int loadCase, bool ignoreAllDry, Error.Type? expected)
+        {
+            var setting = Read(ignoreAllDry, Card("GCOORD", 1, 0, 0, zLow), Card("GCOORD", 2, 1, 0, zLow), Card("GCOORD", 3, 1, 1, zHigh),
+                Card("GCOORD", 4, 0, 1, zHigh), Card("GELMNT1", 1, 1, elementType, 0, 1, 2, 3, 4), Card("BQDP", loadCase, elementType, 0, 1));
+            Assert.Empty(setting.Waterlines);
+            Assert.Equal(expected, ErrorHandler.Instance.GetError?.GetType);
         }
     }
 }
