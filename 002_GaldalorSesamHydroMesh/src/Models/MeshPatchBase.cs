@@ -1,5 +1,4 @@
 using Galdalor.Sesam.HydroMesh.Geometries;
-using System;
 using System.Collections.Generic;
 
 namespace Galdalor.Sesam.HydroMesh.Models
@@ -11,7 +10,10 @@ namespace Galdalor.Sesam.HydroMesh.Models
     {
         public virtual int Rows { get; set; }
         public virtual int Columns { get; set; }
-        public virtual Point3D[] CornerPoints => throw new NotImplementedException();
+        /// <summary>
+        /// Around the patch: [0, 0], [0, last], [last, last], [last, 0].
+        /// </summary>
+        public virtual Point3D[] CornerPoints => new[] { this[0, 0], this[0, Columns - 1], this[Rows - 1, Columns - 1], this[Rows - 1, 0] };
         public virtual bool IsEditable => true;
         public int MpNumber { get; set; }
         public abstract Point3D this[int row, int column] { get; set; }
@@ -21,7 +23,18 @@ namespace Galdalor.Sesam.HydroMesh.Models
         /// </summary>
         public virtual List<Point3D>[] GetBoundaryElements()
         {
-            throw new NotImplementedException();
+            var edges = new[] { new List<Point3D>(), new List<Point3D>(), new List<Point3D>(), new List<Point3D>() };
+            for (int c = 0; c < Columns; c++)
+            {
+                edges[0].Add(this[0, c]);
+                edges[2].Add(this[Rows - 1, c]);
+            }
+            for (int r = 0; r < Rows; r++)
+            {
+                edges[1].Add(this[r, 0]);
+                edges[3].Add(this[r, Columns - 1]);
+            }
+            return edges;
         }
     }
 }
