@@ -1,5 +1,4 @@
 using Galdalor.Sesam.HydroMesh.Geometries;
-using Galdalor.Sesam.HydroMesh.Graphics;
 using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Serialization;
@@ -162,22 +161,22 @@ namespace HydroMeshSetup
             bool updateModel = false;
             if ( sender == structureCenterRadioButton && structureCenterRadioButton.Checked )
             {
-                if ( oldCenterOfCicle != CircleCenter.AtCenter)
+                if ( oldCenterOfCicle != CircleCenter.CenterOfStructure)
                 {
                     if ( GiveWarningIfMeshPresentReturnsCancel("Center of circle changed!") )
                         return;
-                    setting.CenterOfCircle = CircleCenter.AtCenter;
+                    setting.CenterOfCircle = CircleCenter.CenterOfStructure;
                     updateModel = true;
                 }
             }
             else
             if ( sender == atZeroRadioButton && atZeroRadioButton.Checked )
             {
-                if ( oldCenterOfCicle != CircleCenter.AtOrigo)
+                if ( oldCenterOfCicle != CircleCenter.AtZero)
                 {
                     if ( GiveWarningIfMeshPresentReturnsCancel("Center of circle changed!") )
                         return;
-                    setting.CenterOfCircle = CircleCenter.AtOrigo;
+                    setting.CenterOfCircle = CircleCenter.AtZero;
                     updateModel = true;
                 }
             }
@@ -271,20 +270,20 @@ namespace HydroMeshSetup
             }            
             if (sender == offSymmetricRadioButton && offSymmetricRadioButton.Checked)
             {
-                if (oldSymmetrySetting != Symmetry.Off)
+                if (oldSymmetrySetting != Symmetry.None)
                 {
                     if ( GiveWarningIfMeshPresentReturnsCancel("Symmetry setting changed!") )
                         return;
-                    edited = ChangeSymmetrySetting(Symmetry.Off);
+                    edited = ChangeSymmetrySetting(Symmetry.None);
                 }
             }
             else if (sender == xzSymmetricRadioButton && xzSymmetricRadioButton.Checked)
             {
-                if (oldSymmetrySetting != Symmetry.XZSymmetric)
+                if (oldSymmetrySetting != Symmetry.XZSymmetricOnly)
                 {
                     if ( GiveWarningIfMeshPresentReturnsCancel("Symmetry setting changed!") )
                         return;
-                    edited = ChangeSymmetrySetting(Symmetry.XZSymmetric);
+                    edited = ChangeSymmetrySetting(Symmetry.XZSymmetricOnly);
                 }
             }
             else if (sender == doubleSymmetryRadioButton && doubleSymmetryRadioButton.Checked)
@@ -298,11 +297,11 @@ namespace HydroMeshSetup
             }
             else if (sender == yzSymmetricRadioButton && yzSymmetricRadioButton.Checked)
             {
-                if (oldSymmetrySetting != Symmetry.YZSymmetric)
+                if (oldSymmetrySetting != Symmetry.YZSymmetricOnly)
                 {
                     if ( GiveWarningIfMeshPresentReturnsCancel("Symmetry setting changed!") )
                         return;
-                    edited = ChangeSymmetrySetting(Symmetry.YZSymmetric);
+                    edited = ChangeSymmetrySetting(Symmetry.YZSymmetricOnly);
                 }
             }
             if (edited)
@@ -746,9 +745,9 @@ namespace HydroMeshSetup
             // Off is also set for YZSymmetric. The buttons share one group box, so setting Checked
             // to true clears the others. The YZ assignment at 695 comes later, which leaves YZ
             // checked.
-            offSymmetricRadioButton.Checked = surfaceMeshModel != null ? (surfaceMeshModel.SymmetrySetting == Symmetry.Off || surfaceMeshModel.SymmetrySetting == Symmetry.YZSymmetric) : false;
-            xzSymmetricRadioButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.SymmetrySetting == Symmetry.XZSymmetric : false;
-            yzSymmetricRadioButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.SymmetrySetting == Symmetry.YZSymmetric : false;
+            offSymmetricRadioButton.Checked = surfaceMeshModel != null ? (surfaceMeshModel.SymmetrySetting == Symmetry.None || surfaceMeshModel.SymmetrySetting == Symmetry.YZSymmetricOnly) : false;
+            xzSymmetricRadioButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.SymmetrySetting == Symmetry.XZSymmetricOnly : false;
+            yzSymmetricRadioButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.SymmetrySetting == Symmetry.YZSymmetricOnly : false;
             doubleSymmetryRadioButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.SymmetrySetting == Symmetry.DoubleSymmetric : false;
             // The radius rule is reset on every refresh so it follows the current symmetry. Double
             // symmetry needs a radius above one vessel length, every other setting above 0.5.
@@ -765,8 +764,8 @@ namespace HydroMeshSetup
                 radiusTextBox.Predicate = greateThanHalf;
             }
 
-            atZeroRadioButton.Checked = (surfaceMeshModel != null) && (surfaceMeshModel.setting.CenterOfCircle == CircleCenter.AtOrigo);
-            structureCenterRadioButton.Checked = (surfaceMeshModel != null) && (surfaceMeshModel.setting.CenterOfCircle == CircleCenter.AtCenter);
+            atZeroRadioButton.Checked = (surfaceMeshModel != null) && (surfaceMeshModel.setting.CenterOfCircle == CircleCenter.AtZero);
+            structureCenterRadioButton.Checked = (surfaceMeshModel != null) && (surfaceMeshModel.setting.CenterOfCircle == CircleCenter.CenterOfStructure);
 
             // The checked state follows the model, so it is on whenever mirrored patches exist.
             mirrorModelToolBarButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.MirroredPatches.Count > 0 : false;

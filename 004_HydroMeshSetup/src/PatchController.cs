@@ -97,7 +97,7 @@ namespace HydroMeshSetup
                 // This runs both when the radio is checked and when it is unchecked. The edit is
                 // reported only on the checked side, so one switch reports once.
                 this.StretchGrowthRatioColumn.Visible = (o as RadioButton).Checked;
-                this.currentlyEditingPatch.StretchMethod = StretchMethod.UsingGrowthRatio;
+                this.currentlyEditingPatch.StretchMethod = StretchMethod.GrowthRatio;
                 if ((o as RadioButton).Checked)
                     OnEditCompleted("PatchBoundaryStretchMethod", null);
             };
@@ -105,7 +105,7 @@ namespace HydroMeshSetup
             this.UseStretchFactor.CheckedChanged += (o, e) =>
             {
                 this.stretchPColumn.Visible = (o as RadioButton).Checked;
-                this.currentlyEditingPatch.StretchMethod = StretchMethod.UsingStretchFactor;
+                this.currentlyEditingPatch.StretchMethod = StretchMethod.StretchFactor;
                 if ((o as RadioButton).Checked)
                     OnEditCompleted("PatchBoundaryStretchMethod", null);
 
@@ -265,9 +265,9 @@ namespace HydroMeshSetup
                 // StretchMethod and report an edit.
                 UpdateStretchMethodView();
                 AddRadioCheckedBinding(UseStretchFactor, currentlyEditingPatch, nameof(SurfaceMeshPatch.StretchMethod),
-                    StretchMethod.UsingStretchFactor);
+                    StretchMethod.StretchFactor);
                 AddRadioCheckedBinding(UseGrowthRatio, currentlyEditingPatch, nameof(SurfaceMeshPatch.StretchMethod),
-                    StretchMethod.UsingGrowthRatio);
+                    StretchMethod.GrowthRatio);
             }
         }
 
@@ -504,8 +504,8 @@ namespace HydroMeshSetup
         {
             // The radial and circumferential parameters are editable only for the Default
             // algorithm.
-            radialParamsGroupBox.Enabled = meshingAlgorithm == MeshingAlgorithmOptions.Default;
-            circumferentialParamsGroupBox.Enabled = meshingAlgorithm == MeshingAlgorithmOptions.Default;
+            radialParamsGroupBox.Enabled = meshingAlgorithm == MeshingAlgorithmOptions.Poisson;
+            circumferentialParamsGroupBox.Enabled = meshingAlgorithm == MeshingAlgorithmOptions.Poisson;
         }
 
         private void mpNumberTextBox_TextChanged(object sender, EventArgs e)
@@ -537,20 +537,20 @@ namespace HydroMeshSetup
             {
                 switch (currentlyEditingPatch.BoundaryConditions[i].Direction)
                 {
-                    case StretchDirection.UpUp:
-                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.UpDown;
+                    case StretchDirection.Shrinking:
+                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.Growing;
                         break;
 
-                    case StretchDirection.UpDown:
-                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.UpUp;
+                    case StretchDirection.Growing:
+                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.Shrinking;
                         break;
 
-                    case StretchDirection.DownUp:
-                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.DownDown;
+                    case StretchDirection.ShrinkingFromCenter:
+                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.GrowingFromCenter;
                         break;
 
-                    case StretchDirection.DownDown:
-                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.DownUp;
+                    case StretchDirection.GrowingFromCenter:
+                        currentlyEditingPatch.BoundaryConditions[i].Direction = StretchDirection.ShrinkingFromCenter;
                         break;
 
                 }
@@ -569,13 +569,13 @@ namespace HydroMeshSetup
         }
 
         /// <summary>
-        /// Any method other than UsingStretchFactor selects the growth-ratio radio.
+        /// Any method other than StretchFactor selects the growth-ratio radio.
         /// </summary>
         public void UpdateStretchMethodView()
         {
             if (currentlyEditingPatch == null)
                 return;
-            if (currentlyEditingPatch.StretchMethod == StretchMethod.UsingStretchFactor)
+            if (currentlyEditingPatch.StretchMethod == StretchMethod.StretchFactor)
             {
                 UseStretchFactor.Checked = true;
                 return;

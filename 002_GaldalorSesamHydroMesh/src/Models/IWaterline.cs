@@ -12,7 +12,8 @@ namespace Galdalor.Sesam.HydroMesh.Models
         Modify,
         Delete,
         Insert,
-        Append
+        Append,
+        Unmodified
     }
 
     /// <summary>

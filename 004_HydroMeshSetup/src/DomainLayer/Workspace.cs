@@ -71,7 +71,7 @@ namespace HydroMeshSetup.DomainLayer
         private SurfaceMeshModelSetting CreateSettings(IDefaultValues defaultValues, List<IWaterline> waterlines)
         {
             var settings = new SurfaceMeshModelSetting();
-            waterlines.ForEach(x => { settings.Waterlines.Add(new Polyline(x.Points, PolylineType.StillWater)); });            
+            waterlines.ForEach(x => { settings.Waterlines.Add(new Polyline(x.Points, PolylineType.Waterline)); });            
             settings.MinimumAspectRatio = defaultValues.MinAspect;
             // Only CircleCenter 1 puts the default centre at the origin; any other value leaves it
             // as constructed.
@@ -102,19 +102,19 @@ namespace HydroMeshSetup.DomainLayer
             }
             // The four cases are mutually exclusive, so exactly one symmetry is assigned.
             if (xzSym && yzSym)
-                settings.SymmetrySetting = Symmetry.XandYSymmetric;
+                settings.SymmetrySetting = Symmetry.DoubleSymmetric;
             if (xzSym && !yzSym)
-                settings.SymmetrySetting = Symmetry.XZ;
+                settings.SymmetrySetting = Symmetry.XZSymmetricOnly;
             if (!xzSym && yzSym)
-                settings.SymmetrySetting = Symmetry.YZ;
+                settings.SymmetrySetting = Symmetry.YZSymmetricOnly;
             if (!xzSym && !yzSym)
-                settings.SymmetrySetting = Symmetry.NONE;
+                settings.SymmetrySetting = Symmetry.None;
             settings.StructureLength = globalData.StructureLength();
             // Must follow the symmetry choice because the centre depends on XZ symmetry.
             settings.StructureCenter = globalData.GetFreeSurfaceCenter(settings.SymmetrySetting.IsXZsymmetric(), null);
             // Needs StructureLength, so it runs after that value is set. Only pure XZ passes true;
             // XandYSymmetric passes false.
-            WaterlineAdjuster.Adjust(settings.Waterlines, settings.StructureLength, settings.SymmetrySetting == Symmetry.XZ);
+            WaterlineAdjuster.Adjust(settings.Waterlines, settings.StructureLength, settings.SymmetrySetting == Symmetry.XZSymmetricOnly);
             foreach (var waterline in settings.Waterlines)
             {
                 waterline.Redirect(true);
@@ -244,7 +244,7 @@ namespace HydroMeshSetup.DomainLayer
                 Error error = ErrorHandler.Instance.GetError;
                 if(error != null)
                 {
-                    if(error.GetSeverity().Equals(Error.Severity.ORDINARY))
+                    if(error.GetSeverity().Equals(Error.Severity.Warning))
                     {
                         MessageBox.Show(error.GetMessage() + "\nPlease verify that default file and model file are ok.", "Modelling issue, waterlines may be incorrect.", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
