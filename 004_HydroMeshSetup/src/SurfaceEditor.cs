@@ -90,6 +90,7 @@ namespace HydroMeshSetup
         {
             SelectionMode = mode;
             drawnPoints.Clear();
+            dragIndex = -1;
             if (mode == ToolSelectionMode.CreatePatch)
             {
                 createPatchCursor ??= new Cursor(new MemoryStream(Resources.CreatePatch));
@@ -505,6 +506,8 @@ namespace HydroMeshSetup
                 case ToolSelectionMode.CreatePatch:
                     if (e.Button == MouseButtons.Left)
                         MouseDownCreatePatch(point);
+                    else if (e.Button == MouseButtons.Right)
+                        dragIndex = -1;
                     break;
             }
             Invalidate();
@@ -575,15 +578,35 @@ namespace HydroMeshSetup
             }
         }
 
+        /// <summary>
+        /// A click inside a region makes a patch there; a click at a corner of a patch picks the
+        /// corner up and the next click puts it down.
+        /// </summary>
         private void MouseDownCreatePatch(Point3D point)
         {
+            var active = GetSelectedObject<SurfaceMeshPatch>();
+            if (dragIndex >= 0 && active != null)
+            {
+                var index = dragIndex;
+                dragIndex = -1;
+                model.UpdatePatchCornerPoint(active, index, dragOriginal, point);
+                ChangeCornerPoints?.Invoke(this, EventArgs.Empty);
+                return;
+            }
             var count = model.RealizedPatches.Count;
-            var patch = model.CreatePatch(point, Tolerance, out _);
+            var patch = model.CreatePatch(point, Tolerance, out int corner);
             if (patch == null)
                 return;
-            if (model.RealizedPatches.Count != count)
+            var created = model.RealizedPatches.Count != count;
+            if (created)
                 PatchCountChanged?.Invoke(model.RealizedPatches.Count, EventArgs.Empty);
             Select(patch, false);
+            if (!created && corner >= 0)
+            {
+                dragIndex = corner;
+                dragOriginal = new Point3D(patch.CornerPoints[corner].X, patch.CornerPoints[corner].Y, patch.CornerPoints[corner].Z);
+                dragged = true;
+            }
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -610,7 +633,7 @@ namespace HydroMeshSetup
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (model == null || dragIndex < 0)
+            if (model == null || dragIndex < 0 || SelectionMode == ToolSelectionMode.CreatePatch)
                 return;
             var index = dragIndex;
             dragIndex = -1;
@@ -716,7 +739,7 @@ namespace HydroMeshSetup
                 }
                 foreach (var p in patch.CornerPoints)
                     DrawMarker(g, Brushes.DarkOrange, p);
-                if (dragIndex >= 0 && dragged && SelectionMode == ToolSelectionMode.SelectPatch && mousePosition != null)
+                if (dragIndex >= 0 && dragged && SelectionMode != ToolSelectionMode.SelectCurve && mousePosition != null)
                     DrawMarker(g, Brushes.Magenta, mousePosition);
             }
         }

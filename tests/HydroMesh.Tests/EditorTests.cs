@@ -1,0 +1,68 @@
+using HydroMeshSetup;
+using HydroMeshSetup.Controls;
+using System.Windows.Forms;
+using Xunit;
+
+namespace HydroMesh.Tests
+{
+    public class EditorTests
+    {
+        [Theory]
+        [InlineData("2.5", true, 2.5, ErrorType.None)]
+        [InlineData(" 1e1 ", true, 10.0, ErrorType.None)]
+        [InlineData("0", false, 0.0, ErrorType.IncorrectRange)]
+        [InlineData("abc", false, 0.0, ErrorType.IncorrectFormat)]
+        [InlineData("", false, 0.0, ErrorType.IncorrectFormat)]
+        public void DoubleIsParsedInvariantAndRangeChecked(string text, bool valid, double value, ErrorType error)
+        {
+            var result = ValidationHelper.Validate(new ValidationCandidate<double>(text, "should be larger than zero", v => v > 0));
+
+            Assert.Equal(valid, result.IsValid);
+            Assert.Equal(value, result.CommittedValue);
+            Assert.Equal(error, result.Error);
+            Assert.Equal(valid ? string.Empty : "should be larger than zero", result.ErrorMessage);
+        }
+
+        [Theory]
+        [InlineData("7", true, 7)]
+        [InlineData("7.5", false, 0)]
+        [InlineData("-3", true, -3)]
+        public void IntegerTextMustBeWhole(string text, bool valid, int value)
+        {
+            var result = ValidationHelper.Validate<int>(text);
+
+            Assert.Equal(valid, result.IsValid);
+            Assert.Equal(value, result.CommittedValue);
+        }
+
+        [Fact]
+        public void FailureWithoutMessageStillTellsWhy()
+        {
+            Assert.False(string.IsNullOrEmpty(ValidationHelper.Validate(new ValidationCandidate<int>("4", null, v => v >= 5)).ErrorMessage));
+            Assert.False(string.IsNullOrEmpty(ValidationHelper.Validate<double>("x").ErrorMessage));
+        }
+
+        [Fact]
+        public void BoxRejectsBadTextAndCommitsGoodText()
+        {
+            using (var form = new Form())
+            {
+                var box = new DoubleTextBox { Predicate = v => v > 0.5, ErrorMessage = "radius" };
+                form.Controls.Add(box);
+                form.Show();
+                ValueCommittedEventArgs committed = null;
+                box.ValueCommitted += (s, e) => committed = e;
+
+                box.Text = "0";
+                box.ForceValidation();
+                Assert.True(box.HasError);
+                Assert.False(committed.IsValid);
+
+                box.Text = "3";
+                box.ForceValidation();
+                Assert.False(box.HasError);
+                Assert.Equal(3.0, committed.Result);
+            }
+        }
+    }
+}
