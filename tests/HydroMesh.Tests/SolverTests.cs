@@ -25,6 +25,30 @@ namespace HydroMesh.Tests
                 }
         }
 
+        [Fact]
+        public void InterpolationFollowsTheNearerEdge()
+        {
+            var patch = new SurfaceMeshPatch(1.0) { Rows = 6, Columns = 6, Algorithm = MeshingAlgorithmOptions.LinearInterpolation };
+            patch.BoundaryConditions[0].StretchP = 8;
+            patch.BoundaryConditions[0].Direction = StretchDirection.Growing;
+            patch.UpdateMesh();
+
+            for (int c = 1; c < 5; c++)
+                Assert.Equal(0.8 * patch[0, c].X + 0.2 * patch[5, c].X, patch[1, c].X, 9);
+        }
+
+        [Theory]
+        [InlineData(4.0, 0.0)]
+        [InlineData(0.0, 4.0)]
+        public void ControlTermsDrawLinesTowardFirstEdge(double radialA, double circumferentialA)
+        {
+            var patch = new SurfaceMeshPatch(1.0) { Rows = 5, Columns = 5, RadialA = radialA, RadialC = 0.2, CircumferentialA = circumferentialA, CircumferentialC = 0.2 };
+            patch.UpdateMesh();
+
+            Assert.True(radialA > 0 ? patch[1, 2].Y < 0.24 : patch[2, 1].X < 0.24);
+            Assert.Equal(0.5, radialA > 0 ? patch[1, 2].X : patch[2, 1].Y, 9);
+        }
+
         [Theory]
         [InlineData(StretchMethod.StretchFactor, StretchDirection.Growing, 4.0, 4.0)]
         [InlineData(StretchMethod.StretchFactor, StretchDirection.Shrinking, 4.0, 0.25)]

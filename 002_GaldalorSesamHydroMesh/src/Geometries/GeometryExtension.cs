@@ -415,7 +415,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
                         var length_j = firstRow.GetLengthPortionAtIndex(j);
                         var length_rj = lastRow.GetLengthPortionAtIndex(j);
                         var length_i = firstColumn.GetLengthPortionAtIndex(i);
-                        var length_inst = length_j * length_i + length_rj * (1 - length_i);
+                        var length_inst = length_j * (1 - length_i) + length_rj * length_i;
                         meshPatch[i, j] = meshPatch[i, 0] + length_inst * v;
                     }
                 }
@@ -431,7 +431,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
                         var length_i = firstColumn.GetLengthPortionAtIndex(i);
                         var length_ri = lastColumn.GetLengthPortionAtIndex(i);
                         var length_j = firstRow.GetLengthPortionAtIndex(j);
-                        var length_inst = length_i * length_j + length_ri * (1 - length_j);
+                        var length_inst = length_i * (1 - length_j) + length_ri * length_j;
                         meshPatch[i, j] = meshPatch[0, j] + length_inst * v;
                     }
                 }

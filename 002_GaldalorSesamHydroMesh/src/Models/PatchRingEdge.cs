@@ -40,14 +40,14 @@ public class PatchRingEdge : IPatchRingEdge
 
     public Polyline GetForwardEdge(IWaterline waterline)
     {
-        var pointsOnWaterline = (waterline.PolylineForMeshing as Polyline)!.ScalePolyline(Scale);
+        var pointsOnWaterline = (waterline.PolylineForMeshing as Polyline)!.ScalePolyline(Scale, true);
         // When the first two waterline points coincide, the first constant-zone step is halved.
         var check = pointsOnWaterline[0].IsNear(pointsOnWaterline[1]);
         return GetStraightEdge(pointsOnWaterline[0], waterline.ArcStartIndex, check);
     }
     public Polyline GetAftEdge(IWaterline waterline)
     {
-        var pointsOnWaterline = (waterline.PolylineForMeshing as Polyline)!.ScalePolyline(Scale);
+        var pointsOnWaterline = (waterline.PolylineForMeshing as Polyline)!.ScalePolyline(Scale, true);
         var check = pointsOnWaterline[0].IsNear(pointsOnWaterline[1]);
         return GetStraightEdge(pointsOnWaterline[^1], waterline.ArcEndIndex, check);
     }
