@@ -1,6 +1,8 @@
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Utils;
 using System;
+using System.Collections.Generic;
+using System.IO;
 
 namespace Galdalor.Sesam.HydroMesh.IO
 {
@@ -26,9 +28,31 @@ namespace Galdalor.Sesam.HydroMesh.IO
             }
         }
 
+        /// <summary>
+        /// Writes the section model of the outer hull, in global coordinates, to
+        /// FilePrefix_dry.ssg and that of tank n to FilePrefix_dry.ssg_tankn, with the
+        /// transformation and the symmetry of their waterlines (Isx or Isy 0 switches it off).
+        /// </summary>
         public static void CreateDryMeshFile(DefaultValues defaults, string workingDirectory)
         {
-            throw new NotImplementedException("The dry hull file is not written yet.");
+            var parameters = PlnToSsgTransformer.CreateTransformer(defaults).Parameters;
+            var fileName = Path.Combine(workingDirectory, defaults.FilePrefix + "_dry.ssg");
+            for (int tank = 0; tank <= defaults.Tankno; tank++)
+            {
+                var model = PlnFileReader.ReadSectionModel(defaults, workingDirectory, tank);
+                var waterlines = new List<IWaterline>();
+                new Waterlines(model, defaults, waterlines).CreateWaterlinesIgnoreType();
+                var symmetry = model.SymmetrySetting;
+                if (waterlines.Count > 0)
+                {
+                    var data = new GlobalModelData(tank);
+                    waterlines.ForEach(x => x.Points.ForEach(y => data.StoreMinMax(y.AsGeometryPoint3d())));
+                    var xz = data.IsXzSymmetric() && defaults.Isx != 0;
+                    var yz = data.IsYzSymmetric() && defaults.Isy != 0;
+                    symmetry = (xz ? Symmetry.XZSymmetricOnly : Symmetry.None) | (yz ? Symmetry.YZSymmetricOnly : Symmetry.None);
+                }
+                SsgFileWriter.Write(tank == 0 ? fileName : fileName + "_tank" + tank, model, tank, parameters, symmetry);
+            }
         }
 
         public static void CreateHullFemFile(int femFilePrefix)

@@ -1,4 +1,4 @@
-using System;
+using Galdalor.Sesam.HydroMesh.IO;
 using System.Collections.Generic;
 
 namespace Galdalor.Sesam.HydroMesh.Models
@@ -10,7 +10,9 @@ namespace Galdalor.Sesam.HydroMesh.Models
         /// </summary>
         public static List<IWaterline> GetWaterlinesIgnoreType(IDefaultValues defaults)
         {
-            throw new NotImplementedException();
+            var waterlines = new List<IWaterline>();
+            new Waterlines(PlnFileReader.ReadSectionModel(defaults, ""), defaults, waterlines).CreateWaterlinesIgnoreType();
+            return waterlines;
         }
     }
 }
