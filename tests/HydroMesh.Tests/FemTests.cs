@@ -54,26 +54,60 @@ namespace HydroMesh.Tests
             return name.PadRight(8) + string.Concat(fields.Select(x => x.ToString(CultureInfo.InvariantCulture).PadLeft(16)));
         }
 
-        static SurfaceMeshModelSetting Read(bool ignoreAllDry, params string[] cards)
+        static SurfaceMeshModelSetting Read(string file, bool ignoreAllDry, params string[] cards)
         {
-            var file = Path.GetTempFileName();
-            File.WriteAllLines(file, cards);
-            var defaults = new DefaultValues { Lcno = new List<int> { 3, 1 } };
+            File.AppendAllLines(file, cards);
+            var defaults = new DefaultValues { Lcno = new List<int> { 3, 1 }, Dz = 0.5 };
             return FemFileReader.ReadSetting(SuperElementModel.Load(new SuperElementProvider(file), null, null, null, false), defaults, ignoreAllDry);
         }
 
         [Theory]
         [InlineData(-1, 1, 24, 2, false, Error.Type.NoDummyHydroPressureFound)]
-        [InlineData(0, 0, 24, 1, false, Error.Type.ElementInWaterLinePlane)]
-        [InlineData(0, 1, 24, 1, false, Error.Type.InconsistenPressure)]
-        [InlineData(0, 1, 24, 1, true, null)]
+        [InlineData(0.5, 0.5, 24, 1, false, Error.Type.ElementInWaterLinePlane)]
+        [InlineData(0.5, 1, 24, 1, false, Error.Type.InconsistenPressure)]
+        [InlineData(0.5, 1, 24, 1, true, null)]
         [InlineData(-1, 1, 15, 1, false, Error.Type.UnsupportedElements)]
         public void WetElementsThatGiveNoWaterlineAreReported(double zLow, double zHigh, int elementType, int loadCase, bool ignoreAllDry, Error.Type? expected)
         {
-            var setting = Read(ignoreAllDry, Card("GCOORD", 1, 0, 0, zLow), Card("GCOORD", 2, 1, 0, zLow), Card("GCOORD", 3, 1, 1, zHigh),
+            var setting = Read(Path.GetTempFileName(), ignoreAllDry, Card("GCOORD", 1, 0, 0, zLow), Card("GCOORD", 2, 1, 0, zLow), Card("GCOORD", 3, 1, 1, zHigh),
                 Card("GCOORD", 4, 0, 1, zHigh), Card("GELMNT1", 1, 1, elementType, 0, 1, 2, 3, 4), Card("BQDP", loadCase, elementType, 0, 1));
             Assert.Empty(setting.Waterlines);
             Assert.Equal(expected, ErrorHandler.Instance.GetError?.GetType);
+        }
+
+        [Fact]
+        public void WetElementsAreCutAtTheGlobalWaterPlaneIntoOneWaterline()
+        {
+            // A port side y = (1 - x * x / 4)(z + 2)/2, girth z = -1, 0, 1 in the model, lowered by dz = 0.5.
+            var nodes = new Point3D[5, 3];
+            for (var i = 0; i < 5; i++)
+                for (var j = 0; j < 3; j++)
+                    nodes[i, j] = new Point3D(i - 2, (1 - (i - 2) * (i - 2) / 4.0) * (j + 1) / 2, j - 1);
+            var file = Path.GetTempFileName();
+            FemWriter.WriteMeshFile(file, Symmetry.None, new List<MeshPatchBase> { new GridPatch(nodes) });
+            var setting = Read(file, false, Enumerable.Range(1, 8).Select(x => Card("BQDP", 1, 24, 0, x)).ToArray());
+            Assert.Null(ErrorHandler.Instance.GetError);
+            Assert.Equal(Symmetry.XZSymmetricOnly, setting.SymmetrySetting);
+            var line = Assert.Single(setting.Waterlines);
+            Assert.Equal(new double[] { -2, -1, 0, 1, 2 }, line.Points.Select(x => Math.Round(x.X, 9)).OrderBy(x => x));
+            Assert.All(line.Points, x => { Assert.Equal(0, x.Z); Assert.Equal(1.25 * (1 - x.X * x.X / 4), x.Y, 9); });
+        }
+
+        [Fact]
+        public void HullJobWritesTheWetPanelsOfTheExampleBothSides()
+        {
+            var examples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples");
+            var log = DefaultsAndDispatchTests.RunInEmptyFolder(() =>
+            {
+                foreach (var file in Directory.GetFiles(examples))
+                    File.Copy(file, Path.GetFileName(file));
+                MeshWorker.CreateMesh("hull.fem", "12");
+                var model = SuperElementModel.Load(new SuperElementProvider("hull_hullT12.FEM"), null, null, null, false);
+                Assert.NotEmpty(model.Plates);
+                Assert.All(model.Nodes.Values, x => Assert.True(x.Z <= 0));
+                Assert.Equal(model.Nodes.Values.Max(x => x.Y), -model.Nodes.Values.Min(x => x.Y));
+            });
+            Assert.Contains("FEM files for hull are generated!", log);
         }
     }
 }

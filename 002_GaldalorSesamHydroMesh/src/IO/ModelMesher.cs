@@ -57,7 +57,11 @@ namespace Galdalor.Sesam.HydroMesh.IO
 
         public static void CreateHullFemFile(int femFilePrefix)
         {
-            throw new NotImplementedException("The hull FEM file is not written yet.");
+            // The hull's wet panels in global coordinates, the port side mirrored when the model gives only it.
+            var defaults = DefaultsReader.ReadDefaultValues(Constants.DEFAULT_FILE_NAME);
+            var model = PlnFileReader.ReadSectionModel(defaults, "");
+            var patches = new List<MeshPatchBase>(new HullMeshModel(model, defaults).GetWetPatchEnumerable());
+            FemWriter.WriteMeshFile(defaults.FilePrefix + "_hullT" + femFilePrefix + ".FEM", model.SymmetrySetting, patches);
         }
 
         public static void CreateMeshFiles(string xmlFile, int femFilePrefix, bool interActive = false)
