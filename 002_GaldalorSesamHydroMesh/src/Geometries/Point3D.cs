@@ -1,4 +1,4 @@
-using GALDALOR.Sesam.Commons.Geometry;
+using Point3d = OBBEBEX.One.Geometry.Point3D;
 
 namespace Galdalor.Sesam.HydroMesh.Geometries
 {

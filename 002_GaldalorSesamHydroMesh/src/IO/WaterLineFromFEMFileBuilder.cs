@@ -52,7 +52,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
                     continue;
                 }
                 var corners = ElementHelper.GetCornerNodeIndices(plate);
-                var points = corners.Select(x => _transformer.FromPlnToSsg(new Point3D(_model.Nodes[x]))).ToList();
+                var points = corners.Select(x => _model.Nodes[x]).Select(n => _transformer.FromPlnToSsg(new Point3D(n.X, n.Y, n.Z))).ToList();
                 if (points.All(x => MathUtil.IsClose(x.Z, 0)))
                     Log(Error.Type.ElementInWaterLinePlane);
                 else if (points.All(x => x.Z > -Constants.MATH_EPSILON))

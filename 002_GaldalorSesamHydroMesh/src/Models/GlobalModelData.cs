@@ -1,5 +1,5 @@
 using Galdalor.Sesam.HydroMesh.Geometries;
-using GALDALOR.Sesam.Commons.Geometry;
+using Point3d = OBBEBEX.One.Geometry.Point3D;
 using System;
 
 namespace Galdalor.Sesam.HydroMesh.Models
