@@ -1,6 +1,7 @@
 // Stands in for the maker's GALDALOR.Sesam.Commons library, which cannot be had: only the members HydroMesh calls.
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Geometry;
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -50,9 +51,14 @@ namespace GALDALOR.Sesam.Commons.IO.NET
                     name = line.Length > 8 ? line.Substring(0, 8).Trim() : line.Trim();
                     fields.Clear();
                 }
+                // The fields are 16 characters wide from column 9 on.
                 if (name == "GCOORD" || name == "GELMNT1" || name == "BQDP")
-                    fields.AddRange(line.Substring(System.Math.Min(8, line.Length)).Split((char[])null, System.StringSplitOptions.RemoveEmptyEntries)
-                        .Select(x => double.Parse(x, NumberStyles.Float, CultureInfo.InvariantCulture)));
+                    for (var start = 8; start < line.Length; start += 16)
+                    {
+                        var field = line.Substring(start, Math.Min(16, line.Length - start)).Trim();
+                        if (field.Length > 0)
+                            fields.Add(double.Parse(field, NumberStyles.Float, CultureInfo.InvariantCulture));
+                    }
             }
             return model;
         }
