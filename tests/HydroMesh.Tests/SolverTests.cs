@@ -1,8 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using Galdalor.Sesam.HydroMesh.Geometries;
+using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Solvers;
+using Galdalor.Sesam.HydroMesh.Utils;
 using Xunit;
 
 namespace HydroMesh.Tests
@@ -75,6 +80,60 @@ namespace HydroMesh.Tests
             Assert.Equal(new[] { 0.0, 1, 2, 3, 3 }, points.Select(p => p.X));
             Assert.Equal(new[] { 0.0, 0, 0, 0, 1 }, points.Select(p => p.Y));
             Assert.NotSame(curve[2], points[4]);
+        }
+
+        [Fact]
+        public void AutoMeshesTheWaterAroundTheHull()
+        {
+            var examples = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples"));
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.Copy(Path.Combine(examples, "hull.pln"), Path.Combine(dir, "hull.pln"));
+            File.WriteAllLines(Path.Combine(dir, "defaults"), File.ReadAllLines(Path.Combine(examples, "defaults"))
+                .Select(l => l.StartsWith("kutta =") ? "kutta = 1" : l.StartsWith("minwk =") ? "minwk = -3" : l));
+            Directory.SetCurrentDirectory(dir);
+
+            ModelMesher.CreateFreeSurfaceMeshFiles(DefaultsReader.ReadDefaultValues("defaults"), 7);
+
+            // The hull lies in x -10..10, y -2..2 (with transom at x = -10); the ring has radius
+            // 5 hull lengths.
+            var nodes = File.ReadLines("hullT7.FEM").Where(l => l.StartsWith("GCOORD"))
+                .Select(l => new Point3D(double.Parse(l.Substring(24, 16), CultureInfo.InvariantCulture), double.Parse(l.Substring(40, 16), CultureInfo.InvariantCulture))).ToList();
+            Assert.Equal(100, nodes.Max(p => p.DistanceTo(new Point3D(0, 0))), 6);
+            Assert.DoesNotContain(nodes, p => p.X > -9.9 && p.X < 1.9 && Math.Abs(p.Y) < 1.9);
+            Assert.Equal(3, File.ReadAllLines("hull_kutta.txt").Length);
+        }
+
+        [Fact]
+        public void KuttaConditionsNumberNodesAsTheFemFiles()
+        {
+            // Hull: stations at x = 2, 1, 0, each from the keel (y 0, z -1) to the waterline (y 3).
+            var hull = new SectionPatch("side", 1, 0, 2, 3, new List<ISection>(), 1, 1);
+            foreach (var x in new[] { 2.0, 1, 0 })
+                hull.AddSection(new Section("", WetCondition.TotallySubmerged, Orientation.PortSide,
+                    Enumerable.Range(0, 4).Select(j => new Point3D(x, j, j / 3.0 - 1)).ToList()));
+            var sectionModel = new SectionModel("hull", Symmetry.XZSymmetricOnly, 0, 2);
+            sectionModel.AddPatch(hull);
+            // Free surface: a patch, then a wake patch whose row 0 runs along the transom.
+            var surface = new SurfaceMeshModel();
+            var wake = new SurfaceMeshPatch(1.0) { Rows = 3, Columns = 4 };
+            var transomY = new[] { 0, 0.9, 1.8, 3 };
+            for (int c = 0; c < 4; c++)
+                wake[0, c] = new Point3D(0, transomY[c]);
+            surface.RealizedPatches.Add(new SurfaceMeshPatch(1.0) { Rows = 3, Columns = 4 });
+            surface.RealizedPatches.Add(wake);
+            surface.WakePatches.Add(wake);
+
+            var lines = KuttaCondition.CreateKuttaConditions(surface, new HullMeshModel(sectionModel, new DefaultValues()))
+                .Select(k => k.String).ToList();
+
+            // Wake panel k gives its end node 12 + k + 2; the hull nodes are 24 + the last row's
+            // nodes 10 (y 1) to 12 (y 3) around the panel's middle.
+            Assert.Equal(new[]
+            {
+                "        14     3    4        34        34    1    1",
+                "        15     3    4        34        35    1    1",
+                "        16     3    4        35        36    1    1",
+            }, lines);
         }
     }
 }

@@ -3,6 +3,7 @@ using Galdalor.Sesam.HydroMesh.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Galdalor.Sesam.HydroMesh.IO
 {
@@ -69,9 +70,28 @@ namespace Galdalor.Sesam.HydroMesh.IO
             throw new NotImplementedException("The free-surface FEM files are not written yet.");
         }
 
+        /// <summary>
+        /// Meshes the free surface around the hull's waterlines out to the outer radius (in hull
+        /// lengths) and writes it as FEM; with kutta set, also the Kutta conditions of the wake
+        /// patches, one a line.
+        /// </summary>
         public static void CreateFreeSurfaceMeshFiles(DefaultValues defaults, int femFilePrefix)
         {
-            throw new NotImplementedException("The automatic free-surface mesh is not written yet.");
+            var sectionModel = PlnFileReader.ReadSectionModel(defaults, "");
+            var waterlines = new Waterlines(sectionModel, defaults, new List<IWaterline>());
+            waterlines.CreateWaterlines();
+            var ringEdge = new PatchRingEdge(waterlines, new PatchRingEdgeHelper(defaults, waterlines), defaults.OuterRadius);
+            var tracker = new WakePatchTracker(new PatchEdgesFinder(waterlines, ringEdge), new MeshingSolverWrapper());
+            var surfaceMeshModel = new SurfaceMeshModel();
+            new SurfacePatchMeshFinder(waterlines, tracker, tracker).FindMeshPatches().ForEach(surfaceMeshModel.RealizedPatches.Add);
+            tracker.WakePatches.ForEach(surfaceMeshModel.WakePatches.Add);
+
+            FemWriter.WriteMeshFile($"{defaults.FilePrefix}T{femFilePrefix}.FEM", sectionModel.SymmetrySetting, surfaceMeshModel.RealizedPatches);
+            if (defaults.Kutta != 0)
+            {
+                var kuttaConditions = KuttaCondition.CreateKuttaConditions(surfaceMeshModel, new HullMeshModel(sectionModel, defaults));
+                File.WriteAllLines($"{defaults.FilePrefix}_kutta.txt", kuttaConditions.Select(x => x.String));
+            }
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
             var kuttaConditions = new List<KuttaCondition>();
             var panels = surfaceMeshModel.RealizedPatches;
             var allHullPatches = hullMeshModel.GetWetPatchEnumerable().ToList();
-            var panelCountsOfAllHullPanels = panels.Sum(x => (x.Rows + 1) * (x.Columns + 1));
+            var panelCountsOfAllHullPanels = panels.Sum(x => x.Rows * x.Columns);
             foreach (var wakePatch in surfaceMeshModel.WakePatches)
             {
                 // get the wake sheet bow edge points
@@ -87,8 +87,8 @@ namespace Galdalor.Sesam.HydroMesh.Models
 
             if (onPortSide == false)
             {
-                // Interpolate ran on the list with the port-side reversal undone, so the positions
-                // are mirrored back to count from the start of the station as returned.
+                // Interpolate ran on the station as returned (keel first), so the positions are
+                // mirrored to count from the waterline down, as on port.
                 index = panelMiddleYOnStation.Count - 1 - index;
                 index2 = panelMiddleYOnStation.Count - 1 - index2;
             }
@@ -104,13 +104,11 @@ namespace Galdalor.Sesam.HydroMesh.Models
 
         private static int GetPanelNumberForKuttaConnectivity(MeshPatchBase patch, int index)
         {
-            // Forward-first patch: the last node of column index + 1; index 0 with Rows = 5 gives
-            // 11.
+            // The station node at the upper end of panel index, counted from the waterline down:
+            // on the last row of a forward-first patch, else on row 0. 3 x 4 nodes, index 0 give 12.
             if (IsForwardFirst(patch))
-                return (index + 2) * (patch.Rows + 1) - 1;
-            // Aft-first patch: one past the station column, offset two into it; index 0 with Rows
-            // = 5 gives 8.
-            return (index + 1) * (patch.Rows + 1) + 2;
+                return patch.Rows * patch.Columns - index;
+            return patch.Columns - index;
 
         }
 
@@ -162,9 +160,8 @@ namespace Galdalor.Sesam.HydroMesh.Models
             var ret = 0;
             for (var i = 0; i < index; i++)
             {
-                // A patch with R rows and C columns has (R + 1)(C + 1) nodes, so 2 rows and 3
-                // columns give 12.
-                ret += (patches[i].Rows + 1) * (patches[i].Columns + 1);
+                // A patch of 2 rows and 3 columns has 6 nodes.
+                ret += patches[i].Rows * patches[i].Columns;
             }
 
             return ret;
@@ -188,12 +185,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 
         private static List<Point3D> GetHullPatchStationConnectedToWake(MeshPatchBase hullPatch)
         {
-            if (IsForwardFirst(hullPatch) == false)
-                return hullPatch.GetBoundaryElements()[0];
-            // This reverses the list returned by GetBoundaryElements in place.
-            var list = hullPatch.GetBoundaryElements()[2];
-            list.Reverse();
-            return list;
+            return hullPatch.GetBoundaryElements()[IsForwardFirst(hullPatch) ? 2 : 0];
         }
 
         private static List<Point3D> GetWakeSheetEdgeConnectedToHull(SurfaceMeshPatch surfaceMeshPatch)

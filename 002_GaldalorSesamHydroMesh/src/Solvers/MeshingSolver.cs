@@ -107,11 +107,13 @@ namespace Galdalor.Sesam.HydroMesh.Solvers
                         var b = xc * xr + yc * yr;
                         var g = xc * xc + yc * yc;
                         var jacobian = xc * yr - xr * yc;
-                        var control = jacobian * jacobian;
+                        // Limited so that a control term alone can at most triple the next cell.
+                        var rowControl = Math.Max(-g, Math.Min(g, jacobian * jacobian * q));
+                        var columnControl = Math.Max(-a, Math.Min(a, jacobian * jacobian * p));
                         var xcr = (x[i + 1, j + 1] - x[i + 1, j - 1] - x[i - 1, j + 1] + x[i - 1, j - 1]) / 4;
                         var ycr = (y[i + 1, j + 1] - y[i + 1, j - 1] - y[i - 1, j + 1] + y[i - 1, j - 1]) / 4;
-                        var newX = (a * (x[i, j + 1] + x[i, j - 1]) + g * (x[i + 1, j] + x[i - 1, j]) - 2 * b * xcr + control * (p * xc + q * xr)) / (2 * (a + g));
-                        var newY = (a * (y[i, j + 1] + y[i, j - 1]) + g * (y[i + 1, j] + y[i - 1, j]) - 2 * b * ycr + control * (p * yc + q * yr)) / (2 * (a + g));
+                        var newX = (a * (x[i, j + 1] + x[i, j - 1]) + g * (x[i + 1, j] + x[i - 1, j]) - 2 * b * xcr + columnControl * xc + rowControl * xr) / (2 * (a + g));
+                        var newY = (a * (y[i, j + 1] + y[i, j - 1]) + g * (y[i + 1, j] + y[i - 1, j]) - 2 * b * ycr + columnControl * yc + rowControl * yr) / (2 * (a + g));
                         change = Math.Max(change, Math.Abs(newX - x[i, j]) + Math.Abs(newY - y[i, j]));
                         x[i, j] = newX;
                         y[i, j] = newY;
