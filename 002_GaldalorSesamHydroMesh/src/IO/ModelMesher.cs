@@ -1,9 +1,11 @@
 using Galdalor.Sesam.HydroMesh.Models;
+using Galdalor.Sesam.HydroMesh.Serialization;
 using Galdalor.Sesam.HydroMesh.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Galdalor.Sesam.HydroMesh.IO
 {
@@ -65,9 +67,33 @@ namespace Galdalor.Sesam.HydroMesh.IO
             FemWriter.WriteMeshFile(defaults.FilePrefix + "_hullT" + femFilePrefix + ".FEM", model.SymmetrySetting, patches);
         }
 
+        /// <summary>
+        /// Writes one FEM file per model of the settings file that has patches, beside it:
+        /// &lt;FilePrefix&gt;T&lt;N&gt;.FEM for the outer surface, &lt;FilePrefix&gt;_tank&lt;k&gt;T&lt;N&gt;.FEM for tank k.
+        /// </summary>
         public static void CreateMeshFiles(string xmlFile, int femFilePrefix, bool interActive = false)
         {
-            throw new NotImplementedException("The free-surface FEM files are not written yet.");
+            var models = SurfaceMeshModelSerializer.ReadModel(xmlFile, interActive);
+            var directory = Path.GetDirectoryName(xmlFile);
+            var defaults = HandleRead("defaults", () => DefaultsReader.ReadDefaultValues(Path.Combine(directory, "defaults")));
+            var prefix = string.IsNullOrEmpty(defaults.FilePrefix) ? Regex.Replace(Path.GetFileNameWithoutExtension(xmlFile), "_fs$", "") : defaults.FilePrefix;
+            var written = 0;
+            for (int k = 0; k < models.Count; k++)
+            {
+                if (models[k] == null || models[k].RealizedPatches.Count == 0)
+                    continue;
+                var patches = models[k].RealizedPatches.ToList();
+                var channel = models[k].CreateChannelPatch();
+                if (channel != null)
+                    patches.Add(channel);
+                var fileName = Path.Combine(directory, prefix + (k == 0 ? "" : "_tank" + k) + "T" + femFilePrefix + ".FEM");
+                FemWriter.WriteMeshFile(fileName, models[k].SymmetrySetting, patches);
+                SesamLog.Current.WriteLine($"{fileName} is written with {patches.Count} patches.");
+                written++;
+            }
+            if (written == 0)
+                throw new InvalidOperationException($"No patches to mesh in {xmlFile}" +
+                    (models.Any(m => m != null && m.IsWaterlinesRecreated) ? ": the waterlines were recreated and the patches removed." : "."));
         }
 
         /// <summary>

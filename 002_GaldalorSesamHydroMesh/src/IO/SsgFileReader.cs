@@ -47,9 +47,18 @@ namespace Galdalor.Sesam.HydroMesh.IO
             return settings;
         }
 
+        /// <summary>
+        /// The model of the outer surface (index 1) or of tank index - 1, whose water inside the
+        /// waterlines is meshed.
+        /// </summary>
         public static SurfaceMeshModel ReadModel(string fileName, double zLevel = 0, int index = 1)
         {
-            throw new NotImplementedException();
+            var setting = ReadSetting(fileName, zLevel);
+            setting.Zlevel = zLevel;
+            setting.InsideWaterlines = index > 1;
+            var model = SurfaceMeshModel.CreateInstanceFrom(setting);
+            model.Name = index > 1 ? "Tank " + (index - 1) : "External";
+            return model;
         }
     }
 }

@@ -7,7 +7,9 @@ using System.Xml.Serialization;
 namespace Galdalor.Sesam.HydroMesh.Serialization
 {
     /// <summary>
-    /// What is saved of a free-surface model in the _fs.xml file.
+    /// What is saved of a free-surface model in the _fs.xml file. The old names SurfaceWidth,
+    /// SurfaceHeight, SurfaceDepth, IsSymmetric and IsDoubleSymmetric are no members, so the
+    /// serializer maps them when it meets them.
     /// </summary>
     public class SurfaceMeshModelSetting
     {
@@ -21,12 +23,18 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
         public double ChannelLength { get; set; } = Constants.DEFAULT_SURFACE_WIDTH;
         public double ChannelWidth { get; set; } = Constants.DEFAULT_SURFACE_HEIGHT;
         public double ChannelDepth { get; set; } = Constants.DEFAULT_SURFACE_DEPTH;
+        public int NumberOfLongitudinalElements { get; set; } = Constants.DEFAULT_SURFACE_MESH_COLUMNS;
+        public int NumberOfGirthwiseElements { get; set; } = Constants.DEFAULT_SURFACE_MESH_ROWS;
         public double MinimumAspectRatio { get; set; } = Constants.DEFAULT_ASPECT_RATIO;
         public Point3D StructureCenter { get; set; }
         public Point3D StructureCenterDefault { get; set; }
         public double StructureLength { get; set; }
         public CircleCenter CenterOfCircle { get; set; }
         public double Zlevel { get; set; }
+        /// <summary>
+        /// The water inside the waterlines is meshed (a tank), not the water around them.
+        /// </summary>
+        public bool InsideWaterlines { get; set; }
 
         [XmlIgnore]
         public bool NeedsToRecreateWaterlines { get; set; }
