@@ -50,9 +50,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
                 {
                     var data = new GlobalModelData(tank);
                     waterlines.ForEach(x => x.Points.ForEach(y => data.StoreMinMax(y.AsGeometryPoint3d())));
-                    var xz = data.IsXzSymmetric() && defaults.Isx != 0;
-                    var yz = data.IsYzSymmetric() && defaults.Isy != 0;
-                    symmetry = (xz ? Symmetry.XZSymmetricOnly : Symmetry.None) | (yz ? Symmetry.YZSymmetricOnly : Symmetry.None);
+                    symmetry = data.GetSymmetry(defaults.Isx, defaults.Isy);
                 }
                 SsgFileWriter.Write(tank == 0 ? fileName : fileName + "_tank" + tank, model, tank, parameters, symmetry);
             }

@@ -34,17 +34,29 @@ namespace Galdalor.Sesam.HydroMesh.IO
             };
             var waterlines = new List<IWaterline>();
             new Waterlines(PlnFileReader.Read(reader, null, zLevel), new DefaultValues(), waterlines).CreateWaterlinesIgnoreType();
+            AddWaterlines(settings, waterlines, null);
+            return settings;
+        }
+
+        /// <summary>
+        /// Adds the waterlines to the setting as the editor does for a section model: length and
+        /// centre from their points, ends adjusted, turned clockwise. With defaults, the symmetry
+        /// too, as their extent shows it.
+        /// </summary>
+        internal static void AddWaterlines(SurfaceMeshModelSetting settings, List<IWaterline> waterlines, IDefaultValues defaults)
+        {
             waterlines.ForEach(x => settings.Waterlines.Add(new Polyline(x.Points, PolylineType.Waterline)));
             if (waterlines.Count == 0)
-                return settings;
+                return;
             var globalData = new GlobalModelData(0);
             waterlines.ForEach(x => x.Points.ForEach(y => globalData.StoreMinMax(y.AsGeometryPoint3d())));
+            if (defaults != null)
+                settings.SymmetrySetting = globalData.GetSymmetry(defaults.Isx, defaults.Isy);
             settings.StructureLength = globalData.StructureLength();
             settings.StructureCenter = globalData.GetFreeSurfaceCenter(settings.SymmetrySetting.IsXZsymmetric(), null);
             WaterlineAdjuster.Adjust(settings.Waterlines, settings.StructureLength, settings.SymmetrySetting == Symmetry.XZSymmetricOnly);
             foreach (var waterline in settings.Waterlines)
                 waterline.Redirect(true);
-            return settings;
         }
 
         /// <summary>

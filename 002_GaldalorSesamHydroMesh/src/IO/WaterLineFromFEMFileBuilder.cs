@@ -107,26 +107,11 @@ namespace Galdalor.Sesam.HydroMesh.IO
         SurfaceMeshModelSetting CreateSettings(IDefaultValues defaultValues, List<IWaterline> waterlines)
         {
             var settings = new SurfaceMeshModelSetting();
-            waterlines.ForEach(x => settings.Waterlines.Add(new Polyline(x.Points, PolylineType.Waterline)));
             settings.MinimumAspectRatio = defaultValues.MinAspect;
             if (defaultValues.CircleCenter == 1)
                 settings.StructureCenterDefault = new Point3D(0, 0, 0);
             settings.TransformationParameters = _transformer.Parameters;
-            if (waterlines.Count == 0)
-                return settings;
-            var globalData = new GlobalModelData(0);
-            waterlines.ForEach(x => x.Points.ForEach(y => globalData.StoreMinMax(y.AsGeometryPoint3d())));
-            var xzSym = globalData.IsXzSymmetric() && defaultValues.Isx != 0;
-            var yzSym = globalData.IsYzSymmetric() && defaultValues.Isy != 0;
-            if (xzSym)
-                settings.SymmetrySetting = yzSym ? Symmetry.DoubleSymmetric : Symmetry.XZSymmetricOnly;
-            else
-                settings.SymmetrySetting = yzSym ? Symmetry.YZSymmetricOnly : Symmetry.None;
-            settings.StructureLength = globalData.StructureLength();
-            settings.StructureCenter = globalData.GetFreeSurfaceCenter(settings.SymmetrySetting.IsXZsymmetric(), null);
-            WaterlineAdjuster.Adjust(settings.Waterlines, settings.StructureLength, settings.SymmetrySetting == Symmetry.XZSymmetricOnly);
-            foreach (var waterline in settings.Waterlines)
-                waterline.Redirect(true);
+            SsgFileReader.AddWaterlines(settings, waterlines, defaultValues);
             return settings;
         }
     }

@@ -1,4 +1,5 @@
 using Galdalor.Sesam.HydroMesh.Geometries;
+using Galdalor.Sesam.HydroMesh.Utils;
 using Point3d = OBBEBEX.One.Geometry.Point3D;
 using System;
 
@@ -19,10 +20,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
         /// </summary>
         public GlobalModelData(int index)
         {
-            Index = index;
         }
-
-        public int Index { get; }
 
         public void StoreMinMax(Point3d point)
         {
@@ -44,6 +42,15 @@ namespace Galdalor.Sesam.HydroMesh.Models
         /// </summary>
         public bool IsYzSymmetric() { return minX >= -Tolerance || maxX <= Tolerance; }
         public double StructureLength() { return maxX - minX; }
+
+        /// <summary>
+        /// The symmetry the extent shows; isx or isy equal to 0 switches that plane off.
+        /// </summary>
+        public Symmetry GetSymmetry(int? isx, int? isy)
+        {
+            return (IsXzSymmetric() && isx != 0 ? Symmetry.XZSymmetricOnly : Symmetry.None)
+                | (IsYzSymmetric() && isy != 0 ? Symmetry.YZSymmetricOnly : Symmetry.None);
+        }
 
         /// <summary>
         /// The given centre, else the middle of the extent, on y = 0 for an XZ-symmetric model.
