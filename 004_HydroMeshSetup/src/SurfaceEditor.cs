@@ -210,7 +210,7 @@ namespace HydroMeshSetup
             if (patch == null)
                 return;
             patch.Algorithm = algorithm;
-            patch.UpdateMesh();
+            model.UpdatePatchBoundaryConditions(patch);
             Invalidate();
         }
 
@@ -226,14 +226,13 @@ namespace HydroMeshSetup
                     result = model.UpdatePatchSplittingCurve(curve, index, originalPosition, newPosition);
                     break;
                 case LineNodeChangeType.Delete:
-                    if (curve.Count > 2)
-                        curve.Points.RemoveAt(index);
+                    model.RemoveCurveNode(curve, index);
                     break;
                 case LineNodeChangeType.Insert:
-                    curve.Points.Insert(index, newPosition);
+                    model.InsertCurveNode(curve, index, newPosition);
                     break;
                 case LineNodeChangeType.Append:
-                    curve.Points.Add(newPosition);
+                    model.InsertCurveNode(curve, curve.Count, newPosition);
                     break;
             }
             if (result != null && result != curve)
@@ -256,13 +255,46 @@ namespace HydroMeshSetup
                 ChangeCommitted?.Invoke(this, EventArgs.Empty);
         }
 
-        public bool CanMerge() => false;
+        /// <summary>
+        /// Two selected patches that share a whole edge.
+        /// </summary>
+        public bool CanMerge()
+        {
+            var patches = GetSelectedObjects<SurfaceMeshPatch>();
+            return model != null && patches.Count == 2 && model.CanMergePatches(patches[0], patches[1]);
+        }
 
-        public bool CanUnmerge() => false;
+        public bool CanUnmerge() => model != null && GetSelectedObject<MergedSurfaceMeshPatch>() != null;
 
-        public bool MergePatch() => false;
+        public bool MergePatch()
+        {
+            if (!CanMerge())
+                return false;
+            var patches = GetSelectedObjects<SurfaceMeshPatch>();
+            var merged = model.MergePatches(patches[0], patches[1]);
+            if (merged == null)
+                return false;
+            Select(merged, false);
+            PatchCountChanged?.Invoke(model.RealizedPatches.Count, EventArgs.Empty);
+            return true;
+        }
 
-        public bool UnmergePatch() => false;
+        public bool UnmergePatch()
+        {
+            if (!CanUnmerge())
+                return false;
+            var parts = model.UnmergePatch(GetSelectedObject<MergedSurfaceMeshPatch>());
+            if (parts.Count == 0)
+                return false;
+            selection.ClearSelection();
+            foreach (var part in parts)
+                selection.AddSelection(part);
+            selectedPatchEdgeIndex = -1;
+            Invalidate();
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
+            PatchCountChanged?.Invoke(model.RealizedPatches.Count, EventArgs.Empty);
+            return true;
+        }
 
         public void MirrorPatches()
         {
@@ -286,6 +318,7 @@ namespace HydroMeshSetup
 
         public void SwitchActiveArea()
         {
+            model.SwitchActiveArea();
             Invalidate();
         }
 
@@ -344,7 +377,7 @@ namespace HydroMeshSetup
         {
             if (!add)
                 selection.ClearSelection();
-            if (add && selection.Items.Contains(item) && selection.ActiveItem != item)
+            if (add && selection.Items.Contains(item))
                 selection.RemoveSelection(item);
             else
                 selection.AddSelection(item);
@@ -361,39 +394,7 @@ namespace HydroMeshSetup
         private Point3D ToModel(Point p) =>
             new Point3D((p.X - ClientSize.Width / 2.0) / scale + centerX, (ClientSize.Height / 2.0 - p.Y) / scale + centerY, model?.Zlevel ?? 0);
 
-        /// <summary>
-        /// The outer edge of the free surface: a circle of SurfaceRadius vessel lengths or a channel
-        /// ChannelLength by ChannelWidth vessel lengths, round the circle centre.
-        /// </summary>
-        private List<Point3D> BoundaryOutline()
-        {
-            var outline = new List<Point3D>();
-            if (model == null || model.setting == null)
-                return outline;
-            var setting = model.setting;
-            var length = model.StructureLength > 0 ? model.StructureLength : 1;
-            var center = setting.CenterOfCircle == CircleCenter.CenterOfStructure && setting.StructureCenter != null
-                ? setting.StructureCenter
-                : setting.StructureCenterDefault ?? new Point3D(0, 0);
-            if (model.SurfaceBoundaryType == SurfaceBoundaryType.Rectangular)
-            {
-                double hx = model.ChannelLength * length / 2, hy = model.ChannelWidth * length / 2;
-                outline.Add(new Point3D(center.X - hx, center.Y - hy));
-                outline.Add(new Point3D(center.X + hx, center.Y - hy));
-                outline.Add(new Point3D(center.X + hx, center.Y + hy));
-                outline.Add(new Point3D(center.X - hx, center.Y + hy));
-            }
-            else if (model.SurfaceBoundaryType == SurfaceBoundaryType.Circular)
-            {
-                var radius = model.SurfaceRadius * length;
-                for (int i = 0; i < 120; i++)
-                {
-                    var angle = 2 * Math.PI * i / 120;
-                    outline.Add(new Point3D(center.X + radius * Math.Cos(angle), center.Y + radius * Math.Sin(angle)));
-                }
-            }
-            return outline;
-        }
+        private List<Point3D> BoundaryOutline() => model?.BoundaryOutline() ?? new List<Point3D>();
 
         private static double DistanceToSegment(Point3D p, Point3D a, Point3D b)
         {

@@ -186,7 +186,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 		/// lengths or a channel of ChannelLength by ChannelWidth ship lengths round the centre, cut
 		/// at y = 0 and x = 0 as the symmetry says.
 		/// </summary>
-		internal List<Point3D> BoundaryOutline()
+		public List<Point3D> BoundaryOutline()
 		{
 			var outline = new List<Point3D>();
 			var xz = SymmetrySetting.IsXZsymmetric();
