@@ -299,13 +299,13 @@ namespace HydroMeshSetup
         public void MirrorPatches()
         {
             model.MirrorPatches();
-            Invalidate();
+            ZoomToFit();
         }
 
         public void ClearMirroredPatches()
         {
             model.ClearMirroredPatches();
-            Invalidate();
+            ZoomToFit();
         }
 
         public void Reset()
@@ -314,6 +314,7 @@ namespace HydroMeshSetup
             drawnPoints.Clear();
             badPatches = new List<SurfaceMeshPatch>();
             ClearSelection();
+            ZoomToFit();
         }
 
         public void SwitchActiveArea()
@@ -328,7 +329,7 @@ namespace HydroMeshSetup
             {
                 var extent = model.CaculateExtent();
                 double minX = extent.MinX, minY = extent.MinY, maxX = extent.MaxX, maxY = extent.MaxY;
-                foreach (var p in BoundaryOutline())
+                foreach (var p in BoundaryOutline().Concat(model.MirroredPatches.SelectMany(m => m.CornerPoints)))
                 {
                     minX = Math.Min(minX, p.X);
                     minY = Math.Min(minY, p.Y);
@@ -449,6 +450,15 @@ namespace HydroMeshSetup
         #endregion
 
         #region Mouse
+
+        // Letters typed on the canvas are the tool keys, not menu mnemonics.
+        protected override bool IsInputChar(char charCode) => true;
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            e.Handled = true;
+        }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {

@@ -13,6 +13,9 @@ public class EdgeNumberCell : DataGridViewCell
     private const float Margin = 2f;
     private static readonly Pen BorderPen = new(Brushes.Black, 1.0f);
 
+    // Mono formats the value of every painted cell and needs a type to format it to.
+    public override System.Type FormattedValueType => typeof(string);
+
     protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates dataGridViewElementState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
     {
         graphics.SmoothingMode = SmoothingMode.AntiAlias;
