@@ -358,7 +358,8 @@ namespace HydroMeshSetup
                                 {
                                     workspace.Modified = true;
                                     UpdateViewState();
-                                    surfaceEditor.Invalidate();
+                                    // The model meshes the pasted settings as it meshes every patch.
+                                    surfaceEditor.UpdatePatchBoundaryConditions();
                                 }
                             }
                             break;

@@ -466,6 +466,13 @@ namespace HydroMeshSetup
             Focus();
             if (model == null)
                 return;
+            MouseDownWithModel(e);
+            // The panels that a selection shows may take the focus; the tool keys need it here.
+            Focus();
+        }
+
+        private void MouseDownWithModel(MouseEventArgs e)
+        {
             var point = ToModel(e.Location);
             var add = (ModifierKeys & (Keys.Control | Keys.Shift)) != 0;
             switch (SelectionMode)
