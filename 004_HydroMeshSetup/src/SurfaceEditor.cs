@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Utils;
-using HydroMeshSetup.DomainLayer;
 using HydroMeshSetup.Properties;
 using Point3D = Galdalor.Sesam.HydroMesh.Geometries.Point3D;
 using Polyline = Galdalor.Sesam.HydroMesh.Geometries.Polyline;
