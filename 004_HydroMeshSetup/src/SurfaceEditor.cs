@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Utils;
-using HydroMeshSetup.Properties;
 using Point3D = Galdalor.Sesam.HydroMesh.Geometries.Point3D;
 using Polyline = Galdalor.Sesam.HydroMesh.Geometries.Polyline;
 using PolylineType = Galdalor.Sesam.HydroMesh.Geometries.PolylineType;
@@ -25,7 +23,6 @@ namespace HydroMeshSetup
         private readonly Selection selection = new Selection();
         private readonly List<Point3D> drawnPoints = new List<Point3D>();
         private IList<SurfaceMeshPatch> badPatches = new List<SurfaceMeshPatch>();
-        private Cursor createPatchCursor;
         private int selectedPatchEdgeIndex = -1;
 
         // View: model point (centerX, centerY) sits in the middle of the control, scale is pixels per unit.
@@ -90,15 +87,7 @@ namespace HydroMeshSetup
             SelectionMode = mode;
             drawnPoints.Clear();
             dragIndex = -1;
-            if (mode == ToolSelectionMode.CreatePatch)
-            {
-                createPatchCursor ??= new Cursor(new MemoryStream(Resources.CreatePatch));
-                Cursor = createPatchCursor;
-            }
-            else
-            {
-                Cursor = mode == ToolSelectionMode.SelectPatch || mode == ToolSelectionMode.SelectCurve ? Cursors.Default : Cursors.Cross;
-            }
+            Cursor = mode == ToolSelectionMode.SelectPatch || mode == ToolSelectionMode.SelectCurve ? Cursors.Default : Cursors.Cross;
             Invalidate();
         }
 
