@@ -41,17 +41,20 @@ namespace HydroMesh.Tests
         }
 
         [Theory]
-        [InlineData(0, 1, SurfaceBoundaryType.Circular)]
-        [InlineData(1, 2, SurfaceBoundaryType.Circular)]
-        [InlineData(2, 3, SurfaceBoundaryType.Circular)]
-        [InlineData(1, 2, SurfaceBoundaryType.Rectangular)]
-        public void CurvesDivideTheWaterOutsideTheHull(int curves, int regions, SurfaceBoundaryType boundary)
+        [InlineData(0, 1, SurfaceBoundaryType.Circular, false)]
+        [InlineData(1, 2, SurfaceBoundaryType.Circular, false)]
+        [InlineData(2, 3, SurfaceBoundaryType.Circular, false)]
+        [InlineData(1, 2, SurfaceBoundaryType.Rectangular, false)]
+        [InlineData(0, 1, SurfaceBoundaryType.Circular, true)]
+        public void CurvesDivideTheMeshedWater(int curves, int regions, SurfaceBoundaryType boundary, bool inside)
         {
             var model = Model(curves, boundary);
+            if (inside)
+                model.SwitchActiveArea();
             var found = model.FindRegions();
 
             Assert.Equal(regions, found.Count);
-            Assert.All(found, r => Assert.False(r.Contains(new Point3D(0, 5))));
+            Assert.All(found, r => Assert.Equal(inside, r.Contains(new Point3D(0, 5))));
             Assert.All(found, r => Assert.NotNull(Create(model, r.FindInsidePoint().X, r.FindInsidePoint().Y)));
             Assert.Equal(regions, model.RealizedPatches.Count);
         }
@@ -158,7 +161,7 @@ namespace HydroMesh.Tests
         }
 
         [Fact]
-        public void PatchOnACurveFollowsNodeInsertAndDelete()
+        public void PatchOnACurveFollowsNodeMoveInsertAndDelete()
         {
             var model = Model(1);
             var curve = model.PatchSplittingCurves[0];
@@ -170,6 +173,11 @@ namespace HydroMesh.Tests
             Assert.True(model.RemoveCurveNode(curve, 1));
             Assert.False(model.RemoveCurveNode(curve, 1));
             Assert.All(Boundary(patch), p => Assert.True(p.X > -1e-6));
+
+            // The end slides along the circle: both patches take the new crossing as a corner.
+            var left = Create(model, -100, 50);
+            model.UpdatePatchSplittingCurve(curve, 1, curve[1], new Point3D(150, 150));
+            Assert.All(new[] { patch, left }, p => Assert.Contains(p.CornerPoints, c => Distance(curve.Points, c) < 1e-6 && c.DistanceTo(new Point3D(0, 0)) > 199));
         }
 
         [Fact]
@@ -199,6 +207,25 @@ namespace HydroMesh.Tests
                         Assert.True(saved[r, c].DistanceTo(rebuilt[r, c]) < 1e-6);
             }
             Directory.Delete(directory, true);
+        }
+
+        [Theory]
+        [InlineData("heel = 0.0", false, 4)]
+        [InlineData("heel = 2.0", true, 0)]
+        public void ExampleIsRecreatedOnlyWhenTheDefaultsMoveTheHull(string heel, bool recreated, int patches)
+        {
+            var examples = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../examples");
+            DefaultsAndDispatchTests.RunInEmptyFolder(() =>
+            {
+                foreach (var f in Directory.GetFiles(examples))
+                    File.Copy(f, Path.GetFileName(f));
+                File.WriteAllLines("defaults", File.ReadAllLines("defaults").Select(l => l.StartsWith("heel") ? heel : l));
+
+                var model = SurfaceMeshModelSerializer.ReadModel("hull_fs.xml").Single();
+
+                Assert.Equal(recreated, model.IsWaterlinesRecreated);
+                Assert.Equal(patches, model.RealizedPatches.Count);
+            });
         }
 
         [Fact]

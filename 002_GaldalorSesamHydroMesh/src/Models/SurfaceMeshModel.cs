@@ -417,12 +417,14 @@ namespace Galdalor.Sesam.HydroMesh.Models
 		}
 
 		// A patch on the edited curve takes the outline of the region its middle lies in after the
-		// edit; its corners go to the nearest outline points (a corner at from goes to to).
+		// edit; its corners go to the nearest outline points (a corner at from goes to to), a
+		// corner on the curve to the nearest one still on it.
 		private void EditCurve(Polyline curve, Action edit, Point3D from, Point3D to)
 		{
 			var touched = RealizedPatches.OfType<SurfaceMeshPatch>().Where(p => !(p is MergedSurfaceMeshPatch))
 				.Where(p => ShapeOf(p).Outline.Any(x => OnCurve(curve.Points, x))).ToList();
 			var middles = touched.Select(Middle).ToList();
+			var onCurve = touched.Select(p => ShapeOf(p).Corners.Select(k => OnCurve(curve.Points, ShapeOf(p).Outline[k])).ToArray()).ToList();
 			edit();
 			if (touched.Count == 0)
 				return;
@@ -434,9 +436,11 @@ namespace Galdalor.Sesam.HydroMesh.Models
 					continue;
 				var shape = ShapeOf(touched[i]);
 				var outline = region.Outline.Points.Select(p => new Point3D(p.X, p.Y, Zlevel)).ToList();
+				var all = Enumerable.Range(0, outline.Count).ToList();
+				var alongCurve = all.Where(k => OnCurve(curve.Points, outline[k])).ToList();
 				var corners = shape.Corners.Select(k => shape.Outline[k])
 					.Select(p => from != null && SurfaceRegion.Distance(p, from) < Tolerance ? to : p)
-					.Select(p => Enumerable.Range(0, outline.Count).OrderBy(k => SurfaceRegion.Distance(outline[k], p)).First()).ToArray();
+					.Select((p, j) => (onCurve[i][j] && alongCurve.Count > 0 ? alongCurve : all).OrderBy(k => SurfaceRegion.Distance(outline[k], p)).First()).ToArray();
 				shapes[touched[i]] = InOrder(corners, outline.Count) ? new PatchShape { Outline = outline, Corners = corners } : ChooseCorners(region);
 				Mesh(touched[i]);
 			}
