@@ -55,16 +55,19 @@ namespace HydroMesh.Tests
         }
 
         [Theory]
-        [InlineData(StretchMethod.StretchFactor, StretchDirection.Growing, 4.0, 4.0)]
-        [InlineData(StretchMethod.StretchFactor, StretchDirection.Shrinking, 4.0, 0.25)]
-        [InlineData(StretchMethod.GrowthRatio, StretchDirection.Growing, 1.2, 1.728)]
-        public void StretchedEdgeKeepsRatio(StretchMethod method, StretchDirection direction, double value, double lastToFirst)
+        [InlineData(StretchMethod.StretchFactor, StretchDirection.Growing, 4.0, 4.0, 0)]
+        [InlineData(StretchMethod.StretchFactor, StretchDirection.Shrinking, 4.0, 0.25, 0)]
+        [InlineData(StretchMethod.GrowthRatio, StretchDirection.Growing, 1.2, 1.728, 0)]
+        [InlineData(StretchMethod.StretchFactor, StretchDirection.Shrinking, 4.0, 0.25, 3)]
+        public void StretchedEdgeKeepsRatio(StretchMethod method, StretchDirection direction, double value, double lastToFirst, int number)
         {
             var patch = new SurfaceMeshPatch(1.0) { Rows = 6, Columns = 5, StretchMethod = method };
-            patch.BoundaryConditions[0] = new PatchBoundaryCondition { StretchP = value, StretchGrowthRatio = value, Direction = direction };
+            patch.BoundaryConditions[number] = new PatchBoundaryCondition { StretchP = value, StretchGrowthRatio = value, Direction = direction };
             patch.UpdateMesh();
 
-            var edge = patch.GetBoundaryElements()[0];
+            // Edge i runs from corner i to corner i + 1.
+            var sides = patch.GetBoundaryElements();
+            var edge = new[] { sides[0], sides[3], Enumerable.Reverse(sides[2]).ToList(), Enumerable.Reverse(sides[1]).ToList() }[number];
             var cells = edge.Zip(edge.Skip(1), (a, b) => a.DistanceTo(b)).ToList();
             Assert.Equal(1.0, cells.Sum(), 9);
             Assert.Equal(lastToFirst, cells.Last() / cells.First(), 9);

@@ -31,7 +31,9 @@ namespace Galdalor.Sesam.HydroMesh.Solvers
         private static void SpaceBoundaryNodes(SurfaceMeshPatch patch)
         {
             var edges = patch.GetBoundaryElements();
-            var spaced = edges.Select((edge, k) => LinearSplineInterpolator.PointsAt(edge, Fractions(edge.Count, patch.BoundaryConditions[k], patch.StretchMethod))).ToList();
+            // Condition i is for the edge from corner i to corner i + 1: row 0, the last column, and
+            // backwards the last row and column 0.
+            var spaced = edges.Select((edge, k) => LinearSplineInterpolator.PointsAt(edge, Fractions(edge.Count, patch.BoundaryConditions[(4 - k) % 4], patch.StretchMethod, k == 1 || k == 2))).ToList();
             for (int c = 0; c < patch.Columns; c++)
             {
                 patch[0, c] = spaced[0][c];
@@ -47,9 +49,9 @@ namespace Galdalor.Sesam.HydroMesh.Solvers
         /// <summary>
         /// Node positions (0 to 1) along an edge whose cells grow geometrically. The stretch factor
         /// is the ratio of the largest cell to the smallest, the growth ratio that of neighbour
-        /// cells; the direction says where the small cells are.
+        /// cells; the direction says where the small cells are, read from the edge's end when backwards.
         /// </summary>
-        private static List<double> Fractions(int pointCount, PatchBoundaryCondition condition, StretchMethod method)
+        private static List<double> Fractions(int pointCount, PatchBoundaryCondition condition, StretchMethod method, bool backwards)
         {
             var cells = pointCount - 1;
             var center = (cells - 1) / 2.0;
@@ -67,7 +69,7 @@ namespace Galdalor.Sesam.HydroMesh.Solvers
                     exponent = -exponent;
                 fractions.Add(fractions[k] + Math.Pow(ratio, exponent));
             }
-            return fractions.Select(f => f / fractions[cells]).ToList();
+            return fractions.Select(f => backwards ? 1 - f / fractions[cells] : f / fractions[cells]).OrderBy(f => f).ToList();
         }
 
         /// <summary>
