@@ -358,8 +358,7 @@ namespace HydroMeshSetup
                                 {
                                     workspace.Modified = true;
                                     UpdateViewState();
-                                    // The model meshes the pasted settings as it meshes every patch.
-                                    surfaceEditor.UpdatePatchBoundaryConditions();
+                                    surfaceEditor.Invalidate();
                                 }
                             }
                             break;

@@ -463,7 +463,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 			var region = Regions().FirstOrDefault(r => r.Contains(insidePoint));
 			if (region == null || region.Holes.Count > 0)
 				return null;
-			var patch = new SurfaceMeshPatch(1.0);
+			var patch = new SurfaceMeshPatch(ShipLength);
 			shapes[patch] = ChooseCorners(region);
 			Mesh(patch);
 			RealizedPatches.Add(patch);
@@ -837,14 +837,15 @@ namespace Galdalor.Sesam.HydroMesh.Models
 			return shape;
 		}
 
-		// The boundary nodes are spread evenly along the four outline pieces between the corners,
-		// then the patch meshes itself in ship lengths round the centre, as the automatic mesher
-		// does, so the Poisson control terms mean the same.
+		// One ship length, the unit in which a patch meshes itself, as the automatic mesher does, so
+		// the Poisson control terms mean the same.
+		private double ShipLength => StructureLength > 0 ? StructureLength : 1;
+
+		// The boundary nodes are spread evenly along the four outline pieces between the corners.
 		private void Mesh(SurfaceMeshPatch patch)
 		{
 			var shape = ShapeOf(patch);
-			var scale = StructureLength > 0 ? StructureLength : 1;
-			var edges = Enumerable.Range(0, 4).Select(k => Piece(shape, k).Select(p => new Point3D((p.X - center.X) / scale, (p.Y - center.Y) / scale, p.Z)).ToList()).ToList();
+			var edges = Enumerable.Range(0, 4).Select(k => Piece(shape, k)).ToList();
 			int rows = patch.Rows, columns = patch.Columns;
 			var first = LinearSplineInterpolator.DivideCurve(edges[0], columns);
 			var right = LinearSplineInterpolator.DivideCurve(edges[1], rows);
@@ -861,9 +862,6 @@ namespace Galdalor.Sesam.HydroMesh.Models
 				patch[r, 0] = left[rows - 1 - r];
 			}
 			patch.UpdateMesh();
-			for (int r = 0; r < rows; r++)
-				for (int c = 0; c < columns; c++)
-					patch[r, c] = new Point3D(center.X + scale * patch[r, c].X, center.Y + scale * patch[r, c].Y, patch[r, c].Z);
 		}
 
 		private static List<Point3D> Piece(PatchShape shape, int side)
@@ -946,7 +944,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 			}
 			if (!(patchSetting is SurfaceMeshPatchSetting s) || s.Outline == null || s.Corners == null || s.Corners.Length != 4 || s.Rows < 2 || s.Columns < 2)
 				return null;
-			var patch = new SurfaceMeshPatch(1.0)
+			var patch = new SurfaceMeshPatch(ShipLength)
 			{
 				Rows = s.Rows,
 				Columns = s.Columns,

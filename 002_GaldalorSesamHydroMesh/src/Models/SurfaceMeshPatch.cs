@@ -44,13 +44,16 @@ namespace Galdalor.Sesam.HydroMesh.Models
 	public class SurfaceMeshPatch : MeshPatchBase
 	{
 		private Point3D[,] nodes;
+		private readonly double size;
 
 		/// <summary>
-		/// A square of side size on z = 0 from the origin, with the default rows and columns of
-		/// evenly spaced nodes.
+		/// size is one ship length in the patch's coordinates, the unit of the Poisson control
+		/// terms. The patch starts as a square of that side on z = 0 from the origin, with the
+		/// default rows and columns of evenly spaced nodes.
 		/// </summary>
 		public SurfaceMeshPatch(double size)
 		{
+			this.size = size;
 			nodes = new Point3D[Constants.DEFAULT_SURFACE_MESH_ROWS, Constants.DEFAULT_SURFACE_MESH_COLUMNS];
 			for (int r = 0; r < Rows; r++)
 				for (int c = 0; c < Columns; c++)
@@ -93,7 +96,17 @@ namespace Galdalor.Sesam.HydroMesh.Models
 		/// </summary>
 		public void UpdateMesh()
 		{
+			Scale(1 / size);
 			MeshingSolver.CreateMesh(this);
+			Scale(size);
+		}
+
+		private void Scale(double factor)
+		{
+			for (int r = 0; r < Rows; r++)
+				for (int c = 0; c < Columns; c++)
+					if (nodes[r, c] != null)
+						nodes[r, c] = new Point3D(factor * nodes[r, c].X, factor * nodes[r, c].Y, nodes[r, c].Z);
 		}
 
 		private void Resize(int rows, int columns)
