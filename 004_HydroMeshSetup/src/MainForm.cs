@@ -742,7 +742,7 @@ namespace HydroMeshSetup
             {
                 circleCenterGroupBox.Visible = true;
             }
-            // Off is also set for YZSymmetric. The buttons share one group box, so setting Checked
+            // Off is also set for YZSymmetricOnly. The buttons share one group box, so setting Checked
             // to true clears the others. The YZ assignment at 695 comes later, which leaves YZ
             // checked.
             offSymmetricRadioButton.Checked = surfaceMeshModel != null ? (surfaceMeshModel.SymmetrySetting == Symmetry.None || surfaceMeshModel.SymmetrySetting == Symmetry.YZSymmetricOnly) : false;

@@ -502,7 +502,7 @@ namespace HydroMeshSetup
 
         private void UpdateUIState(MeshingAlgorithmOptions meshingAlgorithm)
         {
-            // The radial and circumferential parameters are editable only for the Default
+            // The radial and circumferential parameters are editable only for the Poisson
             // algorithm.
             radialParamsGroupBox.Enabled = meshingAlgorithm == MeshingAlgorithmOptions.Poisson;
             circumferentialParamsGroupBox.Enabled = meshingAlgorithm == MeshingAlgorithmOptions.Poisson;
@@ -528,8 +528,8 @@ namespace HydroMeshSetup
         }
 
         /// <summary>
-        /// Flips the second half of each direction and keeps the first: UpUp↔UpDown and
-        /// DownUp↔DownDown. Any other value is left as is.
+        /// Flips the second half of each direction and keeps the first: Shrinking↔Growing and
+        /// ShrinkingFromCenter↔GrowingFromCenter. Any other value is left as is.
         /// </summary>
         private void reverseStretchDirectionButton_Click(object sender, EventArgs e)
         {

@@ -723,7 +723,7 @@ namespace HydroMeshSetup
 
             if (badPatches.Count > 0)
             {
-                g.DrawString(string.Format("{0} patch(es) fail the check: below the minimum aspect ratio or badly shaped.", badPatches.Count),
+                g.DrawString(string.Format("{0} patch(es) fail the check: below the minimum aspect ratio or overlapping.", badPatches.Count),
                     Font, Brushes.Red, 4, 4);
             }
         }

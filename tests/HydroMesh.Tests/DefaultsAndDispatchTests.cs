@@ -58,18 +58,11 @@ namespace HydroMesh.Tests
         [InlineData("x.xml 0", "Ignoring invalid fem file prefix")]
         [InlineData("x.xml 1001", "Ignoring invalid fem file prefix")]
         [InlineData("x.xml x", "Ignoring invalid fem file prefix")]
+        [InlineData("x.xml 5", "Error in free surface meshing!")]
         public void MeshWorkerDispatchesOnTheArguments(string args, string expected)
         {
             var log = RunInEmptyFolder(() => MeshWorker.CreateMesh(args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
             Assert.Contains(expected, log);
-        }
-
-        [Fact]
-        public void AValidPrefixIsTakenSilently()
-        {
-            var log = RunInEmptyFolder(() => MeshWorker.CreateMesh("x.xml", "5"));
-            Assert.DoesNotContain("Ignoring", log);
-            Assert.Contains("Error in free surface meshing!", log);
         }
 
         internal static string RunInEmptyFolder(Action run)

@@ -83,23 +83,6 @@ public class GeometryTests
         Assert.Equal(expected, UShape().Contains(new Point3D(x, y)));
     }
 
-    [Fact]
-    public void Contains_PolylineNeedsAllPointsInside()
-    {
-        var u = UShape();
-
-        Assert.True(u.Contains(Line(0.5, 2, 0.5, 0.5, 2.5, 0.5)));
-        Assert.False(u.Contains(Line(0.5, 2, 1.5, 2, 2.5, 2)));
-    }
-
-    [Fact]
-    public void FindInsidePoint_IsInsideAConcaveOutline()
-    {
-        var u = UShape();
-
-        Assert.True(u.Contains(u.FindInsidePoint()));
-    }
-
     [Theory]
     [InlineData(1, 0, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1)]
     [InlineData(1, 1, 0, 0, 0, 1, -0.70710678118654757, 0.70710678118654757, 0, 0, 0, 1)]

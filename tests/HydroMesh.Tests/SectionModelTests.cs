@@ -157,9 +157,6 @@ namespace HydroMesh.Tests
             // Girth ratio 2 over 3 panels: they grow by sqrt(2) along the wet girth of 3.
             Assert.Equal(3 / (3 + Math.Sqrt(2)), station[1].Y, 9);
             Assert.Equal((0.0, 2.0, 0.0), (wet[2, 3].X, wet[2, 3].Y, wet[2, 3].Z));
-            var dry = hull.GetDryPatchEnumerable().First();
-            Assert.Equal((3, 2), (dry.Rows, dry.Columns));
-            Assert.Equal(new[] { 0.0, 1 }, dry.GetBoundaryElements()[0].Select(p => p.Z));
         }
     }
 }

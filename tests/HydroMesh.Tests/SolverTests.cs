@@ -92,18 +92,25 @@ namespace HydroMesh.Tests
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.Copy(Path.Combine(examples, "hull.pln"), Path.Combine(dir, "hull.pln"));
             File.WriteAllLines(Path.Combine(dir, "defaults"), File.ReadAllLines(Path.Combine(examples, "defaults"))
-                .Select(l => l.StartsWith("kutta =") ? "kutta = 1" : l.StartsWith("minwk =") ? "minwk = -3" : l));
-            Directory.SetCurrentDirectory(dir);
-
-            ModelMesher.CreateFreeSurfaceMeshFiles(DefaultsReader.ReadDefaultValues("defaults"), 7);
+                .Select(l => l.StartsWith("kutta =") ? "kutta = 1" : l));
+            var cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                ModelMesher.CreateFreeSurfaceMeshFiles(DefaultsReader.ReadDefaultValues("defaults"), 7);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
 
             // The hull lies in x -10..10, y -2..2 (with transom at x = -10); the ring has radius
             // 5 hull lengths.
-            var nodes = File.ReadLines("hullT7.FEM").Where(l => l.StartsWith("GCOORD"))
+            var nodes = File.ReadLines(Path.Combine(dir, "hullT7.FEM")).Where(l => l.StartsWith("GCOORD"))
                 .Select(l => new Point3D(double.Parse(l.Substring(24, 16), CultureInfo.InvariantCulture), double.Parse(l.Substring(40, 16), CultureInfo.InvariantCulture))).ToList();
             Assert.Equal(100, nodes.Max(p => p.DistanceTo(new Point3D(0, 0))), 6);
             Assert.DoesNotContain(nodes, p => p.X > -9.9 && p.X < 1.9 && Math.Abs(p.Y) < 1.9);
-            Assert.Equal(3, File.ReadAllLines("hull_kutta.txt").Length);
+            Assert.Equal(3, File.ReadAllLines(Path.Combine(dir, "hull_kutta.txt")).Length);
         }
 
         [Fact]

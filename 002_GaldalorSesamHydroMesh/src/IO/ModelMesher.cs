@@ -73,7 +73,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
         {
             var models = SurfaceMeshModelSerializer.ReadModel(xmlFile, interActive);
             var directory = Path.GetDirectoryName(xmlFile);
-            var defaults = HandleRead("defaults", () => DefaultsReader.ReadDefaultValues(Path.Combine(directory, "defaults")));
+            var defaults = HandleRead(Constants.DEFAULT_FILE_NAME, () => DefaultsReader.ReadDefaultValues(Path.Combine(directory, Constants.DEFAULT_FILE_NAME)));
             var prefix = string.IsNullOrEmpty(defaults.FilePrefix) ? Regex.Replace(Path.GetFileNameWithoutExtension(xmlFile), "_fs$", "") : defaults.FilePrefix;
             var written = 0;
             for (int k = 0; k < models.Count; k++)

@@ -66,7 +66,6 @@ namespace Galdalor.Sesam.HydroMesh.IO
         public static SurfaceMeshModel ReadModel(string fileName, double zLevel = 0, int index = 1)
         {
             var setting = ReadSetting(fileName, zLevel);
-            setting.Zlevel = zLevel;
             setting.InsideWaterlines = index > 1;
             var model = SurfaceMeshModel.CreateInstanceFrom(setting);
             model.Name = index > 1 ? "Tank " + (index - 1) : "External";

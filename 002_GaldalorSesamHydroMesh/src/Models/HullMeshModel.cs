@@ -12,7 +12,6 @@ namespace Galdalor.Sesam.HydroMesh.Models
     public class HullMeshModel
     {
         private readonly List<MeshPatchBase> wetPatches = new List<MeshPatchBase>();
-        private readonly List<MeshPatchBase> dryPatches = new List<MeshPatchBase>();
 
         public HullMeshModel(ISectionModel model, IDefaultValues defaults)
         {
@@ -23,18 +22,12 @@ namespace Galdalor.Sesam.HydroMesh.Models
                     At(defaults.Nbx, i, patch.LongitudeResolution - 1), At(defaults.Nbz, i, patch.GirthResolution - 1),
                     patch.CreateOrderedPatch().Sections, At(defaults.NbxRatio, i, patch.LongitudeRatio), At(defaults.NbzRatio, i, patch.GirthRatio));
                 Add(ordered, WetCondition.TotallySubmerged, wetPatches);
-                Add(ordered, WetCondition.TotallyDry, dryPatches);
             }
         }
 
         public IEnumerable<MeshPatchBase> GetWetPatchEnumerable()
         {
             return wetPatches;
-        }
-
-        public IEnumerable<MeshPatchBase> GetDryPatchEnumerable()
-        {
-            return dryPatches;
         }
 
         private static T At<T>(List<T> values, int index, T fallback)

@@ -1,4 +1,5 @@
 using Galdalor.Sesam.HydroMesh.Geometries;
+using Galdalor.Sesam.HydroMesh.Solvers;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -136,30 +137,15 @@ namespace Galdalor.Sesam.HydroMesh.Models
         /// </summary>
         internal static List<Point3D> Resample(IList<Point3D> line, int count, double ratio)
         {
-            var result = new List<Point3D> { new Point3D(line[0].AsGeometryPoint3d()) };
             if (line.Count < 2)
                 return Enumerable.Range(0, count).Select(x => new Point3D(line[0].AsGeometryPoint3d())).ToList();
-            if (count < 2) return result;
-            var lengths = new double[line.Count];
-            for (int i = 1; i < line.Count; i++)
-                lengths[i] = lengths[i - 1] + line[i].DistanceTo(line[i - 1]);
+            if (count < 2)
+                return new List<Point3D> { new Point3D(line[0].AsGeometryPoint3d()) };
             var growth = count > 2 && ratio > 0 ? Math.Pow(ratio, 1.0 / (count - 2)) : 1;
-            var weights = Enumerable.Range(0, count - 1).Select(i => Math.Pow(growth, i)).ToList();
-            var total = weights.Sum();
-            double sum = 0;
-            int segment = 1;
-            for (int i = 1; i < count - 1; i++)
-            {
-                sum += weights[i - 1];
-                var target = lengths[line.Count - 1] * sum / total;
-                while (segment < line.Count - 1 && lengths[segment] < target) segment++;
-                var span = lengths[segment] - lengths[segment - 1];
-                var t = span > 0 ? (target - lengths[segment - 1]) / span : 0;
-                var start = line[segment - 1];
-                result.Add(start + t * (line[segment] - start));
-            }
-            result.Add(new Point3D(line[line.Count - 1].AsGeometryPoint3d()));
-            return result;
+            var sums = new List<double> { 0 };
+            for (int i = 0; i < count - 1; i++)
+                sums.Add(sums[i] + Math.Pow(growth, i));
+            return LinearSplineInterpolator.PointsAt(line.ToList(), sums.Select(x => x / sums[count - 1]).ToList());
         }
     }
 }

@@ -276,7 +276,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 		/// The outlines of the regions the waterlines, splitting curves and boundary divide the
 		/// meshed water into.
 		/// </summary>
-		public IList<Polyline> FindRegions()
+		internal IList<Polyline> FindRegions()
 		{
 			return Regions().Select(r => r.Outline).ToList();
 		}

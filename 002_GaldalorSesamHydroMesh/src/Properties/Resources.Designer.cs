@@ -8,7 +8,7 @@ namespace Galdalor.Sesam.HydroMesh.Properties
         private static System.Resources.ResourceManager resourceManager;
 
         internal static System.Resources.ResourceManager ResourceManager =>
-            resourceManager ??= new System.Resources.ResourceManager("Galdalor.Sesam.HydroMesh.src.Properties.Resources", typeof(Resources).Assembly);
+            resourceManager ??= new System.Resources.ResourceManager("Galdalor.Sesam.HydroMesh.Properties.Resources", typeof(Resources).Assembly);
 
         internal static string MeshingParametersChangedMessage => ResourceManager.GetString("MeshingParametersChangedMessage");
     }

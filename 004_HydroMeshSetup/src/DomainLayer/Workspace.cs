@@ -113,7 +113,7 @@ namespace HydroMeshSetup.DomainLayer
             // Must follow the symmetry choice because the centre depends on XZ symmetry.
             settings.StructureCenter = globalData.GetFreeSurfaceCenter(settings.SymmetrySetting.IsXZsymmetric(), null);
             // Needs StructureLength, so it runs after that value is set. Only pure XZ passes true;
-            // XandYSymmetric passes false.
+            // DoubleSymmetric passes false.
             WaterlineAdjuster.Adjust(settings.Waterlines, settings.StructureLength, settings.SymmetrySetting == Symmetry.XZSymmetricOnly);
             foreach (var waterline in settings.Waterlines)
             {

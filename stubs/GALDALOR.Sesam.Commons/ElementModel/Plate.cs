@@ -14,9 +14,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     public class Plate
     {
         /// <summary>
-        /// The FEM element type numbers (GELMNT1 ELTYP) read as shells: 3 CSTA, 5 ILST, 7 IQQE, 9 LQUA
-        /// (membranes), 24 FQUS, 25 FTRS, 26 SCTS, 27 MCTS, 28 SCQS, 29 MCQS, 34 LCTS, 35 LCQS (shells),
-        /// 43 AXLS, 44 AXQQ (axisymmetric, corner and midside nodes alternate).
+        /// The FEM element type numbers (GELMNT1 ELTYP) read as shells: 3, 5, 7, 9 (membranes),
+        /// 24 to 29, 34, 35 (shells), 43, 44 (axisymmetric, corner and midside nodes alternate).
         /// </summary>
         internal static readonly Dictionary<int, ElementType> FemElementTypes = new Dictionary<int, ElementType>
         {
