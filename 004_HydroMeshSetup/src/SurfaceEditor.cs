@@ -424,15 +424,8 @@ namespace HydroMeshSetup
         private static List<Point3D> PatchEdge(MeshPatchBase patch, int edge)
         {
             var corners = patch.CornerPoints;
-            var sides = new List<List<Point3D>>
-            {
-                Enumerable.Range(0, patch.Columns).Select(c => patch[0, c]).ToList(),
-                Enumerable.Range(0, patch.Rows).Select(r => patch[r, patch.Columns - 1]).ToList(),
-                Enumerable.Range(0, patch.Columns).Select(c => patch[patch.Rows - 1, c]).ToList(),
-                Enumerable.Range(0, patch.Rows).Select(r => patch[r, 0]).ToList(),
-            };
             Point3D from = corners[edge], to = corners[(edge + 1) % corners.Length];
-            return sides.OrderBy(s => Math.Min(s[0].DistanceTo(from) + s[s.Count - 1].DistanceTo(to), s[0].DistanceTo(to) + s[s.Count - 1].DistanceTo(from))).First();
+            return patch.GetBoundaryElements().OrderBy(s => Math.Min(s[0].DistanceTo(from) + s[s.Count - 1].DistanceTo(to), s[0].DistanceTo(to) + s[s.Count - 1].DistanceTo(from))).First();
         }
 
         #endregion
@@ -794,13 +787,7 @@ namespace HydroMeshSetup
         {
             if (patch.Rows < 2 || patch.Columns < 2)
                 return;
-            var rows = patch.Rows;
-            var columns = patch.Columns;
-            var ring = Enumerable.Range(0, columns).Select(c => patch[0, c])
-                .Concat(Enumerable.Range(1, rows - 1).Select(r => patch[r, columns - 1]))
-                .Concat(Enumerable.Range(0, columns - 1).Reverse().Select(c => patch[rows - 1, c]))
-                .Concat(Enumerable.Range(1, rows - 2).Reverse().Select(r => patch[r, 0]));
-            g.FillPolygon(brush, ring.Select(ToScreen).ToArray());
+            g.FillPolygon(brush, patch.BoundaryRing().Select(ToScreen).ToArray());
         }
 
         #endregion

@@ -13,9 +13,9 @@ namespace HydroMesh.Tests
     {
         // A half hull on y >= 0 from x = -50 to 50 in a half circle of radius 200; the first line
         // parts the water at x = 0, the second aft of the hull.
-        static SurfaceMeshModel Model(int curves, SurfaceBoundaryType boundary = SurfaceBoundaryType.Circular)
+        static SurfaceMeshModel Model(int curves, SurfaceBoundaryType boundary = SurfaceBoundaryType.Circular, Symmetry symmetry = Symmetry.XZSymmetricOnly)
         {
-            var setting = new SurfaceMeshModelSetting { SymmetrySetting = Symmetry.XZSymmetricOnly, StructureLength = 100, SurfaceRadius = 2, SurfaceBoundaryType = boundary, ChannelLength = 4, ChannelWidth = 2.5 };
+            var setting = new SurfaceMeshModelSetting { SymmetrySetting = symmetry, StructureLength = 100, SurfaceRadius = 2, SurfaceBoundaryType = boundary, ChannelLength = 4, ChannelWidth = 2.5 };
             setting.Waterlines.Add(Line(PolylineType.Waterline, -50, 0, -50, 10, 40, 10, 50, 0));
             var model = SurfaceMeshModel.CreateInstanceFrom(setting);
             if (curves > 0)
@@ -40,6 +40,7 @@ namespace HydroMesh.Tests
             return patch.GetBoundaryElements().SelectMany(e => e).ToList();
         }
 
+        // Clicks right of the first line, between the lines, aft of the second and in the hull.
         [Theory]
         [InlineData(0, 1, SurfaceBoundaryType.Circular, false)]
         [InlineData(1, 2, SurfaceBoundaryType.Circular, false)]
@@ -51,25 +52,32 @@ namespace HydroMesh.Tests
             var model = Model(curves, boundary);
             if (inside)
                 model.SwitchActiveArea();
-            var found = model.FindRegions();
 
-            Assert.Equal(regions, found.Count);
-            Assert.All(found, r => Assert.Equal(inside, r.Contains(new Point3D(0, 5))));
-            Assert.All(found, r => Assert.NotNull(Create(model, r.FindInsidePoint().X, r.FindInsidePoint().Y)));
+            foreach (var (x, y) in new[] { (100, 50), (-100, 50), (-150, 20), (0, 5) })
+                Create(model, x, y);
+
             Assert.Equal(regions, model.RealizedPatches.Count);
+            Assert.Equal(inside, model.SelectPatch(new Point3D(0, 5), 0, out _) != null);
         }
 
-        [Fact]
-        public void PatchIsMadeInTheRegionClicked()
+        // Right of the line on a half circle, or the quarter circle of a double-symmetric model:
+        // the quarter less the hull's 450 m2.
+        [Theory]
+        [InlineData(1, Symmetry.XZSymmetricOnly)]
+        [InlineData(0, Symmetry.DoubleSymmetric)]
+        public void PatchIsMadeInTheRegionClicked(int curves, Symmetry symmetry)
         {
-            var model = Model(1);
+            var model = Model(curves, SurfaceBoundaryType.Circular, symmetry);
 
             var patch = Create(model, 100, 50);
 
             Assert.Same(patch, model.RealizedPatches.Single());
-            var region = model.FindRegions().Single(r => r.Contains(new Point3D(100, 50)));
-            Assert.All(Boundary(patch), p => Assert.True(Distance(region.Points, p) < 0.5));
-            Assert.All(Enumerable.Range(1, patch.Rows - 2), r => Assert.True(region.Contains(patch[r, patch.Columns / 2])));
+            for (int r = 0; r < patch.Rows; r++)
+                for (int c = 0; c < patch.Columns; c++)
+                    Assert.True(patch[r, c].X > -1e-6 && patch[r, c].Y > -1e-6 && patch[r, c].DistanceTo(new Point3D(0, 0)) < 200 + 1e-6);
+            var ring = patch.BoundaryRing();
+            var area = ring.Select((p, i) => p.X * ring[(i + 1) % ring.Count].Y - ring[(i + 1) % ring.Count].X * p.Y).Sum() / 2;
+            Assert.InRange(area, 0.97 * (System.Math.PI * 200 * 200 / 4 - 450), System.Math.PI * 200 * 200 / 4 - 450);
             Assert.Same(patch, Create(model, 100, 50));
             Assert.Null(Create(model, 0, 5));
             Assert.Null(Create(model, 0, -50));
@@ -95,11 +103,12 @@ namespace HydroMesh.Tests
             var corner = System.Array.FindIndex(patch.CornerPoints, p => p.DistanceTo(new Point3D(50, 0)) < 1e-6);
 
             model.UpdatePatchCornerPoint(patch, corner, patch.CornerPoints[corner], new Point3D(120, 0));
+            var second = patch.CornerPoints[1];
             model.RotatePatch(patch, 1);
 
             Assert.Contains(patch.CornerPoints, p => p.DistanceTo(new Point3D(120, 0)) < 1e-9);
             Assert.Equal(9, patch.Rows);
-            Assert.True(Distance(model.FindRegions().Single(r => r.Contains(new Point3D(100, 50))).Points, patch.CornerPoints[3]) < 1e-6);
+            Assert.True(patch.CornerPoints[0].DistanceTo(second) < 1e-9);
         }
 
         [Fact]

@@ -84,7 +84,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
         {
             var extent = CalculateExtent();
             var y = (extent.MinY + extent.MaxY) / 2;
-            var crossings = Enumerable.Range(0, Count).Where(i => Crosses(i, y)).Select(i => CrossingX(i, y)).OrderBy(x => x).ToList();
+            var crossings = CrossingsAt(y).OrderBy(x => x).ToList();
             return new Point3D((crossings[0] + crossings[1]) / 2, y);
         }
 
@@ -93,7 +93,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
         /// </summary>
         public bool Contains(Point3D insidePoint)
         {
-            return Enumerable.Range(0, Count).Count(i => Crosses(i, insidePoint.Y) && CrossingX(i, insidePoint.Y) > insidePoint.X) % 2 == 1;
+            return CrossingsAt(insidePoint.Y).Count(x => x > insidePoint.X) % 2 == 1;
         }
 
         public bool Contains(Polyline other)
@@ -173,18 +173,20 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
             return false;
         }
 
-        // Segment i runs from point i to the next, the last one back to the first. Its lower end
-        // counts as above y and its upper end not, so a vertex is crossed once.
-        private bool Crosses(int i, double y)
+        /// <summary>
+        /// The X where the closed outline crosses the horizontal line at y. Segment i runs from
+        /// point i to the next, the last one back to the first; its lower end counts as above y
+        /// and its upper end not, so a vertex is crossed once.
+        /// </summary>
+        internal IEnumerable<double> CrossingsAt(double y)
         {
-            return (this[i].Y > y) != (this[(i + 1) % Count].Y > y);
-        }
-
-        private double CrossingX(int i, double y)
-        {
-            var p = this[i];
-            var q = this[(i + 1) % Count];
-            return p.X + (y - p.Y) / (q.Y - p.Y) * (q.X - p.X);
+            for (int i = 0; i < Count; i++)
+            {
+                var p = this[i];
+                var q = this[(i + 1) % Count];
+                if ((p.Y > y) != (q.Y > y))
+                    yield return p.X + (y - p.Y) / (q.Y - p.Y) * (q.X - p.X);
+            }
         }
     }
 

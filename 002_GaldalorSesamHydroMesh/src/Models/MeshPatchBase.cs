@@ -1,5 +1,6 @@
 using Galdalor.Sesam.HydroMesh.Geometries;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Galdalor.Sesam.HydroMesh.Models
 {
@@ -35,6 +36,15 @@ namespace Galdalor.Sesam.HydroMesh.Models
                 edges[3].Add(this[r, Columns - 1]);
             }
             return edges;
+        }
+
+        /// <summary>
+        /// The boundary nodes once round: row 0, the last column, the last row back, column 0 back.
+        /// </summary>
+        public List<Point3D> BoundaryRing()
+        {
+            var edges = GetBoundaryElements();
+            return edges[0].Concat(edges[3].Skip(1)).Concat(Enumerable.Reverse(edges[2]).Skip(1)).Concat(Enumerable.Reverse(edges[1]).Skip(1).Take(Rows - 2)).ToList();
         }
     }
 }

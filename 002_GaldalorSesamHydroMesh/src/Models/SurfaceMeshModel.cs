@@ -203,8 +203,8 @@ namespace Galdalor.Sesam.HydroMesh.Models
 			else if (SurfaceBoundaryType == SurfaceBoundaryType.Circular)
 			{
 				var radius = SurfaceRadius * StructureLength;
-				var from = yz ? -Math.PI / 2 : 0;
-				var to = xz ? Math.PI : yz ? Math.PI / 2 : 2 * Math.PI;
+				var from = yz && !xz ? -Math.PI / 2 : 0;
+				var to = xz && !yz ? Math.PI : yz ? Math.PI / 2 : 2 * Math.PI;
 				var count = Constants.NUMBER_OF_POINTS_ON_BOUNDARY;
 				for (int i = 0; i < count; i++)
 				{
@@ -272,15 +272,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 
 		#region Regions
 
-		/// <summary>
-		/// The outlines of the regions the waterlines, splitting curves and boundary divide the
-		/// meshed water into.
-		/// </summary>
-		internal IList<Polyline> FindRegions()
-		{
-			return Regions().Select(r => r.Outline).ToList();
-		}
-
+		// The regions the waterlines, splitting curves and boundary divide the meshed water into.
 		private List<SurfaceRegion> Regions()
 		{
 			var boundary = BoundaryOutline();
@@ -826,11 +818,9 @@ namespace Galdalor.Sesam.HydroMesh.Models
 		{
 			if (!shapes.TryGetValue(patch, out var shape))
 			{
-				var edges = patch.GetBoundaryElements();
-				var outline = edges[0].Concat(edges[3].Skip(1)).Concat(Enumerable.Reverse(edges[2]).Skip(1)).Concat(Enumerable.Reverse(edges[1]).Skip(1).Take(patch.Rows - 2)).ToList();
 				shape = shapes[patch] = new PatchShape
 				{
-					Outline = outline.Select(p => new Point3D(p.X, p.Y, p.Z)).ToList(),
+					Outline = patch.BoundaryRing().Select(p => new Point3D(p.X, p.Y, p.Z)).ToList(),
 					Corners = new[] { 0, patch.Columns - 1, patch.Columns + patch.Rows - 2, 2 * patch.Columns + patch.Rows - 3 }
 				};
 			}
@@ -885,8 +875,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 
 		private static Polyline Outline(MeshPatchBase patch)
 		{
-			var edges = patch.GetBoundaryElements();
-			return new Polyline(edges[0].Concat(edges[3].Skip(1)).Concat(Enumerable.Reverse(edges[2]).Skip(1)).Concat(Enumerable.Reverse(edges[1]).Skip(1)).ToList());
+			return new Polyline(patch.BoundaryRing());
 		}
 
 		private static Point3D CellMiddle(MeshPatchBase patch, int r, int c)

@@ -36,16 +36,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
             foreach (var fraction in new[] { 0.5, 0.3, 0.7, 0.1, 0.9 })
             {
                 var y = extent.MinY + fraction * (extent.MaxY - extent.MinY);
-                var xs = new List<double>();
-                foreach (var ring in rings)
-                    for (int i = 0; i < ring.Count; i++)
-                    {
-                        var p = ring[i];
-                        var q = ring[(i + 1) % ring.Count];
-                        if ((p.Y > y) != (q.Y > y))
-                            xs.Add(p.X + (y - p.Y) / (q.Y - p.Y) * (q.X - p.X));
-                    }
-                xs.Sort();
+                var xs = rings.SelectMany(ring => ring.CrossingsAt(y)).OrderBy(x => x).ToList();
                 var best = -1;
                 for (int i = 0; i + 1 < xs.Count; i += 2)
                     if (best < 0 || xs[i + 1] - xs[i] > xs[best + 1] - xs[best])
