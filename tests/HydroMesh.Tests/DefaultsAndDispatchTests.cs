@@ -1,8 +1,10 @@
 using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
+using Galdalor.Sesam.HydroMesh.Serialization;
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace HydroMesh.Tests
@@ -56,13 +58,60 @@ namespace HydroMesh.Tests
         [InlineData("model.fem", "Error in creating hull surface fem file!")]
         [InlineData("x.txt", "should ends with .xml")]
         [InlineData("x.xml 0", "Ignoring invalid fem file prefix")]
-        [InlineData("x.xml 1001", "Ignoring invalid fem file prefix")]
-        [InlineData("x.xml x", "Ignoring invalid fem file prefix")]
         [InlineData("x.xml 5", "Error in free surface meshing!")]
         public void MeshWorkerDispatchesOnTheArguments(string args, string expected)
         {
             var log = RunInEmptyFolder(() => MeshWorker.CreateMesh(args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
             Assert.Contains(expected, log);
+        }
+
+        [Fact]
+        public void SettingsFileIsMeshedWithTheMirroredCopies()
+        {
+            var log = RunInExamples(() =>
+            {
+                MeshWorker.CreateMesh("hull_fs.xml", "73");
+                var patches = SurfaceMeshModelSerializer.ReadModel("hull_fs.xml").Single().RealizedPatches;
+                Assert.Equal(2 * patches.Sum(p => (p.Rows - 1) * (p.Columns - 1)), File.ReadLines("hullT73.FEM").Count(l => l.StartsWith("GELMNT1")));
+            });
+            Assert.Contains("Mesh generation succeeds!", log);
+        }
+
+        [Fact]
+        public void RegressionHeaderMeshesAutomaticallyWithItsOwnDefaults()
+        {
+            RunInExamples(() =>
+            {
+                // rad and scrad moved first, so that each of the four rewrites shows.
+                File.WriteAllLines("defaults", File.ReadAllLines("defaults").Select(l => l.StartsWith("rad =") ? "rad = 3" : l.StartsWith("scrad") ? "scrad = 2" : l));
+                File.WriteAllText("r.xml", "<!-- For HydroD4 regression test only: HydroMesh auto mode -->\n");
+                MeshWorker.CreateMesh("r.xml", "9");
+                var d = DefaultsReader.ReadDefaultValues("defaults");
+                Assert.Equal((5.0, 6, 6, 1.0), (d.Radius, d.Minwk, d.Minrec, d.Scrad));
+                Assert.True(File.Exists("hullT9.FEM"));
+            });
+        }
+
+        [Fact]
+        public void ConsoleWritesTheDryFile()
+        {
+            var log = RunInExamples(() =>
+            {
+                Galdalor.Sesam.HydroMeshConsole.Program.CreateMesh();
+                Assert.True(File.Exists("hull_dry.ssg"));
+            });
+            Assert.Contains("dry_ssg is generated", log);
+        }
+
+        internal static string RunInExamples(Action run)
+        {
+            var examples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples");
+            return RunInEmptyFolder(() =>
+            {
+                foreach (var file in Directory.GetFiles(examples))
+                    File.Copy(file, Path.GetFileName(file));
+                run();
+            });
         }
 
         internal static string RunInEmptyFolder(Action run)

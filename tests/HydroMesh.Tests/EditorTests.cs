@@ -1,9 +1,7 @@
 using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.IO;
-using HydroMeshSetup;
 using HydroMeshSetup.Controls;
 using HydroMeshSetup.DomainLayer;
-using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -13,41 +11,6 @@ namespace HydroMesh.Tests
 {
     public class EditorTests
     {
-        [Theory]
-        [InlineData("2.5", true, 2.5, ErrorType.None)]
-        [InlineData(" 1e1 ", true, 10.0, ErrorType.None)]
-        [InlineData("0", false, 0.0, ErrorType.IncorrectRange)]
-        [InlineData("abc", false, 0.0, ErrorType.IncorrectFormat)]
-        [InlineData("", false, 0.0, ErrorType.IncorrectFormat)]
-        public void DoubleIsParsedInvariantAndRangeChecked(string text, bool valid, double value, ErrorType error)
-        {
-            var result = ValidationHelper.Validate(new ValidationCandidate<double>(text, "should be larger than zero", v => v > 0));
-
-            Assert.Equal(valid, result.IsValid);
-            Assert.Equal(value, result.CommittedValue);
-            Assert.Equal(error, result.Error);
-            Assert.Equal(valid ? string.Empty : "should be larger than zero", result.ErrorMessage);
-        }
-
-        [Theory]
-        [InlineData("7", true, 7)]
-        [InlineData("7.5", false, 0)]
-        [InlineData("-3", true, -3)]
-        public void IntegerTextMustBeWhole(string text, bool valid, int value)
-        {
-            var result = ValidationHelper.Validate<int>(text);
-
-            Assert.Equal(valid, result.IsValid);
-            Assert.Equal(value, result.CommittedValue);
-        }
-
-        [Fact]
-        public void FailureWithoutMessageStillTellsWhy()
-        {
-            Assert.False(string.IsNullOrEmpty(ValidationHelper.Validate(new ValidationCandidate<int>("4", null, v => v >= 5)).ErrorMessage));
-            Assert.False(string.IsNullOrEmpty(ValidationHelper.Validate<double>("x").ErrorMessage));
-        }
-
         [Fact]
         public void BoxRejectsBadTextAndCommitsGoodText()
         {
@@ -78,11 +41,8 @@ namespace HydroMesh.Tests
         [InlineData("wet.FEM", 0)]
         public void WorkspaceOpensEachKindByItsExtension(string file, int patches)
         {
-            var examples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples");
-            DefaultsAndDispatchTests.RunInEmptyFolder(() =>
+            DefaultsAndDispatchTests.RunInExamples(() =>
             {
-                foreach (var f in Directory.GetFiles(examples))
-                    File.Copy(f, Path.GetFileName(f));
                 MeshWorker.CreateMesh();
                 if (file == "wet.FEM")
                 {

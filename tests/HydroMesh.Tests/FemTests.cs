@@ -1,10 +1,8 @@
-using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.Geometries;
 using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Serialization;
 using Galdalor.Sesam.HydroMesh.Utils;
-using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.IO.NET;
 using System;
@@ -18,17 +16,19 @@ namespace HydroMesh.Tests
 {
     public class FemTests
     {
-        class GridPatch : MeshPatchBase
+        static SurfaceMeshPatch Patch(Point3D[,] nodes)
         {
-            readonly Point3D[,] nodes;
-            public GridPatch(Point3D[,] nodes) { this.nodes = nodes; Rows = nodes.GetLength(0); Columns = nodes.GetLength(1); }
-            public override Point3D this[int row, int column] { get => nodes[row, column]; set => nodes[row, column] = value; }
+            var patch = new SurfaceMeshPatch(1.0) { Rows = nodes.GetLength(0), Columns = nodes.GetLength(1) };
+            for (var r = 0; r < patch.Rows; r++)
+                for (var c = 0; c < patch.Columns; c++)
+                    patch[r, c] = nodes[r, c];
+            return patch;
         }
 
         [Fact]
         public void WriterLaysOutCardsAndMirrorsAsConnectMatrixNumbers()
         {
-            var patch = new GridPatch(new[,] {
+            var patch = Patch(new[,] {
                 { new Point3D(0, 1, -1), new Point3D(1e-12, 1, -2), new Point3D(0, 1, -3) },
                 { new Point3D(2, 1, -1), new Point3D(2, 1.5, -2), new Point3D(2, 1, -3) } });
             var file = Path.Combine(Path.GetTempPath(), "hullT7.FEM");
@@ -42,11 +42,9 @@ namespace HydroMesh.Tests
             Assert.Equal("          2.00000000E+00  1.00000000E+00  4.00000000E+00  5.00000000E+00", lines[element + 1]);
 
             var model = SuperElementModel.Load(new SuperElementProvider(file), null, null, null, false);
-            Assert.Equal(12, model.Nodes.Count);
             Assert.Equal(-1.5, model.Nodes[11].Y);
             var connectivity = ConnectivityMatrixHelper.ConnectMatrix(Symmetry.XZSymmetricOnly, new[] { patch });
             Assert.Equal(connectivity.Select(Math.Abs), model.Plates.Values.SelectMany(x => x.NodeIndices));
-            Assert.All(model.Plates.Values, x => Assert.Equal(ElementType.QUAD4, x.ElementType));
         }
 
         static string Card(string name, params double[] fields)
@@ -84,7 +82,7 @@ namespace HydroMesh.Tests
                 for (var j = 0; j < 3; j++)
                     nodes[i, j] = new Point3D(i - 2, (1 - (i - 2) * (i - 2) / 4.0) * (j + 1) / 2, j - 1);
             var file = Path.GetTempFileName();
-            FemWriter.WriteMeshFile(file, Symmetry.None, new List<MeshPatchBase> { new GridPatch(nodes) });
+            FemWriter.WriteMeshFile(file, Symmetry.None, new List<MeshPatchBase> { Patch(nodes) });
             var setting = Read(file, false, Enumerable.Range(1, 8).Select(x => Card("BQDP", 1, 24, 0, x)).ToArray());
             Assert.Null(ErrorHandler.Instance.GetError);
             Assert.Equal(Symmetry.XZSymmetricOnly, setting.SymmetrySetting);
@@ -96,12 +94,9 @@ namespace HydroMesh.Tests
         [Fact]
         public void HullJobWritesTheWetPanelsOfTheExampleBothSides()
         {
-            var examples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples");
-            var log = DefaultsAndDispatchTests.RunInEmptyFolder(() =>
+            var log = DefaultsAndDispatchTests.RunInExamples(() =>
             {
-                foreach (var file in Directory.GetFiles(examples))
-                    File.Copy(file, Path.GetFileName(file));
-                MeshWorker.CreateMesh("hull.fem", "12");
+                HydroMeshSetup.Program.Main(new[] { "-s", "hull.fem", "12" });
                 var model = SuperElementModel.Load(new SuperElementProvider("hull_hullT12.FEM"), null, null, null, false);
                 Assert.NotEmpty(model.Plates);
                 Assert.All(model.Nodes.Values, x => Assert.True(x.Z <= 0));

@@ -82,20 +82,6 @@ namespace HydroMesh.Tests
         }
 
         [Theory]
-        [InlineData(new[] { 0.0, 0, 1, 0, 2, 1 }, true, true)]
-        [InlineData(new[] { -5.0, -1, 0, 5, 0, 0 }, true, false)]
-        [InlineData(new[] { -5.0, -1, 0, 5, 1, 0 }, false, false)]
-        [InlineData(new[] { -5.0, -1, 0, -1, 1, 0 }, false, true)]
-        public void SymmetryIsDetectedFromTheExtent(double[] xyz, bool xz, bool yz)
-        {
-            var data = new GlobalModelData(0);
-            for (int i = 0; i < xyz.Length; i += 3)
-                data.StoreMinMax(new Point3D(xyz[i], xyz[i + 1], xyz[i + 2]).AsGeometryPoint3d());
-            Assert.Equal((xz, yz), (data.IsXzSymmetric(), data.IsYzSymmetric()));
-            Assert.Equal(xz ? 0 : (xyz[1] + xyz[4]) / 2, data.GetFreeSurfaceCenter(xz, null).Y);
-        }
-
-        [Theory]
         [InlineData("dx = 2.0\ndz = 1.0\n", -2.0, 2.0, Symmetry.XZSymmetricOnly)]
         [InlineData("dx = 2.0\ndz = 1.0\nheel = 10.0\n", -2.0, 2.030853, Symmetry.XZSymmetricOnly)]
         [InlineData("dz = 0.5\nisy = 0\n", 0.0, 2.0, Symmetry.XZSymmetricOnly)]

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.Geometries;
-using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Solvers;
 using Galdalor.Sesam.HydroMesh.Utils;
@@ -88,29 +88,19 @@ namespace HydroMesh.Tests
         [Fact]
         public void AutoMeshesTheWaterAroundTheHull()
         {
-            var examples = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples"));
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-            File.Copy(Path.Combine(examples, "hull.pln"), Path.Combine(dir, "hull.pln"));
-            File.WriteAllLines(Path.Combine(dir, "defaults"), File.ReadAllLines(Path.Combine(examples, "defaults"))
-                .Select(l => l.StartsWith("kutta =") ? "kutta = 1" : l));
-            var cwd = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = dir;
-            try
+            DefaultsAndDispatchTests.RunInExamples(() =>
             {
-                ModelMesher.CreateFreeSurfaceMeshFiles(DefaultsReader.ReadDefaultValues("defaults"), 7);
-            }
-            finally
-            {
-                Environment.CurrentDirectory = cwd;
-            }
+                File.WriteAllLines("defaults", File.ReadAllLines("defaults").Select(l => l.StartsWith("kutta =") ? "kutta = 1" : l));
+                MeshWorker.CreateMesh("auto", "7");
 
-            // The hull lies in x -10..10, y -2..2 (with transom at x = -10); the ring has radius
-            // 5 hull lengths.
-            var nodes = File.ReadLines(Path.Combine(dir, "hullT7.FEM")).Where(l => l.StartsWith("GCOORD"))
-                .Select(l => new Point3D(double.Parse(l.Substring(24, 16), CultureInfo.InvariantCulture), double.Parse(l.Substring(40, 16), CultureInfo.InvariantCulture))).ToList();
-            Assert.Equal(100, nodes.Max(p => p.DistanceTo(new Point3D(0, 0))), 6);
-            Assert.DoesNotContain(nodes, p => p.X > -9.9 && p.X < 1.9 && Math.Abs(p.Y) < 1.9);
-            Assert.Equal(3, File.ReadAllLines(Path.Combine(dir, "hull_kutta.txt")).Length);
+                // The hull lies in x -10..10, y -2..2 (with transom at x = -10); the ring has radius
+                // 5 hull lengths.
+                var nodes = File.ReadLines("hullT7.FEM").Where(l => l.StartsWith("GCOORD"))
+                    .Select(l => new Point3D(double.Parse(l.Substring(24, 16), CultureInfo.InvariantCulture), double.Parse(l.Substring(40, 16), CultureInfo.InvariantCulture))).ToList();
+                Assert.Equal(100, nodes.Max(p => p.DistanceTo(new Point3D(0, 0))), 6);
+                Assert.DoesNotContain(nodes, p => p.X > -9.9 && p.X < 1.9 && Math.Abs(p.Y) < 1.9);
+                Assert.Equal(3, File.ReadAllLines("hull_kutta.txt").Length);
+            });
         }
 
         [Fact]
