@@ -223,11 +223,8 @@ namespace HydroMesh.Tests
         [InlineData("heel = 2.0", true, 0)]
         public void ExampleIsRecreatedOnlyWhenTheDefaultsMoveTheHull(string heel, bool recreated, int patches)
         {
-            var examples = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../examples");
-            DefaultsAndDispatchTests.RunInEmptyFolder(() =>
+            DefaultsAndDispatchTests.RunInExamples(() =>
             {
-                foreach (var f in Directory.GetFiles(examples))
-                    File.Copy(f, Path.GetFileName(f));
                 File.WriteAllLines("defaults", File.ReadAllLines("defaults").Select(l => l.StartsWith("heel") ? heel : l));
 
                 var model = SurfaceMeshModelSerializer.ReadModel("hull_fs.xml").Single();
