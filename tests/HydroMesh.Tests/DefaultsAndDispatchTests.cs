@@ -3,6 +3,7 @@ using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
 using Galdalor.Sesam.HydroMesh.Serialization;
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -99,6 +100,12 @@ namespace HydroMesh.Tests
             {
                 Galdalor.Sesam.HydroMeshConsole.Program.CreateMesh();
                 Assert.True(File.Exists("hull_dry.ssg"));
+                // A settings file without the .xml ending ends the program with a failing exit code.
+                using (var console = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HydroMeshConsole.exe"), "hull_fs.txt") { UseShellExecute = false, WorkingDirectory = Directory.CreateDirectory("bad").FullName }))
+                {
+                    console.WaitForExit();
+                    Assert.Equal(1, console.ExitCode);
+                }
             });
             Assert.Contains("dry_ssg is generated", log);
         }

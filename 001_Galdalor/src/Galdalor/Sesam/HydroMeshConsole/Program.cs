@@ -21,10 +21,13 @@ namespace Galdalor.Sesam.HydroMeshConsole
             if (args.Length == 0)
             {
                 var modelMesherPath = ModelMesher.HandleRead<DefaultValues>("defaults", () => DefaultsReader.ReadDefaultValues("defaults"));
-                // An empty FileName means the defaults could not be read; the method returns
-                // without writing any file and without closing the log.
+                // An empty FileName means the defaults could not be read; the method closes the
+                // log and returns without writing any file.
                 if (string.IsNullOrEmpty(modelMesherPath.FileName))
+                {
+                    SesamLog.Current.CloseLog();
                     return;
+                }
                 else
                 {
                     ModelMesher.CreateDryMeshFile(modelMesherPath, "");
@@ -46,10 +49,9 @@ namespace Galdalor.Sesam.HydroMeshConsole
                     {
                         SesamLog.Current.WriteLine("Free surface configuration file is not in correct format, file name should ends with .xml.");
                         SesamLog.Current.CloseLog();
-                        // Exits with code 0 even on a bad file name, so callers can't tell this
-                        // failure from success by the exit code; the log is closed first because
-                        // Exit skips the final CloseLog.
-                        Environment.Exit(0);
+                        // Exits with code 1 on a bad file name, so callers can tell this failure
+                        // from success; the log is closed first because Exit skips the final CloseLog.
+                        Environment.Exit(1);
                     }
                     ModelMesher.CreateMeshFiles(args[0], GetFemfilePrefix(args));
                     SesamLog.Current.WriteLine("Mesh generation succeeds!");
