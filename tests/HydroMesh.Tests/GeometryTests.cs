@@ -108,4 +108,16 @@ public class GeometryTests
         AssertNear(System.Math.Sqrt(2), 0, 2, local.X, local.Y, local.Z);
         AssertNear(1, 1, 2, global.X, global.Y, global.Z);
     }
+
+    [Fact]
+    public void OrientedRect3D_GrowsAlongItsSystemFromAnEmptyUnion()
+    {
+        var system = new G.CoordinateSystem(new G.Vector3D(1, 1, 0), new G.Vector3D(0, 0, 1));
+        var box = G.OrientedRect3D.Union(system, new G.Point3D[0]);
+        foreach (var point in new[] { new G.Point3D(0, 0, 0), new G.Point3D(2, 2, 0), new G.Point3D(1, 2, 1) })
+            G.OrientedRect3D.Union(ref box, point);
+
+        Assert.True(box.Contains(new G.Point3D(1.5, 2, 0.5)));
+        Assert.False(box.Contains(new G.Point3D(2, 0, 0.5)));
+    }
 }

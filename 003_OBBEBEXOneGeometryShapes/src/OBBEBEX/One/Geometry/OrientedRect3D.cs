@@ -181,11 +181,11 @@ namespace OBBEBEX.One.Geometry
                 }
             }
 
-            // With no points the result is Empty in the global system, whatever system was passed
-            // in.
+            // With no points the result is empty in the system passed in, so that later unions
+            // grow along its axes.
             if (first)
             {
-                return OrientedRect3D.Empty;
+                return new OrientedRect3D(system);
             }
 
             // The local extremes are turned back to global coordinates only because the public
