@@ -72,7 +72,7 @@ namespace Galdalor.Sesam.HydroMesh
             }
 
             //override defaults with auto values if input configuration parameters have this comment..
-            if (File.Exists(args[0]) && File.ReadAllLines(args[0]).First() == "<!-- For HydroD4 regression test only: HydroMesh auto mode -->")
+            if (File.Exists(args[0]) && File.ReadAllLines(args[0]).FirstOrDefault() == "<!-- For HydroD4 regression test only: HydroMesh auto mode -->")
             {
                 // Rewrites the defaults file on disk before automatic meshing reads it, so the
                 // change persists for later runs.

@@ -23,7 +23,7 @@ namespace HydroMesh.Tests
         public void ReaderMapsEveryKindOfKey()
         {
             var d = Read("&nemhyd", "filename = 'ship.pln'", "rad = 3", "minwk = 6", "scrad = 1.5", "heel = -2",
-                "nbx = 20", "nbz = 4 6", "zlevel = -1.5", "nbxratio = 1 2", "rotatefirst = T", "usetranslation = F", "isx = 0", "/");
+                "nbx = 20", "nbz = 4 6", "zlevel = -1.5", "nbxratio = 1 2", "nbzratio = 1 2.5", "rotatefirst = T", "usetranslation = F", "isx = 0", "/");
             Assert.Equal("ship.pln", d.FileName);
             Assert.Equal("ship", d.FilePrefix);
             Assert.Equal(3, d.Radius);
@@ -35,6 +35,7 @@ namespace HydroMesh.Tests
             Assert.Equal(new[] { 4, 6 }, d.Nbz);
             Assert.Equal(new[] { -1.5 }, d.Zlevel);
             Assert.Equal(new[] { 1.0, 2.0 }, d.NbxRatio);
+            Assert.Equal(new[] { 1.0, 2.5 }, d.NbzRatio);
             Assert.True(d.RotateFirst);
             Assert.False(d.UseTranslation);
             Assert.Equal(0, d.Isx);
@@ -74,6 +75,9 @@ namespace HydroMesh.Tests
                 MeshWorker.CreateMesh("hull_fs.xml", "73");
                 var patches = SurfaceMeshModelSerializer.ReadModel("hull_fs.xml").Single().RealizedPatches;
                 Assert.Equal(2 * patches.Sum(p => (p.Rows - 1) * (p.Columns - 1)), File.ReadLines("hullT73.FEM").Count(l => l.StartsWith("GELMNT1")));
+                // A settings file that can't be read is an error, not an empty list of models.
+                File.WriteAllText("bad_fs.xml", "<SurfaceMeshModelSetting>");
+                Assert.Throws<InvalidOperationException>(() => SurfaceMeshModelSerializer.ReadModel("bad_fs.xml"));
             });
             Assert.Contains("Mesh generation succeeds!", log);
         }

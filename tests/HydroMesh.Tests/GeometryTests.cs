@@ -40,6 +40,14 @@ public class GeometryTests
         AssertNear(ex, ey, ez, result.X, result.Y, result.Z);
     }
 
+    [Fact]
+    public void Quaternion_AxisOfAZeroRotationIsDefined()
+    {
+        var axis = new Quaternion(new Vector3D(1, 0, 0), 0).Axis;
+
+        AssertNear(0, 1, 0, axis.X, axis.Y, axis.Z);
+    }
+
     [Theory]
     [InlineData(true)]
     [InlineData(false)]

@@ -506,7 +506,8 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
             }
 
             // The forward links are reset after the reversal, because the links set during copying
-            // follow the old section order.
+            // follow the old section order; the new first section has none.
+            retn.Sections[0].SetFwdSection(null);
             for (int i = 1; i < retn.Sections.Count; i++)
                 retn.Sections[i].SetFwdSection(retn.Sections[i - 1]);
 

@@ -67,9 +67,11 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
         public Vector3D Axis
         {
             // Normalising the vector part recovers the unit axis; for an identity quaternion the
-            // vector part is zero.
+            // vector part is zero and any axis will do, so the Y axis is returned.
             get
             {
+                if (X == 0 && Y == 0 && Z == 0)
+                    return new Vector3D(0, 1, 0);
                 Vector3D normal = new Vector3D(X, Y, Z);
                 normal.Normalize();
                 return normal;

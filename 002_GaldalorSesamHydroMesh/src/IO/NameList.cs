@@ -108,8 +108,7 @@ namespace Galdalor.Sesam.HydroMesh.IO {
         }
 
         /// <summary>
-        /// Any I/O or format error is written to the console and swallowed, so the instance can end
-        /// up partly filled or empty.
+        /// Any I/O or format error is written to the console and passed on to the caller.
         /// </summary>
         private void ReadDefaultsFile(string fileName) {
             try {
@@ -118,6 +117,7 @@ namespace Galdalor.Sesam.HydroMesh.IO {
             }
             catch (Exception ex) {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -196,16 +196,18 @@ namespace Galdalor.Sesam.HydroMesh.IO {
                             intValues ??= new List<int>(tempValues.Length);
                             intValues.Add(intValue.Value);
                         }
-                        if (doubleValue != null) {
+                        // Every number goes to the reals too, so that whole numbers keep their places
+                        // in a list of reals.
+                        if (doubleValue != null || intValue != null) {
                             doubleValues ??= new List<double>(tempValues.Length);
-                            doubleValues.Add(doubleValue.Value);
+                            doubleValues.Add(doubleValue ?? intValue.Value);
                         }
                         continue;
                     }
                 }
 
-                //If no converted values, save it as a string
-                if (doubleValues != null && doubleValues.Count > 0) {
+                //A list with any real number is stored as reals; if no converted values, save it as a string
+                if (doubleValues != null && doubleValues.Count > (intValues?.Count ?? 0)) {
                     if (doubleValues.Count == 1) {
                         dictionary.Add(key, doubleValues[0]);
                     }

@@ -48,7 +48,7 @@ public class PatchRingEdge : IPatchRingEdge
     public Polyline GetAftEdge(IWaterline waterline)
     {
         var pointsOnWaterline = (waterline.PolylineForMeshing as Polyline)!.ScalePolyline(Scale, true);
-        var check = pointsOnWaterline[0].IsNear(pointsOnWaterline[1]);
+        var check = pointsOnWaterline[^1].IsNear(pointsOnWaterline[^2]);
         return GetStraightEdge(pointsOnWaterline[^1], waterline.ArcEndIndex, check);
     }
     public Polyline GetStraightEdge(Point3D starPoint3D, int endIndex, bool check = false)

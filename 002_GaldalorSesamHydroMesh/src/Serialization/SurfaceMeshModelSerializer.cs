@@ -108,15 +108,15 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                 {
                     try
                     {
-                        // If deserialization fails here, the error is only written to the console.
-                        // The slot stays null, and a null model is then created from it further
-                        // down.
+                        // If deserialization fails here, the error is written to the console and
+                        // passed on to the caller, as it is for tanks.
                         var objs = serializer.Deserialize(xmlStream) as SurfaceMeshModelSetting;
                         setttings[0] = objs;
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.Message);
+                        throw;
                     }
                 }
                 else
