@@ -75,6 +75,9 @@ namespace HydroMeshSetup
                     OnEditCompleted("MpIndex", a.Result);
                 }
             };
+            // The handler above reports each commit once; the designer's TextChanged hook would
+            // add another one on every change of the text.
+            this.mpNumberTextBox.TextChanged -= mpNumberTextBox_TextChanged;
 
             // Configure grid
             this.patchSettingTabControl.Selecting += PatchSettingTabControl_Selecting;
@@ -256,6 +259,7 @@ namespace HydroMeshSetup
                 // IndexOf gives -1 for a name not in the list, which leaves the combo with no
                 // selection.
                 this.algorithmComboBox.SelectedIndex = Array.IndexOf(meshingAlgorithmNames, meshingAlgorithmName);
+                this.algorithmComboBox.SelectedIndexChanged -= this.algorithmComboBox_SelectedIndexChanged;
                 this.algorithmComboBox.SelectedIndexChanged += this.algorithmComboBox_SelectedIndexChanged;
                 this.boundaryConditionsDataGridView.SelectionChanged += BoundaryConditionsDataGridView_SelectionChanged;
 
@@ -388,7 +392,7 @@ namespace HydroMeshSetup
 
             radialATrackBar.Value = (int)radialA;
             radialCTrackBar.Value = (int)(radialC * TRACK_SCALER);
-            circumferentialATrackBar.Value = (int)circumferentialA;
+            circumferentialATrackBar.Value = (int)(circumferentialA * TRACK_SCALER);
             circumferentialCTrackBar.Value = (int)(circumferentialC * TRACK_SCALER);
 
             radialATrackBar.ValueChanged += RadialATrackBar_Scroll;
@@ -419,8 +423,8 @@ namespace HydroMeshSetup
 
         private void PatchSettingTabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Clear selection when switching tabs
-            if (patchSettingTabControl.SelectedIndex != 1)
+            // Clear the edge selection when leaving the Stretch Condition tab (index 2)
+            if (patchSettingTabControl.SelectedIndex != 2)
                 boundaryConditionsDataGridView.ClearSelection();
         }
 
@@ -533,7 +537,7 @@ namespace HydroMeshSetup
         /// </summary>
         private void reverseStretchDirectionButton_Click(object sender, EventArgs e)
         {
-            for (int i = 0; i < currentlyEditingPatch.BoundaryConditions.Length; i++)
+            for (int i = 0; i < (currentlyEditingPatch?.BoundaryConditions?.Length ?? 0); i++)
             {
                 switch (currentlyEditingPatch.BoundaryConditions[i].Direction)
                 {
@@ -1287,6 +1291,15 @@ namespace HydroMeshSetup
                 comboBox = DataGridView.EditingControl as ComboBox;
                 if (comboBox != null)
                     comboBox.SelectedIndexChanged += ComboBox_SelectedIndexChanged;
+            }
+
+            // An edit that ends without a change unhooks here, or the shared combo box would write
+            // the next cell's selection into this cell.
+            public override void DetachEditingControl()
+            {
+                if (comboBox != null)
+                    comboBox.SelectedIndexChanged -= ComboBox_SelectedIndexChanged;
+                base.DetachEditingControl();
             }
 
             private void ComboBox_SelectedIndexChanged(object sender, EventArgs e)

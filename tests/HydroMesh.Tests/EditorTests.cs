@@ -1,7 +1,10 @@
 using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.IO;
+using Galdalor.Sesam.HydroMesh.Models;
+using HydroMeshSetup;
 using HydroMeshSetup.Controls;
 using HydroMeshSetup.DomainLayer;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -11,6 +14,77 @@ namespace HydroMesh.Tests
 {
     public class EditorTests
     {
+        private static T Find<T>(Control panel, string name) where T : Control => (T)panel.Controls.Find(name, true).Single();
+
+        [Fact]
+        public void PatchPanelReportsEachEditOnceInTheBarsScale()
+        {
+            using (var form = new Form())
+            {
+                var panel = new PatchController();
+                form.Controls.Add(panel);
+                form.Show();
+                var edits = new List<string>();
+                panel.PatchEditCompleted += (name, value) => edits.Add(name + "=" + value);
+                panel.AttachPatch(new SurfaceMeshPatch(1.0) { CircumferentialA = 1.5 });
+                edits.Clear();
+
+                var mpIndex = Find<IntegerTextBox>(panel, "mpNumberTextBox");
+                mpIndex.Text = "1";
+                mpIndex.Text = "12";
+                mpIndex.ForceValidation();
+                Assert.Equal(new[] { "MpIndex=12" }, edits);
+
+                // One step of the bar from the loaded 1.5 is 1.7, on the tenths scale of the box.
+                Find<TrackBar>(panel, "circumferentialATrackBar").Value += 2;
+                Assert.Equal("CircumferentialA=1.7", edits.Last());
+            }
+        }
+
+        [Fact]
+        public void PatchPanelWritesEachDirectionToItsOwnEdge()
+        {
+            using (var form = new Form())
+            {
+                var panel = new PatchController();
+                form.Controls.Add(panel);
+                form.Show();
+                Find<TabControl>(panel, "patchSettingTabControl").SelectedIndex = 2;
+                var reverse = Find<Button>(panel, "reverseStretchDirectionButton");
+                reverse.PerformClick(); // no patch yet: nothing to reverse
+
+                var patch = new SurfaceMeshPatch(1.0);
+                panel.AttachPatch(patch);
+                Find<TabControl>(panel, "patchSettingTabControl").SelectedIndex = 2;
+                var grid = Find<DataGridView>(panel, "boundaryConditionsDataGridView");
+                grid.CurrentCell = grid.Rows[0].Cells["stretchDirectionColumn"];
+                grid.BeginEdit(false);
+                grid.EndEdit(); // opened and left unchanged
+                grid.CurrentCell = grid.Rows[1].Cells["stretchDirectionColumn"];
+                grid.BeginEdit(false);
+                ((ComboBox)grid.EditingControl).SelectedItem = StretchDirection.Growing;
+                Assert.Equal(new[] { StretchDirection.Shrinking, StretchDirection.Growing, StretchDirection.Shrinking, StretchDirection.Shrinking },
+                    patch.BoundaryConditions.Select(b => b.Direction).ToArray());
+
+                reverse.PerformClick();
+                Assert.Equal(StretchDirection.Growing, patch.BoundaryConditions[0].Direction);
+            }
+        }
+
+        [Fact]
+        public void GridBoxRejectsWhatItsPredicateRejects()
+        {
+            using (var form = new Form())
+            {
+                var box = new DoubleValueTextBox { Predicate = v => v > 0 };
+                form.Controls.Add(box);
+                form.Show();
+                box.Text = "-1";
+                box.ForceValidation();
+                Assert.True(box.HasError);
+            }
+        }
+
         [Fact]
         public void BoxRejectsBadTextAndCommitsGoodText()
         {

@@ -11,6 +11,15 @@ public class DoubleValueTextBox : NumberTextBox
 
     public System.Predicate<double> Predicate {get; set; }
 
+    public override bool GetPredicate()
+    {
+        var result = ValidationHelper.Validate<double>(Text.Trim());
+
+        return Predicate != null
+            ? result.IsValid && Predicate(result.CommittedValue)
+            : result.IsValid;
+    }
+
     public override void ForceValidation()
     {
         CommittedValue = OnCommitValue<double>();
@@ -32,8 +41,9 @@ public class DoubleValueTextBox : NumberTextBox
         // Whichever of '.' or ',' the culture does not use is swapped for the one it does.
         var otherCharOptions = decimalSeparatorChar == '.' ? ',' : '.';
 
-        // Base key filtering is not called here, so any other character passes through unchanged.
+        // The swapped character then goes through the base key filtering.
         e.KeyChar = e.KeyChar == otherCharOptions ? decimalSeparatorChar : e.KeyChar;
+        base.OnKeyPress(e);
     }
 
     protected override void OnTextChanged(System.EventArgs e)
