@@ -42,7 +42,7 @@ public class EdgeNumberCell : DataGridViewCell
 
         // The second node sits against the right edge, so the connecting line stretches with the
         // column width.
-        var node2 = new RectangleF(cell.Width + cell.X - cell.Height - Margin, cell.Y + Margin, nodeSize, nodeSize);
+        var node2 = new RectangleF(cell.Width + cell.X - nodeSize - Margin, cell.Y + Margin, nodeSize, nodeSize);
         var e = new PointF(node2.X + node2.Width / 2f, node2.Y + node2.Height / 2f);
 
         var selected = (dataGridViewElementState & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected;
@@ -60,7 +60,7 @@ public class EdgeNumberCell : DataGridViewCell
         graphics.FillEllipse(Brushes.Green, node2);
         graphics.DrawEllipse(BorderPen, node2);
 
-        var stringFormat = new StringFormat
+        using var stringFormat = new StringFormat
         {
             Alignment = StringAlignment.Center,
             LineAlignment = StringAlignment.Center,

@@ -62,12 +62,12 @@ public abstract class NumberTextBox : TextBox, IDataGridViewEditingControl
         switch (e.KeyChar)
         {
             // A second '-' is blocked unless the selection holding the existing one is about to be
-            // replaced.
+            // replaced, or it follows the exponent marker, as in -1e-5.
             case '-':
                 {
                     if (Text.Contains("-"))
                     {
-                        e.Handled = !SelectedText.Contains("-");
+                        e.Handled = !SelectedText.Contains("-") && !(SelectionStart > 0 && char.ToLower(Text[SelectionStart - 1]) == 'e');
                     }
 
                     break;
@@ -296,7 +296,9 @@ public abstract class NumberTextBox : TextBox, IDataGridViewEditingControl
         errorToolTip.Active = false;
         Capture = false;
         HasError = false;
-        BackColor = System.Drawing.Color.White;
+        // Inside a grid the cell style owns the background.
+        if (dataGridView == null)
+            BackColor = System.Drawing.Color.White;
     }
     #endregion
 }
