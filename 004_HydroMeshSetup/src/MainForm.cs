@@ -133,7 +133,7 @@ namespace HydroMeshSetup
             UpdateViewState();
             // The sender carries the new patch count.
             int patchCount = (int)sender;
-            mirrorModelToolBarButton.Enabled = (patchCount > 0);
+            mirrorModelToolBarButton.Enabled = (patchCount > 0) && surfaceMeshModel.SymmetrySetting.IsXZsymmetric();
         }
 
         private bool GiveWarningIfMeshPresentReturnsCancel(string boxHeading)
@@ -147,7 +147,12 @@ namespace HydroMeshSetup
                     boxHeading,
                     MessageBoxButtons.OKCancel);
                 if ( answer != DialogResult.OK )
+                {
+                    // The clicked radio button is checked already: this refresh puts the model's
+                    // setting back into the buttons after a cancel.
+                    UpdateViewState();
                     return true;
+                }
             }
             return false;
         }
@@ -791,8 +796,8 @@ namespace HydroMeshSetup
             
             aspectRatioGroupBox.Visible = surfaceMeshModel != null;
             SymmetrySettingGroupBox.Visible = surfaceMeshModel != null;
-            surfaceSizeGroupBox.Visible = surfaceMeshModel != null;
-            surfaceSizeGroupBox.Enabled = surfaceMeshModel != null;
+            surfaceSizeGroupBox.Visible = surfaceMeshModel != null && circularRadioButton.Checked;
+            surfaceSizeGroupBox.Enabled = surfaceMeshModel != null && circularRadioButton.Checked;
             if (surfaceMeshModel != null)
             {
                 aspectRatioTextBox.Text = ParserHelper.Format(surfaceMeshModel.MinimumAspectRatio);
@@ -853,7 +858,9 @@ namespace HydroMeshSetup
         /// </summary>
         private void OpenFile()
         {
-            this.SaveIfModified();
+            // Cancel at the save prompt, or a save that fails, stops the open.
+            if (this.SaveIfModified())
+                return;
 
             using (OpenFileDialog dlg = new OpenFileDialog())
             {
@@ -888,10 +895,12 @@ namespace HydroMeshSetup
         /// </summary>
         private void OpenFile(string fileName)
         {
-            workspace = new Workspace(fileName);
+            // The loaded models and their workspace stay until the file gives a model.
+            var opened = new Workspace(fileName);
+            List<SurfaceMeshModel> models;
             try
             {
-                listSurfaceMeshModel = workspace.OpenFile();
+                models = opened.OpenFile();
             }
             catch (NoWaterlineException exc)
             {
@@ -911,6 +920,13 @@ namespace HydroMeshSetup
                     MessageBoxIcon.Error);
                 return;
             }
+            if (models == null || models.Count == 0 || models.Contains(null))
+            {
+                MessageBox.Show("Unable to create the surface mesh. Please verify the model!");
+                return;
+            }
+            workspace = opened;
+            listSurfaceMeshModel = models;
 
             // Fill the selection box.
             surfaceSelectionComboBox1.Items.Clear();
@@ -934,8 +950,7 @@ namespace HydroMeshSetup
             }
             // Activate external selection.
             surfaceSelectionComboBox1.SelectedIndex = 0;
-            // When the list is empty, the message above is shown and then this indexing throws. On
-            // the dialog path the outer catch in OpenFile() reports it.
+            // The list holds at least the external model here.
             surfaceMeshModel = listSurfaceMeshModel[0];
             // Set the surfaceMeshModel for the tank according to the default selection.
             workspace.Modified = surfaceMeshModel.IsWaterlinesRecreated;
@@ -952,12 +967,12 @@ namespace HydroMeshSetup
             if (workspace !=null && surfaceMeshModel != null)
             {
                 // Saving needs at least one realized patch and a false result from CheckPatches.
-                // Otherwise nothing is written and false is returned.
+                // Otherwise nothing is written and false is returned, as after a failed write.
                 var saveOk = !surfaceEditor.CheckPatches() && (surfaceMeshModel.RealizedPatches.Count > 0);
                 if (saveOk)
                 {
-                    workspace.SaveFile(listSurfaceMeshModel);
-                    workspace.Modified = false;
+                    saveOk = workspace.SaveFile(listSurfaceMeshModel);
+                    workspace.Modified = !saveOk;
                 }
                 UpdateViewState();
                 return saveOk;
@@ -1270,6 +1285,8 @@ namespace HydroMeshSetup
                     {
                         return false;
                     }
+                    // Nothing was saved: cancel, so the changes are not lost.
+                    return true;
                 }
                 else if (result == DialogResult.Cancel)
                 {
@@ -1341,7 +1358,7 @@ namespace HydroMeshSetup
             }            
             // A tank without a waterline cannot be meshed, so the selection falls back to the
             // external surface.
-            if (listSurfaceMeshModel[selectedIndex].Waterlines.Count == 0)
+            if (listSurfaceMeshModel.Count == 0 || listSurfaceMeshModel[selectedIndex].Waterlines.Count == 0)
             {
                 
                 if (listSurfaceMeshModel.Count == 0 || (listSurfaceMeshModel.Count == 1 && selectedIndex == 0))
@@ -1360,8 +1377,9 @@ namespace HydroMeshSetup
 
             surfaceMeshModel = listSurfaceMeshModel[selectedIndex];
             
-            // Set the surfaceMeshModel for the tank according to the default selection.
-            workspace.Modified = surfaceMeshModel.IsWaterlinesRecreated;
+            // Set the surfaceMeshModel for the tank according to the default selection. Edits not
+            // yet saved stay marked.
+            workspace.Modified |= surfaceMeshModel.IsWaterlinesRecreated;
             surfaceEditor.Attach(surfaceMeshModel);            
             // The Z level is set only here, when a surface is selected.
             coordinateZStatusBarLabel.Text = string.Format("Z={0}",ParserHelper.FormatDouble("0.000",surfaceMeshModel.Zlevel));
@@ -1386,8 +1404,8 @@ namespace HydroMeshSetup
             }
 
             // The export reads workspace.FileName from disk, so the current settings must be saved
-            // first. A false here means there was no model, the patch check failed, or no patch
-            // exists.
+            // first. A false here means there was no model, the patch check failed, no patch
+            // exists, or the write failed.
             if (!SaveFile())
             {
                 MessageBox.Show(
@@ -1418,8 +1436,8 @@ namespace HydroMeshSetup
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var aboutBox = new AboutBox();
-            aboutBox.ShowDialog();
+            using (var aboutBox = new AboutBox())
+                aboutBox.ShowDialog();
         }
         #endregion
     }

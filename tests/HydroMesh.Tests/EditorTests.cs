@@ -1,9 +1,13 @@
 using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.IO;
+using Galdalor.Sesam.HydroMesh.Serialization;
+using HydroMeshSetup;
 using HydroMeshSetup.Controls;
 using HydroMeshSetup.DomainLayer;
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -66,6 +70,105 @@ namespace HydroMesh.Tests
         public void WorkspaceOpensNoUnknownKind()
         {
             Assert.Null(new Workspace("hull.txt").OpenFile());
+        }
+
+        [Fact]
+        public void WorkspaceReadsTheDefaultsBesideAModelInASubdirectory()
+        {
+            DefaultsAndDispatchTests.RunInExamples(() =>
+            {
+                MeshWorker.CreateMesh();
+                Directory.CreateDirectory("sub");
+                File.Copy("hull_dry.ssg", "sub/hull_dry.ssg");
+                File.WriteAllLines("sub/defaults", File.ReadAllLines("defaults").Select(l => l.StartsWith("fileprefix") ? "fileprefix = 'side'" : l));
+                var workspace = new Workspace("sub/hull_dry.ssg");
+                Assert.Single(workspace.OpenFile());
+                Assert.Equal("side", workspace.OutputFileName);
+            });
+        }
+
+        [Fact]
+        public void AFileThatFailsToLoadLeavesTheLoadedModelAndItsFile()
+        {
+            DefaultsAndDispatchTests.RunInExamples(() =>
+            {
+                File.WriteAllText("bad_fs.xml", "not a model");
+                using (var form = OpenEdited("hull_fs.xml"))
+                {
+                    // What the open dialog calls with the chosen file.
+                    var open = typeof(MainForm).GetMethod("OpenFile", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string) }, null);
+                    Answering(DialogResult.OK, () => open.Invoke(form, new object[] { "bad_fs.xml" }));
+                    Answering(DialogResult.OK, () => ((ToolStripMenuItem)((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems["saveFileMenuItem"]).PerformClick());
+                    Assert.Equal("not a model", File.ReadAllText("bad_fs.xml"));
+                    Assert.Equal(4, SurfaceMeshModelSerializer.ReadModel("hull_fs.xml").Single().RealizedPatches.Count);
+                    Assert.DoesNotContain("*", form.Text);
+                }
+            });
+        }
+
+        [Theory]
+        [InlineData("hull.pln")]
+        [InlineData("hull_fs.xml")]
+        public void ClosingStaysOpenWhenTheAnsweredSaveFails(string file)
+        {
+            DefaultsAndDispatchTests.RunInExamples(() =>
+            {
+                using (var form = OpenEdited(file))
+                {
+                    // hull.pln has no patch to save; for hull_fs.xml a folder stands where the file is written.
+                    if (file == "hull_fs.xml")
+                    {
+                        File.Delete(file);
+                        Directory.CreateDirectory(file);
+                    }
+                    Answering(DialogResult.Yes, form.Close);
+                    Assert.False(form.IsDisposed);
+                    Assert.EndsWith("*", form.Text);
+                }
+            });
+        }
+
+        [Fact]
+        public void SwitchingSurfaceKeepsTheUnsavedMark()
+        {
+            DefaultsAndDispatchTests.RunInExamples(() =>
+            {
+                MeshWorker.CreateMesh();
+                File.Copy("hull_dry.ssg", "hull_dry.ssg_tank1");
+                File.WriteAllLines("defaults", File.ReadAllLines("defaults").Select(l => l.StartsWith("tankno") ? "tankno = 1" : l));
+                using (var form = OpenEdited("hull_dry.ssg"))
+                {
+                    ((ToolStripComboBox)((ToolStrip)form.Controls.Find("toolStrip", true).Single()).Items["surfaceSelectionComboBox1"]).SelectedIndex = 1;
+                    Assert.EndsWith("*", form.Text);
+                }
+            });
+        }
+
+        // The editor with the file open and its aspect ratio changed, not saved.
+        private static MainForm OpenEdited(string file)
+        {
+            var form = new MainForm(new[] { file });
+            form.Show();
+            var box = (DoubleTextBox)form.Controls.Find("aspectRatioTextBox", true).Single();
+            box.Text = "0.05";
+            box.ForceValidation();
+            Assert.EndsWith("*", form.Text);
+            return form;
+        }
+
+        // Runs the action and answers each message box it opens, as a user would.
+        private static void Answering(DialogResult answer, Action action)
+        {
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        box.DialogResult = answer;
+                };
+                timer.Start();
+                action();
+            }
         }
     }
 }

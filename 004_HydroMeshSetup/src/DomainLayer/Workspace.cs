@@ -125,14 +125,15 @@ namespace HydroMeshSetup.DomainLayer
         /// <summary>
         /// Makes OutputFileName + "_fs.xml" the FileName before writing, so prefix "ship" gives
         /// "ship_fs.xml" even if the save fails. Non-fatal errors are logged and shown, not
-        /// rethrown.
+        /// rethrown, and give false.
         /// </summary>
-        public void SaveFile(List<SurfaceMeshModel> listSurfaceMeshModel)
+        public bool SaveFile(List<SurfaceMeshModel> listSurfaceMeshModel)
         {
             FileName = OutputFileName + "_fs.xml";
             try
             {
                 SurfaceMeshModelSerializer.SaveModel(listSurfaceMeshModel, FileName);
+                return true;
             }
             catch(Exception ex)
             {
@@ -142,6 +143,7 @@ namespace HydroMeshSetup.DomainLayer
                 SesamLog.Current.WriteLine(ex.StackTrace);
                 System.Windows.Forms.MessageBox.Show(ex.Message);
             }
+            return false;
         }
 
         private List<SurfaceMeshModel> OpenSsgFile(string fileName)
@@ -220,10 +222,10 @@ namespace HydroMeshSetup.DomainLayer
             // Side effect: every open that reads defaults also resets FileName.
             FileName = fileName;
 
-            // "defaults" has no extension and sits beside the opened file. For a relative path the
-            // directory part is dropped, so it is looked up in the working directory.
+            // "defaults" has no extension and sits beside the opened file. A relative path is taken
+            // from the working directory, its directory part kept.
             string? directoryRoot = System.IO.Path.IsPathRooted(fileName) ?
-                System.IO.Path.GetDirectoryName(fileName): System.IO.Path.GetDirectoryName(System.IO.Path.GetFileName(fileName));
+                System.IO.Path.GetDirectoryName(fileName): System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(fileName));
 
             string defaultsFileName = System.IO.Path.Combine(directoryRoot?? string.Empty, "defaults");
             return ModelMesher.HandleRead(defaultsFileName, () => { return DefaultsReader.ReadDefaultValues(defaultsFileName); });
