@@ -75,20 +75,6 @@ namespace HydroMesh.Tests
         }
 
         [Fact]
-        public void GridBoxRejectsWhatItsPredicateRejects()
-        {
-            using (var form = new Form())
-            {
-                var box = new DoubleValueTextBox { Predicate = v => v > 0 };
-                form.Controls.Add(box);
-                form.Show();
-                box.Text = "-1";
-                box.ForceValidation();
-                Assert.True(box.HasError);
-            }
-        }
-
-        [Fact]
         public void BoxRejectsBadTextAndCommitsGoodText()
         {
             using (var form = new Form())
@@ -108,6 +94,13 @@ namespace HydroMesh.Tests
                 box.ForceValidation();
                 Assert.False(box.HasError);
                 Assert.Equal(3.0, committed.Result);
+
+                // The grid's number box rejects what its predicate rejects, too.
+                var gridBox = new DoubleValueTextBox { Predicate = v => v > 0 };
+                form.Controls.Add(gridBox);
+                gridBox.Text = "-1";
+                gridBox.ForceValidation();
+                Assert.True(gridBox.HasError);
             }
         }
     
