@@ -1,4 +1,5 @@
 using System;
+using Galdalor.Sesam.HydroMesh;
 using Galdalor.Sesam.HydroMesh.IO;
 using Galdalor.Sesam.HydroMesh.Models;
 
@@ -20,17 +21,17 @@ namespace Galdalor.Sesam.HydroMeshConsole
             SesamLog.InitializeLog();
             if (args.Length == 0)
             {
-                var modelMesherPath = ModelMesher.HandleRead<DefaultValues>("defaults", () => DefaultsReader.ReadDefaultValues("defaults"));
+                var defaultValues = ModelMesher.HandleRead<DefaultValues>(Constants.DEFAULT_FILE_NAME, () => DefaultsReader.ReadDefaultValues(Constants.DEFAULT_FILE_NAME));
                 // An empty FileName means the defaults could not be read; the method closes the
                 // log and returns without writing any file.
-                if (string.IsNullOrEmpty(modelMesherPath.FileName))
+                if (string.IsNullOrEmpty(defaultValues.FileName))
                 {
                     SesamLog.Current.CloseLog();
                     return;
                 }
                 else
                 {
-                    ModelMesher.CreateDryMeshFile(modelMesherPath, "");
+                    ModelMesher.CreateDryMeshFile(defaultValues, "");
                     SesamLog.Current.WriteLine("dry_ssg is generated as input to HydroMeshSetup!");
                 }
             }
