@@ -20,9 +20,9 @@ namespace OBBEBEX.One.Geometry.Shapes.Curves
         /// The implementor factory is stored as given; nothing here checks it for null, so a null
         /// shows up only on the first Create call.
         /// </summary>
-        public NurbsCurveFactory(INurbsCurveImplementorFactory implementor)
+        public NurbsCurveFactory(INurbsCurveImplementorFactory implementorFactory)
         {
-            nurbsCurveImplementorFactory = implementor;
+            nurbsCurveImplementorFactory = implementorFactory;
         }
 
         public NurbsCurve CreateNurbsCurve(IEnumerable<Point3D> controlPoints, IEnumerable<double> knotVector, IEnumerable<double> weights, int degree)
@@ -152,8 +152,8 @@ namespace OBBEBEX.One.Geometry.Shapes.Curves
         {
             // ToList enumerates the input exactly once here, so a lazy sequence is not re-run by
             // the back end; an empty input still reaches the back end as an empty list.
-            var intCurves = curves.Select(nurbsCurve => nurbsCurve.Implementor).ToList();
-            return new NurbsCurve(nurbsCurveImplementorFactory.Join(intCurves, reparameterizeCurves));
+            var implementors = curves.Select(nurbsCurve => nurbsCurve.Implementor).ToList();
+            return new NurbsCurve(nurbsCurveImplementorFactory.Join(implementors, reparameterizeCurves));
         }
 
         public NurbsCurve CreateSubset(NurbsCurve curve, double paramStart, double paramEnd)

@@ -4,17 +4,17 @@ namespace OBBEBEX.One.Geometry.Shapes.Points
 {
     public class PointFactory
     {
-        private IPointImplementorFactory implementor;
+        private IPointImplementorFactory implementorFactory;
 
-        public PointFactory(IPointImplementorFactory implementor)
+        public PointFactory(IPointImplementorFactory implementorFactory)
         {
-            this.implementor = implementor;
+            this.implementorFactory = implementorFactory;
         }
 
         public Point CreatePoint(Point3D position)
         {
             // Wraps whatever point engine the injected factory creates.
-            return new Point(this.implementor.CreatePoint(position));
+            return new Point(this.implementorFactory.CreatePoint(position));
         }
     }
 }
