@@ -221,8 +221,7 @@ namespace OBBEBEX.One.Geometry
                 return false;
             }
 
-            CoordinateSystem value = (CoordinateSystem)o;
-            return Equals(this, value);
+            return Equals(this, (CoordinateSystem)o);
         }
 
         /// <summary>

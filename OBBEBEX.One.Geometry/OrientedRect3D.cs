@@ -200,8 +200,7 @@ namespace OBBEBEX.One.Geometry
         public static void Union(ref OrientedRect3D orientedRect, Point3D point)
         {
             // Union is done in local space, so the box grows only along the system's axes.
-            Rect3D newRectInInternalCoordinateSystem = Rect3D.Union(orientedRect.rectInInternalCoordinateSystem, orientedRect.coordinateSystem.TransformFromGlobalCoordinateSystem(point));
-            orientedRect = new OrientedRect3D(orientedRect.coordinateSystem, newRectInInternalCoordinateSystem);
+            orientedRect = new OrientedRect3D(orientedRect.coordinateSystem, Rect3D.Union(orientedRect.rectInInternalCoordinateSystem, orientedRect.coordinateSystem.TransformFromGlobalCoordinateSystem(point)));
         }
 
         /// <summary>
@@ -345,8 +344,7 @@ namespace OBBEBEX.One.Geometry
                 return false;
             }
 
-            OrientedRect3D value = (OrientedRect3D)o;
-            return OrientedRect3D.Equals(this, value);
+            return OrientedRect3D.Equals(this, (OrientedRect3D)o);
         }
 
         /// <summary>
@@ -398,10 +396,9 @@ namespace OBBEBEX.One.Geometry
         /// <param name="point">The point to test for containment within the Rect</param>
         public bool Contains(Point3D point)
         {
-            Rect3D rect = rectInInternalCoordinateSystem;
             // The point is brought into local space, so the test follows the box's rotation.
             // Boundary points count as inside.
-            return rect.Contains(this.coordinateSystem.TransformFromGlobalCoordinateSystem(point));
+            return rectInInternalCoordinateSystem.Contains(this.coordinateSystem.TransformFromGlobalCoordinateSystem(point));
         }
 
         /// <summary>
