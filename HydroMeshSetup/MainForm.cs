@@ -748,7 +748,7 @@ namespace HydroMeshSetup
                 circleCenterGroupBox.Visible = true;
             }
             // Off is also set for YZSymmetricOnly. The buttons share one group box, so setting Checked
-            // to true clears the others. The YZ assignment at 695 comes later, which leaves YZ
+            // to true clears the others. The YZ assignment comes later, which leaves YZ
             // checked.
             offSymmetricRadioButton.Checked = surfaceMeshModel != null ? (surfaceMeshModel.SymmetrySetting == Symmetry.None || surfaceMeshModel.SymmetrySetting == Symmetry.YZSymmetricOnly) : false;
             xzSymmetricRadioButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.SymmetrySetting == Symmetry.XZSymmetricOnly : false;
@@ -931,7 +931,7 @@ namespace HydroMeshSetup
             // Fill the selection box.
             surfaceSelectionComboBox1.Items.Clear();
             // Combo index i maps to listSurfaceMeshModel[i]. "External" takes index 0, so tank i
-            // lands at item i, which is what the suffix at 867 relies on.
+            // lands at item i, which is what the suffix below relies on.
             surfaceSelectionComboBox1.Items.Add("External");
             if(listSurfaceMeshModel.Count == 0 || listSurfaceMeshModel[0].Waterlines.Count == 0)
             {
@@ -1128,7 +1128,7 @@ namespace HydroMeshSetup
                         break;
                     case "Rows":
                         // The patch stores one more than the value typed into the editor, so
-                        // entering 4 stores Rows = 5. Columns at 1036 follows the same rule. Keep
+                        // entering 4 stores Rows = 5. Columns follows the same rule. Keep
                         // this offset if the editor or the patch changes.
                         rows = Convert.ToInt32(value) + 1;
                         break;
