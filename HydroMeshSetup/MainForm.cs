@@ -1032,10 +1032,10 @@ namespace HydroMeshSetup
         {
             // The suffix match ignores case, using the current culture. Only files that exist
             // count, and the first match in argument order is taken.
-            var list = argsList.Where(x => x.EndsWith(fileType, true, null) && File.Exists(x)).ToList();
+            var matchingFiles = argsList.Where(x => x.EndsWith(fileType, true, null) && File.Exists(x)).ToList();
 
-            fileName = list.Any() ? list.First() : null;
-            return list.Any();
+            fileName = matchingFiles.Any() ? matchingFiles.First() : null;
+            return matchingFiles.Any();
         }
 
         /// <summary>
@@ -1104,27 +1104,27 @@ namespace HydroMeshSetup
             {
                 // The patch's current values are copied first, so the UpdatePatch call below gets
                 // every value unchanged except the one named by the edit.
-                var A1 = patch.RadialA;
-                var A2 = patch.RadialC;
-                var B1 = patch.CircumferentialA;
-                var B2 = patch.CircumferentialC;
+                var radialA = patch.RadialA;
+                var radialC = patch.RadialC;
+                var circumferentialA = patch.CircumferentialA;
+                var circumferentialC = patch.CircumferentialC;
                 var rows = patch.Rows;
                 var cols = patch.Columns;
-                var scootMpNumber = patch.MpNumber;
+                var mpNumber = patch.MpNumber;
 
                 switch (name)
                 {
                     case "RadialA":
-                        A1 = Convert.ToDouble(value);
+                        radialA = Convert.ToDouble(value);
                         break;
                     case "RadialC":
-                        A2 = Convert.ToDouble(value);
+                        radialC = Convert.ToDouble(value);
                         break;
                     case "CircumferentialA":
-                        B1 = Convert.ToDouble(value);
+                        circumferentialA = Convert.ToDouble(value);
                         break;
                     case "CircumferentialC":
-                        B2 = Convert.ToDouble(value);
+                        circumferentialC = Convert.ToDouble(value);
                         break;
                     case "Rows":
                         // The patch stores one more than the value typed into the editor, so
@@ -1136,7 +1136,7 @@ namespace HydroMeshSetup
                         cols = Convert.ToInt32(value) + 1;
                         break;
                     case "MpIndex":
-                        scootMpNumber = Convert.ToInt32(value);
+                        mpNumber = Convert.ToInt32(value);
                         break;
                     case "BoundaryConditions":
                         surfaceEditor.UpdatePatchBoundaryConditions();
@@ -1169,7 +1169,7 @@ namespace HydroMeshSetup
                 // This call runs after every case, including the ones above that already handled
                 // their own change. In those cases it gets the unchanged copies. The model is
                 // marked modified only when it returns true.
-                if (surfaceEditor.UpdatePatch(rows, cols, A1, A2, B1, B2, scootMpNumber))
+                if (surfaceEditor.UpdatePatch(rows, cols, radialA, radialC, circumferentialA, circumferentialC, mpNumber))
                 {
                     workspace.Modified = true;
                     UpdateViewState();
@@ -1390,10 +1390,10 @@ namespace HydroMeshSetup
         private void ExportSurfaceMesh_MouseClick(object sender, MouseEventArgs e)
         {
             var strPrefix = femFilePrefixTextBox.Text;
-            int prefixPatchFeldNumber = 73;
+            int femFilePrefix = 73;
             // The prefix must parse as an integer from 1 to 999. On a failed parse TryParse sets
             // it to 0, which is rejected.
-            if (!int.TryParse(strPrefix, out prefixPatchFeldNumber) || prefixPatchFeldNumber > 999 || prefixPatchFeldNumber < 1)
+            if (!int.TryParse(strPrefix, out femFilePrefix) || femFilePrefix > 999 || femFilePrefix < 1)
             {
                 MessageBox.Show(
                     "Invalid value for fem file prefix: " + strPrefix + ".\nPlease use a number between 1 and 999.",
@@ -1418,7 +1418,7 @@ namespace HydroMeshSetup
 
             try
             {
-                ModelMesher.CreateMeshFiles(workspace.FileName, prefixPatchFeldNumber, true);
+                ModelMesher.CreateMeshFiles(workspace.FileName, femFilePrefix, true);
                 MessageBox.Show("Mesh exported.",
                     "FEM files created.",
                     MessageBoxButtons.OK,

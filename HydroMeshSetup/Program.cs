@@ -23,9 +23,9 @@ namespace HydroMeshSetup
 
             // Either option selects silent meshing with no window; MeshWorker gets the filtered
             // arguments, not the raw ones.
-            List<string> additional = new List<string>() { "-s", "/silent" };
+            List<string> silentOptions = new List<string>() { "-s", "/silent" };
             string[] argsFiltered;
-            bool isSilent = CommandLineArgsTools.FilterOptions(args, additional, out argsFiltered);
+            bool isSilent = CommandLineArgsTools.FilterOptions(args, silentOptions, out argsFiltered);
             if (isSilent)
             {
                 MeshWorker.CreateMesh(argsFiltered);
