@@ -664,8 +664,7 @@ namespace HydroMeshSetup
             {
                 if (args.IsValid)
                 {
-                    double value = Convert.ToDouble(args.Result);
-                    OnSubmit(sendingBox, value);
+                    OnSubmit(sendingBox, Convert.ToDouble(args.Result));
                 }
             }
             else if (args.IsValid)
@@ -758,15 +757,13 @@ namespace HydroMeshSetup
             // symmetry needs a radius above one vessel length, every other setting above 0.5.
             if ( doubleSymmetryRadioButton.Checked)
             {
-                Predicate<double> greaterThanOne = value => value > 1;
                 radiusTextBox.ErrorMessage = string.Format(LargerThanOneMessage, "Surface radius");
-                radiusTextBox.Predicate = greaterThanOne;
+                radiusTextBox.Predicate = value => value > 1;
             }
             else
             {
-                Predicate<double> greateThanHalf = value => value > 0.5;
                 radiusTextBox.ErrorMessage = string.Format(LargerThanHalfMessage, "Surface radius");
-                radiusTextBox.Predicate = greateThanHalf;
+                radiusTextBox.Predicate = value => value > 0.5;
             }
 
             atZeroRadioButton.Checked = (surfaceMeshModel != null) && (surfaceMeshModel.setting.CenterOfCircle == CircleCenter.AtZero);
@@ -869,8 +866,7 @@ namespace HydroMeshSetup
                     dlg.Filter = "Hull mesh files |*_dry.ssg|Free surfaceMeshModel setting file (*.xml)|*.xml|Sesam interface file (*.FEM)|*.FEM|Section model (*.pln) | *.pln";
                     dlg.DefaultExt = ".ssg";
                     dlg.Title = "Open mesh setting file";
-                    var dialogResult = dlg.ShowDialog();
-                    if (dialogResult == DialogResult.OK)
+                    if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         OpenFile(dlg.FileName);
                     }
@@ -1043,7 +1039,6 @@ namespace HydroMeshSetup
         /// </summary>
         private void FindAndUseDefaultFile(bool checkOldDatabase = true)
         {
-            var directory = Directory.GetCurrentDirectory();
             var filePath = "defaults";
             // "defaults" is resolved against the working directory. When it is missing, nothing is
             // loaded and no message is shown.
@@ -1094,8 +1089,7 @@ namespace HydroMeshSetup
         private void OnPatchEditCompleted(string name, object value)
         {
             // Returns early when no surface is loaded. With no patch selected, nothing changes.
-            var surface = surfaceMeshModel;
-            if (surface == null)
+            if (surfaceMeshModel == null)
             {
                 return;
             }
@@ -1149,8 +1143,7 @@ namespace HydroMeshSetup
                         UpdateViewState();
                         break;
                     case "RotatePatch":
-                        int rotations = Convert.ToInt32(value);
-                        surfaceEditor.RotatePatch(rotations);
+                        surfaceEditor.RotatePatch(Convert.ToInt32(value));
                         workspace.Modified = true;
                         UpdateViewState();
                         break;
