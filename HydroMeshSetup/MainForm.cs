@@ -664,8 +664,7 @@ namespace HydroMeshSetup
             {
                 if (args.IsValid)
                 {
-                    double value = Convert.ToDouble(args.Result);
-                    OnSubmit(sendingBox, value);
+                    OnSubmit(sendingBox, Convert.ToDouble(args.Result));
                 }
             }
             else if (args.IsValid)
@@ -748,7 +747,7 @@ namespace HydroMeshSetup
                 circleCenterGroupBox.Visible = true;
             }
             // Off is also set for YZSymmetricOnly. The buttons share one group box, so setting Checked
-            // to true clears the others. The YZ assignment at 695 comes later, which leaves YZ
+            // to true clears the others. The YZ assignment comes later, which leaves YZ
             // checked.
             offSymmetricRadioButton.Checked = surfaceMeshModel != null ? (surfaceMeshModel.SymmetrySetting == Symmetry.None || surfaceMeshModel.SymmetrySetting == Symmetry.YZSymmetricOnly) : false;
             xzSymmetricRadioButton.Checked = surfaceMeshModel != null ? surfaceMeshModel.SymmetrySetting == Symmetry.XZSymmetricOnly : false;
@@ -758,15 +757,13 @@ namespace HydroMeshSetup
             // symmetry needs a radius above one vessel length, every other setting above 0.5.
             if ( doubleSymmetryRadioButton.Checked)
             {
-                Predicate<double> greaterThanOne = value => value > 1;
                 radiusTextBox.ErrorMessage = string.Format(LargerThanOneMessage, "Surface radius");
-                radiusTextBox.Predicate = greaterThanOne;
+                radiusTextBox.Predicate = value => value > 1;
             }
             else
             {
-                Predicate<double> greateThanHalf = value => value > 0.5;
                 radiusTextBox.ErrorMessage = string.Format(LargerThanHalfMessage, "Surface radius");
-                radiusTextBox.Predicate = greateThanHalf;
+                radiusTextBox.Predicate = value => value > 0.5;
             }
 
             atZeroRadioButton.Checked = (surfaceMeshModel != null) && (surfaceMeshModel.setting.CenterOfCircle == CircleCenter.AtZero);
@@ -869,8 +866,7 @@ namespace HydroMeshSetup
                     dlg.Filter = "Hull mesh files |*_dry.ssg|Free surfaceMeshModel setting file (*.xml)|*.xml|Sesam interface file (*.FEM)|*.FEM|Section model (*.pln) | *.pln";
                     dlg.DefaultExt = ".ssg";
                     dlg.Title = "Open mesh setting file";
-                    var dialogResult = dlg.ShowDialog();
-                    if (dialogResult == DialogResult.OK)
+                    if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         OpenFile(dlg.FileName);
                     }
@@ -931,7 +927,7 @@ namespace HydroMeshSetup
             // Fill the selection box.
             surfaceSelectionComboBox1.Items.Clear();
             // Combo index i maps to listSurfaceMeshModel[i]. "External" takes index 0, so tank i
-            // lands at item i, which is what the suffix at 867 relies on.
+            // lands at item i, which is what the suffix below relies on.
             surfaceSelectionComboBox1.Items.Add("External");
             if(listSurfaceMeshModel.Count == 0 || listSurfaceMeshModel[0].Waterlines.Count == 0)
             {
@@ -1032,10 +1028,10 @@ namespace HydroMeshSetup
         {
             // The suffix match ignores case, using the current culture. Only files that exist
             // count, and the first match in argument order is taken.
-            var list = argsList.Where(x => x.EndsWith(fileType, true, null) && File.Exists(x)).ToList();
+            var matchingFiles = argsList.Where(x => x.EndsWith(fileType, true, null) && File.Exists(x)).ToList();
 
-            fileName = list.Any() ? list.First() : null;
-            return list.Any();
+            fileName = matchingFiles.Any() ? matchingFiles.First() : null;
+            return matchingFiles.Any();
         }
 
         /// <summary>
@@ -1043,7 +1039,6 @@ namespace HydroMeshSetup
         /// </summary>
         private void FindAndUseDefaultFile(bool checkOldDatabase = true)
         {
-            var directory = Directory.GetCurrentDirectory();
             var filePath = "defaults";
             // "defaults" is resolved against the working directory. When it is missing, nothing is
             // loaded and no message is shown.
@@ -1094,8 +1089,7 @@ namespace HydroMeshSetup
         private void OnPatchEditCompleted(string name, object value)
         {
             // Returns early when no surface is loaded. With no patch selected, nothing changes.
-            var surface = surfaceMeshModel;
-            if (surface == null)
+            if (surfaceMeshModel == null)
             {
                 return;
             }
@@ -1104,31 +1098,31 @@ namespace HydroMeshSetup
             {
                 // The patch's current values are copied first, so the UpdatePatch call below gets
                 // every value unchanged except the one named by the edit.
-                var A1 = patch.RadialA;
-                var A2 = patch.RadialC;
-                var B1 = patch.CircumferentialA;
-                var B2 = patch.CircumferentialC;
+                var radialA = patch.RadialA;
+                var radialC = patch.RadialC;
+                var circumferentialA = patch.CircumferentialA;
+                var circumferentialC = patch.CircumferentialC;
                 var rows = patch.Rows;
                 var cols = patch.Columns;
-                var scootMpNumber = patch.MpNumber;
+                var mpNumber = patch.MpNumber;
 
                 switch (name)
                 {
                     case "RadialA":
-                        A1 = Convert.ToDouble(value);
+                        radialA = Convert.ToDouble(value);
                         break;
                     case "RadialC":
-                        A2 = Convert.ToDouble(value);
+                        radialC = Convert.ToDouble(value);
                         break;
                     case "CircumferentialA":
-                        B1 = Convert.ToDouble(value);
+                        circumferentialA = Convert.ToDouble(value);
                         break;
                     case "CircumferentialC":
-                        B2 = Convert.ToDouble(value);
+                        circumferentialC = Convert.ToDouble(value);
                         break;
                     case "Rows":
                         // The patch stores one more than the value typed into the editor, so
-                        // entering 4 stores Rows = 5. Columns at 1036 follows the same rule. Keep
+                        // entering 4 stores Rows = 5. Columns follows the same rule. Keep
                         // this offset if the editor or the patch changes.
                         rows = Convert.ToInt32(value) + 1;
                         break;
@@ -1136,7 +1130,7 @@ namespace HydroMeshSetup
                         cols = Convert.ToInt32(value) + 1;
                         break;
                     case "MpIndex":
-                        scootMpNumber = Convert.ToInt32(value);
+                        mpNumber = Convert.ToInt32(value);
                         break;
                     case "BoundaryConditions":
                         surfaceEditor.UpdatePatchBoundaryConditions();
@@ -1149,8 +1143,7 @@ namespace HydroMeshSetup
                         UpdateViewState();
                         break;
                     case "RotatePatch":
-                        int rotations = Convert.ToInt32(value);
-                        surfaceEditor.RotatePatch(rotations);
+                        surfaceEditor.RotatePatch(Convert.ToInt32(value));
                         workspace.Modified = true;
                         UpdateViewState();
                         break;
@@ -1169,7 +1162,7 @@ namespace HydroMeshSetup
                 // This call runs after every case, including the ones above that already handled
                 // their own change. In those cases it gets the unchanged copies. The model is
                 // marked modified only when it returns true.
-                if (surfaceEditor.UpdatePatch(rows, cols, A1, A2, B1, B2, scootMpNumber))
+                if (surfaceEditor.UpdatePatch(rows, cols, radialA, radialC, circumferentialA, circumferentialC, mpNumber))
                 {
                     workspace.Modified = true;
                     UpdateViewState();
@@ -1390,10 +1383,10 @@ namespace HydroMeshSetup
         private void ExportSurfaceMesh_MouseClick(object sender, MouseEventArgs e)
         {
             var strPrefix = femFilePrefixTextBox.Text;
-            int prefixPatchFeldNumber = 73;
+            int femFilePrefix = 73;
             // The prefix must parse as an integer from 1 to 999. On a failed parse TryParse sets
             // it to 0, which is rejected.
-            if (!int.TryParse(strPrefix, out prefixPatchFeldNumber) || prefixPatchFeldNumber > 999 || prefixPatchFeldNumber < 1)
+            if (!int.TryParse(strPrefix, out femFilePrefix) || femFilePrefix > 999 || femFilePrefix < 1)
             {
                 MessageBox.Show(
                     "Invalid value for fem file prefix: " + strPrefix + ".\nPlease use a number between 1 and 999.",
@@ -1418,7 +1411,7 @@ namespace HydroMeshSetup
 
             try
             {
-                ModelMesher.CreateMeshFiles(workspace.FileName, prefixPatchFeldNumber, true);
+                ModelMesher.CreateMeshFiles(workspace.FileName, femFilePrefix, true);
                 MessageBox.Show("Mesh exported.",
                     "FEM files created.",
                     MessageBoxButtons.OK,
