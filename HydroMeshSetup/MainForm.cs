@@ -1160,7 +1160,7 @@ namespace HydroMeshSetup
                         var newValue = (MeshingAlgorithmOptions)value;
                         if ( newValue != patch.Algorithm)
                         {
-                            surfaceEditor.UpdateMeshingAlogrithm(newValue);
+                            surfaceEditor.UpdateMeshingAlgorithm(newValue);
                             workspace.Modified = true;
                             UpdateViewState();
                         }

@@ -192,7 +192,7 @@ namespace HydroMeshSetup
             Invalidate();
         }
 
-        public void UpdateMeshingAlogrithm(MeshingAlgorithmOptions algorithm)
+        public void UpdateMeshingAlgorithm(MeshingAlgorithmOptions algorithm)
         {
             var patch = GetSelectedObject<SurfaceMeshPatch>();
             if (patch == null)
