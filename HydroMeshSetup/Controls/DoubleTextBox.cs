@@ -14,7 +14,7 @@ public class DoubleTextBox : NumberTextBox
     /// <summary>
     /// The text is parsed first, and the Predicate only decides if parsing succeeded.
     /// </summary>
-    public override bool GetPredicate()
+    public override bool IsTextValid()
     {
         var result = ValidationHelper.Validate<double>(Text.Trim());
 

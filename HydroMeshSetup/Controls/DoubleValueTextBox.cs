@@ -11,7 +11,7 @@ public class DoubleValueTextBox : NumberTextBox
 
     public System.Predicate<double> Predicate {get; set; }
 
-    public override bool GetPredicate()
+    public override bool IsTextValid()
     {
         var result = ValidationHelper.Validate<double>(Text.Trim());
 
@@ -39,10 +39,10 @@ public class DoubleValueTextBox : NumberTextBox
         var decimalSeparatorChar = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray()[0];
 
         // Whichever of '.' or ',' the culture does not use is swapped for the one it does.
-        var otherCharOptions = decimalSeparatorChar == '.' ? ',' : '.';
+        var otherSeparatorChar = decimalSeparatorChar == '.' ? ',' : '.';
 
         // The swapped character then goes through the base key filtering.
-        e.KeyChar = e.KeyChar == otherCharOptions ? decimalSeparatorChar : e.KeyChar;
+        e.KeyChar = e.KeyChar == otherSeparatorChar ? decimalSeparatorChar : e.KeyChar;
         base.OnKeyPress(e);
     }
 
@@ -69,7 +69,7 @@ public class DoubleTextBoxAllowEscape : DoubleTextBox
 
     protected new T OnCommitValue<T>()
     {
-        var result = ValidationHelper.Validate<T>(new ValidationCandidate<T>(Text.Trim(), ErrorMessage, _ => GetPredicate()));
+        var result = ValidationHelper.Validate<T>(new ValidationCandidate<T>(Text.Trim(), ErrorMessage, _ => IsTextValid()));
 
         // An empty box stays white even when it is invalid.
         BackColor = result.IsValid || string.IsNullOrEmpty(Text) ? System.Drawing.Color.White : System.Drawing.Color.Red;

@@ -14,7 +14,7 @@ public class IntegerTextBox : NumberTextBox
 
     protected override NumberType NumberType => NumberType.Integer;
 
-    public override bool GetPredicate()
+    public override bool IsTextValid()
     {
         var result = ValidationHelper.Validate<int>(Text.Trim());
 

@@ -30,7 +30,7 @@ public abstract class NumberTextBox : TextBox, IDataGridViewEditingControl
 
     public bool HasError { get; private set; }
 
-    public virtual bool GetPredicate() => true;
+    public virtual bool IsTextValid() => true;
 
     /// <summary>
     /// Any edit clears the previous error before the grid is told the cell is dirty.
@@ -105,7 +105,7 @@ public abstract class NumberTextBox : TextBox, IDataGridViewEditingControl
 
     protected T OnCommitValue<T>()
     {
-        var result = ValidationHelper.Validate<T>(new ValidationCandidate<T>(Text.Trim(), ErrorMessage, _ => GetPredicate()));
+        var result = ValidationHelper.Validate<T>(new ValidationCandidate<T>(Text.Trim(), ErrorMessage, _ => IsTextValid()));
 
         // Inside a grid the cell style owns the background, so red is only used when the box
         // stands alone.
