@@ -38,12 +38,12 @@ public class EdgeNumberCell : DataGridViewCell
         // 20-pixel-high cell gives 16-pixel nodes.
         var nodeSize = cell.Height - Margin * 2;
         var node1 = new RectangleF(cell.X + Margin, cell.Y + Margin, nodeSize, nodeSize);
-        var s = new PointF(node1.X + node1.Width / 2f, node1.Y + node1.Height / 2f);
+        var node1Center = new PointF(node1.X + node1.Width / 2f, node1.Y + node1.Height / 2f);
 
         // The second node sits against the right edge, so the connecting line stretches with the
         // column width.
         var node2 = new RectangleF(cell.Width + cell.X - nodeSize - Margin, cell.Y + Margin, nodeSize, nodeSize);
-        var e = new PointF(node2.X + node2.Width / 2f, node2.Y + node2.Height / 2f);
+        var node2Center = new PointF(node2.X + node2.Width / 2f, node2.Y + node2.Height / 2f);
 
         var selected = (dataGridViewElementState & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected;
 
@@ -52,7 +52,7 @@ public class EdgeNumberCell : DataGridViewCell
 
         // The line goes between the node centres and is drawn before the circles, so the circles
         // cover its ends.
-        graphics.DrawLine(BorderPen, s, e);
+        graphics.DrawLine(BorderPen, node1Center, node2Center);
 
         graphics.FillEllipse(Brushes.Green, node1);
         graphics.DrawEllipse(BorderPen, node1);
@@ -71,7 +71,7 @@ public class EdgeNumberCell : DataGridViewCell
         // 3-0.
         var node2Label = (rowIndex == 3 ? 0 : rowIndex + 1).ToString();
 
-        graphics.DrawString(node1Label, font, Brushes.Black, s.X, s.Y, stringFormat);
-        graphics.DrawString(node2Label, font, Brushes.Black, e.X, e.Y, stringFormat);
+        graphics.DrawString(node1Label, font, Brushes.Black, node1Center.X, node1Center.Y, stringFormat);
+        graphics.DrawString(node2Label, font, Brushes.Black, node2Center.X, node2Center.Y, stringFormat);
     }
 }
