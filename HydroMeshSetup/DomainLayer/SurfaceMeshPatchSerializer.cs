@@ -44,8 +44,7 @@ namespace HydroMeshSetup.DomainLayer
                 ms.Flush(); ms.Seek(0, SeekOrigin.Begin);
                 using(StreamReader reader = new StreamReader(ms))
                 {
-                    var str = reader.ReadToEnd();
-                    Clipboard.SetData(DataFormat, str);
+                    Clipboard.SetData(DataFormat, reader.ReadToEnd());
                 }
             }
         }

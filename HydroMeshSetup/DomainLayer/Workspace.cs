@@ -166,8 +166,8 @@ namespace HydroMeshSetup.DomainLayer
                         // Tank n reads the main file name plus "_tankn" (for example "_tank1",
                         // "_tank2"), uses Zlevel[n - 1] and is passed n + 1. Zlevel needs at least
                         // Tankno entries.
-                        SurfaceMeshModel listSurfaceMeshModelTank = SsgFileReader.ReadModel(fileName+ "_tank" + tankNo, defaults.Zlevel[tankNo - 1], tankNo + 1);
-                        listSurfaceMeshModel.Add(listSurfaceMeshModelTank);
+                        SurfaceMeshModel tankModel = SsgFileReader.ReadModel(fileName+ "_tank" + tankNo, defaults.Zlevel[tankNo - 1], tankNo + 1);
+                        listSurfaceMeshModel.Add(tankModel);
                     }
                 }
             }
