@@ -481,9 +481,9 @@ namespace HydroMeshSetup
                 // The stored index moves two steps per click. Starting from -1, the clicks send 1,
                 // 3, 1, 3 and so on.
                 patchRotateIndex = (patchRotateIndex + 1) % 4;
-                var reverseDirection = (this.patchRotateIndex + 1) % 4;
-                OnEditCompleted("RotatePatch", reverseDirection);
-                patchRotateIndex = reverseDirection;
+                var rotateIndex = (this.patchRotateIndex + 1) % 4;
+                OnEditCompleted("RotatePatch", rotateIndex);
+                patchRotateIndex = rotateIndex;
 
                 // Runs after the event so the boxes show whatever corner points the patch has
                 // after the handlers return.
