@@ -25,16 +25,16 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
         /// per-axis difference, otherwise it is the full 3D distance, and all of them use a strict
         /// less-than against the tolerance.
         /// </summary>
-        public static bool IsNear(this Point3D basePoint, Point3D point, double tolerate = 0.00001, bool onlyX = false, bool onlyY = false, bool onlyZ = false)
+        public static bool IsNear(this Point3D basePoint, Point3D point, double tolerance = 0.00001, bool onlyX = false, bool onlyY = false, bool onlyZ = false)
         {
             if (onlyX)
-                return IsNear(tolerate, basePoint.X, point.X);
+                return IsNear(tolerance, basePoint.X, point.X);
             else if (onlyY)
-                return IsNear(tolerate, basePoint.Y, point.Y);
+                return IsNear(tolerance, basePoint.Y, point.Y);
             else if (onlyZ)
-                return IsNear(tolerate, basePoint.Z, point.Z);
+                return IsNear(tolerance, basePoint.Z, point.Z);
             else
-                return basePoint.DistanceTo(point) < tolerate;
+                return basePoint.DistanceTo(point) < tolerance;
         }
         #endregion
 
@@ -44,7 +44,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
         {
             // A polyline counts as vertical when its two end points share X within 1e-9. Interior
             // points are not checked.
-            return IsNear(polyline[0], polyline[polyline.Count - 1], 0.000000001, onlyX: true);
+            return IsNear(polyline[0], polyline[polyline.Count - 1], Constants.MATH_EPSILON_H, onlyX: true);
         }
 
         public static bool IsFirstPointCloserTo(this Polyline polyline, Point3D targetPoint)
@@ -220,23 +220,23 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
             // transom.
             if (sternWidth > maxWidth)
                 return line;
-            var x2 = line.Points.Last().X;
+            var transomX = line.Points.Last().X;
             // Trailing points at or below the stern width are stripped. The flat transom is then
             // placed at the X of the last point removed.
             while (line.Points.Last().Y <= sternWidth)
             {
-                x2 = line.Points.Last().X;
+                transomX = line.Points.Last().X;
                 line.Points.RemoveAt(line.Points.Count - 1);
             }
             var flatPanelCount = Math.Ceiling(sternWidth / panelLength);
-            var y2 = sternWidth / flatPanelCount;
+            var transomStep = sternWidth / flatPanelCount;
             // The transom runs downward from sternWidth in equal steps, and Y = 0 is appended
             // after the loop.
             for (int i = 0; i < flatPanelCount; i++)
             {
-                line.Add(new Point3D(x2, sternWidth - i * y2));
+                line.Add(new Point3D(transomX, sternWidth - i * transomStep));
             }
-            line.Add(new Point3D(x2, 0));
+            line.Add(new Point3D(transomX, 0));
             return line;
         }
         #endregion
@@ -268,9 +268,9 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
             // This is Heron's formula in the form 16·A² = 4a²b² − (a² + b² − c²)². For example,
             // sides 3, 4, 5 give 4·9·16 − 0 = 576, and 0.25·√576 = 6. Degenerate triangles, or
             // rounding that pushes the value negative, give 0.
-            double yardenSqr= 4 * a * a * b * b - Math.Pow((a * a + b * b - c * c), 2);
-            if (yardenSqr>0)
-                return 0.25 * Math.Sqrt(yardenSqr);
+            double sixteenAreaSquared= 4 * a * a * b * b - Math.Pow((a * a + b * b - c * c), 2);
+            if (sixteenAreaSquared>0)
+                return 0.25 * Math.Sqrt(sixteenAreaSquared);
               
             return 0;
         }
@@ -309,7 +309,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
                 // add to node list, unless previous entered node is the same
                 if (nodeList.Count == 0)
                     nodeList.Add(node);
-                else if (nodeList.Last().DistanceTo(node) >= 0.000001)
+                else if (nodeList.Last().DistanceTo(node) >= Constants.MATH_EPSILON)
                     nodeList.Add(node);
             }
 
@@ -354,7 +354,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
             var length = 0.0;
             for (int i = 1; i <= subIndex; i++)
                 length += polyline[i].DistanceTo(polyline[i - 1]);
-            if (Math.Abs(polyline.Length()) < 1e-9)
+            if (Math.Abs(polyline.Length()) < Constants.MATH_EPSILON_H)
                 return Convert.ToDouble(subIndex) / (polyline.Count - 1);
             return length / polyline.Length();
         }
@@ -587,7 +587,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
                 return point;
         }
 
-        public static bool IsClockWise2(this List<Point3D> points)
+        public static bool IsClockwise(this List<Point3D> points)
         {
             double area = 0;
             for (int i = 0; i < points.Count; i++)

@@ -73,7 +73,7 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
 
         public bool IsClockwise()
         {
-            return Points.IsClockWise2();
+            return Points.IsClockwise();
         }
 
         /// <summary>

@@ -10,11 +10,11 @@ namespace Galdalor.Sesam.HydroMesh.Geometries
         public double ALWL;
         public double PTY1;
 
-        public Scale(double xmid = 0.0, double alwl = 1.0, double pt1 = 0.0)
+        public Scale(double xmid = 0.0, double alwl = 1.0, double pty1 = 0.0)
         {
             XMID = xmid;
             ALWL = alwl;
-            PTY1 = pt1;
+            PTY1 = pty1;
         }
     }
 }
