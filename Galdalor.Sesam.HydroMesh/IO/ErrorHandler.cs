@@ -28,7 +28,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
         /// The first logged error stays until Clear; only ElementInWaterLinePlane replaces an
         /// already stored one.
         /// </summary>
-        public void LogErrror(Error error)
+        public void LogError(Error error)
         {
             if (_error == null || error.GetType == Error.Type.ElementInWaterLinePlane)
                 _error = error;

@@ -18,7 +18,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
             // ignoreAllDry is passed through unchanged to the waterline builder.
             var surfaceSetting = ReadSetting(SuperElementModel.Load(new SuperElementProvider(fileName), null, null, null, false), defaultValues, ignoreAllDry);
             // The radius is always set to 5 here, whatever the read setting held.
-            surfaceSetting.SurfaceRadius = 5;
+            surfaceSetting.SurfaceRadius = Constants.DEFAULT_SURFACE_RADIUS;
             return SurfaceMeshModel.CreateInstanceFrom(surfaceSetting, isImporting: false);
         }
 
@@ -27,8 +27,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
             // The transformer comes from the same defaults later given to
             // CreateSurfaceMeshSetting.
             var transformer = PlnToSsgTransformer.CreateTransformer(defaults);
-            var fileVisitor = new WaterLineFromFEMFileBuilder(superElementModel, transformer, ignoreAllDry);
-            return fileVisitor.CreateSurfaceMeshSetting(defaults);
+            return new WaterLineFromFEMFileBuilder(superElementModel, transformer, ignoreAllDry).CreateSurfaceMeshSetting(defaults);
         }
 
         public static string PartOfFEMFileNameToReplace(string filename)

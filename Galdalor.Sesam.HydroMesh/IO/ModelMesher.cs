@@ -69,9 +69,9 @@ namespace Galdalor.Sesam.HydroMesh.IO
         /// Writes one FEM file per model of the settings file that has patches, beside it:
         /// &lt;FilePrefix&gt;T&lt;N&gt;.FEM for the outer surface, &lt;FilePrefix&gt;_tank&lt;k&gt;T&lt;N&gt;.FEM for tank k.
         /// </summary>
-        public static void CreateMeshFiles(string xmlFile, int femFilePrefix, bool interActive = false)
+        public static void CreateMeshFiles(string xmlFile, int femFilePrefix, bool interactive = false)
         {
-            var models = SurfaceMeshModelSerializer.ReadModel(xmlFile, interActive);
+            var models = SurfaceMeshModelSerializer.ReadModel(xmlFile, interactive);
             var directory = Path.GetDirectoryName(xmlFile);
             var defaults = HandleRead(Constants.DEFAULT_FILE_NAME, () => DefaultsReader.ReadDefaultValues(Path.Combine(directory, Constants.DEFAULT_FILE_NAME)));
             var prefix = string.IsNullOrEmpty(defaults.FilePrefix) ? Regex.Replace(Path.GetFileNameWithoutExtension(xmlFile), "_fs$", "") : defaults.FilePrefix;

@@ -39,7 +39,7 @@ namespace Galdalor.Sesam.HydroMesh.IO {
         public static string FormatDouble(double value) {
             // Magnitudes up to 1e-9 are written as zero, so tiny noise and -0.0 print as
             // "0.00000000E+00" instead of, for example, "-3.20000000E-12".
-            if (Math.Abs(value) <= decimalTolarence) {
+            if (Math.Abs(value) <= decimalTolerance) {
                 return 0.ToString("0.00000000E+00",cultureInfo);
             }
             return value.ToString("0.00000000E+00", cultureInfo);
@@ -79,6 +79,6 @@ namespace Galdalor.Sesam.HydroMesh.IO {
                                        NumberStyles.AllowThousands |
                                        NumberStyles.AllowExponent;
         private static readonly NumberStyles intNumberStyles = NumberStyles.Integer;
-        private static readonly double decimalTolarence = 0.000000001; 
+        private static readonly double decimalTolerance = 0.000000001; 
     }
 }

@@ -97,7 +97,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
 
         static void Log(Error.Type type)
         {
-            ErrorHandler.Instance.LogErrror(new Error(type));
+            ErrorHandler.Instance.LogError(new Error(type));
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
 {
     public static class SurfaceMeshModelSerializer
     {
-        public static List<SurfaceMeshModel> ReadModel(string xmlFileName, bool interActive = false)
+        public static List<SurfaceMeshModel> ReadModel(string xmlFileName, bool interactive = false)
         {
             var workingDirectory = Path.GetDirectoryName(xmlFileName);
             var defaultsFileName = Path.Combine(workingDirectory, "defaults");
@@ -148,7 +148,7 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                             _setting.Waterlines.AddRange(setting.Waterlines);
                             _setting.SymmetrySetting = setting.SymmetrySetting;
                             _setting.TransformationParameters = setting.TransformationParameters;
-                            if (interActive)
+                            if (interactive)
                             {
                                 // If the user answers Yes, the split curves are cleared along with
                                 // the waterlines. If the user answers No, they are kept as they
