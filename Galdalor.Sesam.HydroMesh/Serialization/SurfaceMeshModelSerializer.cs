@@ -35,19 +35,19 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                     if (ex.IsFatal()) throw;
                 }
             }
-            SurfaceMeshModelSetting setting = null;
-            var newFileName = xmlFileName
+            SurfaceMeshModelSetting drySetting = null;
+            var plnFileName = xmlFileName
                 .Replace("_fs.xml", ".pln");
             // The dry settings are the reference for the check below. They are read only when the
-            // XML file is missing or a matching .pln file exists. If the read fails, setting stays
+            // XML file is missing or a matching .pln file exists. If the read fails, drySetting stays
             // null and no waterlines are compared.
-            if (!File.Exists(xmlFileName) || (File.Exists(newFileName) && newFileName.ToLower().EndsWith(".pln")))
+            if (!File.Exists(xmlFileName) || (File.Exists(plnFileName) && plnFileName.ToLower().EndsWith(".pln")))
             {
                 try
                 {
                     var drySettingFilePath = xmlFileName
                     .Replace("_fs.xml", "_dry.ssg");
-                    setting = SsgFileReader.ReadSetting(drySettingFilePath, 0);
+                    drySetting = SsgFileReader.ReadSetting(drySettingFilePath, 0);
                 }
 
                 catch (Exception ex)
@@ -102,7 +102,7 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                 // Sized Tankno + 1 because tanks are numbered 0 through Tankno. With Tankno 0
                 // there is one slot for the single root element; with Tankno 2 there are three
                 // slots.
-                var setttings = new SurfaceMeshModelSetting[defaultValues.Tankno + 1];
+                var tankSettings = new SurfaceMeshModelSetting[defaultValues.Tankno + 1];
 
                 if (defaultValues.Tankno == 0)
                 {
@@ -110,8 +110,7 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                     {
                         // If deserialization fails here, the error is written to the console and
                         // passed on to the caller, as it is for tanks.
-                        var objs = serializer.Deserialize(xmlStream) as SurfaceMeshModelSetting;
-                        setttings[0] = objs;
+                        tankSettings[0] = serializer.Deserialize(xmlStream) as SurfaceMeshModelSetting;
                     }
                     catch (Exception ex)
                     {
@@ -121,50 +120,50 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                 }
                 else
                 {
-                    setttings = serializer.Deserialize(xmlStream) as SurfaceMeshModelSetting[];
+                    tankSettings = serializer.Deserialize(xmlStream) as SurfaceMeshModelSetting[];
                 }
 
                 // This loop indexes up to Tankno, so the deserialized array must hold at least
                 // Tankno + 1 entries. If it holds fewer, the loop throws IndexOutOfRangeException.
                 for (var i = 0; i <= defaultValues.Tankno; i++)
                 {
-                    var _setting = setttings[i];
-                    if (_setting != null && _setting.TransformationParameters != null && setting != null)
+                    var tankSetting = tankSettings[i];
+                    if (tankSetting != null && tankSetting.TransformationParameters != null && drySetting != null)
                     {
 
-                        var newParameters = PlnToSsgTransformer.CreateTransformer(setting.TransformationParameters).Parameters;
+                        var newParameters = PlnToSsgTransformer.CreateTransformer(drySetting.TransformationParameters).Parameters;
                         // Waterlines are regenerated when the transformation built from the dry
                         // settings differs from the stored one, or when the symmetry differs.
-                        _setting.NeedsToRecreateWaterlines =
-                            !newParameters.Equals(_setting.TransformationParameters) ||
-                            setting.SymmetrySetting != _setting.SymmetrySetting;
-                        if (_setting.NeedsToRecreateWaterlines)
+                        tankSetting.NeedsToRecreateWaterlines =
+                            !newParameters.Equals(tankSetting.TransformationParameters) ||
+                            drySetting.SymmetrySetting != tankSetting.SymmetrySetting;
+                        if (tankSetting.NeedsToRecreateWaterlines)
                         {
                             // Patches are dropped together with the old waterlines because they
                             // belong to that geometry. The stored transformation and symmetry are
                             // then replaced, so the next read sees no difference.
-                            _setting.Waterlines.Clear();
-                            _setting.Patches = null;
-                            _setting.Waterlines.AddRange(setting.Waterlines);
-                            _setting.SymmetrySetting = setting.SymmetrySetting;
-                            _setting.TransformationParameters = setting.TransformationParameters;
+                            tankSetting.Waterlines.Clear();
+                            tankSetting.Patches = null;
+                            tankSetting.Waterlines.AddRange(drySetting.Waterlines);
+                            tankSetting.SymmetrySetting = drySetting.SymmetrySetting;
+                            tankSetting.TransformationParameters = drySetting.TransformationParameters;
                             if (interactive)
                             {
                                 // If the user answers Yes, the split curves are cleared along with
                                 // the waterlines. If the user answers No, they are kept as they
                                 // are.
                                 if (MessageBox.Show(Resources.MeshingParametersChangedMessage, "Waterline recreated", MessageBoxButtons.YesNo) == DialogResult.Yes)
-                                    _setting.SplitCurves.Clear();
+                                    tankSetting.SplitCurves.Clear();
                             }
                             // A successful model build marks the settings as changed, so the file
                             // is rewritten below. The model itself is discarded and rebuilt after
                             // the save.
-                            var model = SurfaceMeshModel.CreateInstanceFrom(_setting, true);
+                            var model = SurfaceMeshModel.CreateInstanceFrom(tankSetting, true);
                             if (model != null)
                                 isModified = true;
                         }
                     }
-                    settings.Add(setttings[i]);
+                    settings.Add(tankSettings[i]);
                 }
             }
             if (isModified)
@@ -194,12 +193,11 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
             }
             // Builds one model per setting. A setting that fails to convert is skipped, so the
             // returned list can be shorter than the number of settings.
-            foreach (var _setting in settings)
+            foreach (var setting in settings)
             {
                 try
                 {
-                    var model = SurfaceMeshModel.CreateInstanceFrom(_setting, true);
-                    models.Add(model);
+                    models.Add(SurfaceMeshModel.CreateInstanceFrom(setting, true));
                 }
                 catch (Exception ex)
                 {
@@ -229,7 +227,7 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                     if (ex.IsFatal()) throw;
                     defaultValues = null;
                 }
-                var settings2 = new List<SurfaceMeshModelSetting>();
+                var modelSettings = new List<SurfaceMeshModelSetting>();
                 foreach (var surfaceMeshModel in listSurfaceMeshModel)
                 {
                     var setting = SurfaceMeshModel.CreatePersistentSetting(surfaceMeshModel);
@@ -237,23 +235,22 @@ namespace Galdalor.Sesam.HydroMesh.Serialization
                     // by each model. Otherwise the models' own parameters are saved unchanged.
                     if (defaultValues != null)
                     {
-                        var newParameters = PlnToSsgTransformer.CreateTransformer(defaultValues).Parameters;
-                        setting.TransformationParameters = newParameters;
+                        setting.TransformationParameters = PlnToSsgTransformer.CreateTransformer(defaultValues).Parameters;
                     }
-                    settings2.Add(setting);
+                    modelSettings.Add(setting);
                 }
 
                 // A single model is saved as one element and several are saved as an array.
                 // ReadModel expects one or the other depending on Tankno.
-                if (settings2.Count == 1)
+                if (modelSettings.Count == 1)
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(SurfaceMeshModelSetting), GetKnownTypes());                
-                    serializer.Serialize(xmlWriter, settings2[0]);
+                    serializer.Serialize(xmlWriter, modelSettings[0]);
                 }
                 else
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(SurfaceMeshModelSetting[]), GetKnownTypes());
-                    serializer.Serialize(xmlWriter, settings2.ToArray());
+                    serializer.Serialize(xmlWriter, modelSettings.ToArray());
                 }
             }
         }
