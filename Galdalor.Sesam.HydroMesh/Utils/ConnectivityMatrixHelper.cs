@@ -8,34 +8,34 @@ namespace Galdalor.Sesam.HydroMesh.Utils
     {
         /// <summary>
         /// Builds one flat list of 4 entries per quad cell for all patches, once per mirrored copy:
-        /// original, then XZ mirror, then for double symmetry two more copies. isave carries the
+        /// original, then XZ mirror, then for double symmetry two more copies. nodeOffset carries the
         /// running node offset across all copies.
         /// </summary>
         public static List<int> ConnectMatrix(Symmetry symmetry, IEnumerable patches)
         {
             var iconn = new List<int>();
-            var isave = 0;
-            CreateConnectivityMatrixForPatches(patches, iconn, ref isave, Symmetry.None);
+            var nodeOffset = 0;
+            CreateConnectivityMatrixForPatches(patches, iconn, ref nodeOffset, Symmetry.None);
             if (symmetry.IsXZsymmetric())
-                CreateConnectivityMatrixForPatches(patches, iconn, ref isave, Symmetry.XZSymmetricOnly);
+                CreateConnectivityMatrixForPatches(patches, iconn, ref nodeOffset, Symmetry.XZSymmetricOnly);
             if (symmetry == Symmetry.DoubleSymmetric)
             {
-                CreateConnectivityMatrixForPatches(patches, iconn, ref isave, Symmetry.DoubleSymmetric);
-                CreateConnectivityMatrixForPatches(patches, iconn, ref isave, Symmetry.YZSymmetricOnly);
+                CreateConnectivityMatrixForPatches(patches, iconn, ref nodeOffset, Symmetry.DoubleSymmetric);
+                CreateConnectivityMatrixForPatches(patches, iconn, ref nodeOffset, Symmetry.YZSymmetricOnly);
             }
             return iconn;
         }
 
-        static void CreateConnectivityMatrixForPatches(IEnumerable patches, List<int> iconn, ref int isave, Symmetry symmetry)
+        static void CreateConnectivityMatrixForPatches(IEnumerable patches, List<int> iconn, ref int nodeOffset, Symmetry symmetry)
         {
             foreach (MeshPatchBase patch in patches)
             {
                 var rows = patch.Rows;
                 var columns = patch.Columns;
-                CreateConnectivityMatrix(rows, columns, iconn, isave, symmetry);
+                CreateConnectivityMatrix(rows, columns, iconn, nodeOffset, symmetry);
                 // Each patch owns rows*columns nodes, so the next patch's numbering starts after
                 // them. Example: a 16x16 patch advances the offset by 256.
-                isave = isave + rows * columns;
+                nodeOffset = nodeOffset + rows * columns;
             }
         }
 
