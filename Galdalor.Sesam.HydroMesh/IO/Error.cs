@@ -29,7 +29,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
             NoDummyHydroPressureFound
         }
 
-        public Type GetType
+        public Type ErrorType
         {
             get { return _errorType; }
         }

@@ -30,7 +30,7 @@ namespace Galdalor.Sesam.HydroMesh.IO
         /// </summary>
         public void LogError(Error error)
         {
-            if (_error == null || error.GetType == Error.Type.ElementInWaterLinePlane)
+            if (_error == null || error.ErrorType == Error.Type.ElementInWaterLinePlane)
                 _error = error;
         }
 

@@ -70,7 +70,7 @@ namespace HydroMesh.Tests
             var setting = Read(Path.GetTempFileName(), ignoreAllDry, Card("GCOORD", 1, 0, 0, zLow), Card("GCOORD", 2, 1, 0, zLow), Card("GCOORD", 3, 1, 1, zHigh),
                 Card("GCOORD", 4, 0, 1, zHigh), Card("GELMNT1", 1, 1, elementType, 0, 1, 2, 3, 4), Card("BQDP", loadCase, elementType, 0, 1));
             Assert.Empty(setting.Waterlines);
-            Assert.Equal(expected, ErrorHandler.Instance.GetError?.GetType);
+            Assert.Equal(expected, ErrorHandler.Instance.GetError?.ErrorType);
         }
 
         [Fact]
