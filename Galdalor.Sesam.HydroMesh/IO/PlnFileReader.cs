@@ -59,9 +59,9 @@ namespace Galdalor.Sesam.HydroMesh.IO
             {
                 var patchName = ReadLine(reader).Trim();
                 var values = ReadNumbers(reader, 7);
-                var flag = (int)values[0];
+                var orientationFlag = (int)values[0];
                 var integers = new[] { values[0], values[1], values[2], values[3], values[6] };
-                if (integers.Any(x => x != Math.Round(x)) || flag is < -1 or > 1 || values[1] is < 0 or > 2)
+                if (integers.Any(x => x != Math.Round(x)) || orientationFlag is < -1 or > 1 || values[1] is < 0 or > 2)
                     throw new FormatException(ParserHelper.Format("invalid patch line of {0}", patchName));
                 var sections = new List<ISection>();
                 var sectionCount = ParserHelper.ParseInt(ReadLine(reader).Trim());
@@ -74,12 +74,12 @@ namespace Galdalor.Sesam.HydroMesh.IO
                         var xyz = ReadNumbers(reader, 3);
                         points.Add(new Point3D(xyz[0], xyz[1], xyz[2]));
                     }
-                    var section = new Section(patchName + "_" + (s + 1), WetCondition.None, (Orientation)flag, points) { Zlevel = zlevel };
+                    var section = new Section(patchName + "_" + (s + 1), WetCondition.None, (Orientation)orientationFlag, points) { Zlevel = zlevel };
                     if (sections.Count > 0) section.SetFwdSection(sections[sections.Count - 1]);
                     sections.Add(section);
                 }
                 if (tank == null || tank == (int)values[6])
-                    model.AddPatch(new SectionPatch(patchName, flag, (int)values[1], (int)values[2], (int)values[3], sections, values[4], values[5]) { Zlevel = zlevel });
+                    model.AddPatch(new SectionPatch(patchName, orientationFlag, (int)values[1], (int)values[2], (int)values[3], sections, values[4], values[5]) { Zlevel = zlevel });
             }
             return model;
         }
