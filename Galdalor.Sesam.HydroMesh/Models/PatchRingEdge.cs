@@ -51,28 +51,27 @@ public class PatchRingEdge : IPatchRingEdge
         var check = pointsOnWaterline[^1].IsNear(pointsOnWaterline[^2]);
         return GetStraightEdge(pointsOnWaterline[^1], waterline.ArcEndIndex, check);
     }
-    public Polyline GetStraightEdge(Point3D starPoint3D, int endIndex, bool check = false)
+    public Polyline GetStraightEdge(Point3D startPoint, int endIndex, bool check = false)
     {
         var endPoint = Arc[endIndex];
         // The sign of the constant-zone steps follows whether the arc end lies ahead of or behind
         // the start in X.
-        var isForward = endPoint.X > starPoint3D.X;
+        var isForward = endPoint.X > startPoint.X;
         var points = new List<Point3D>();
-        points.AddRange(GenerateConstantZone(starPoint3D, check, isForward).Points);
-        var polyline = GenerateVariableZone(points.Last(), endPoint);
-        points.AddRange(polyline.Points);
+        points.AddRange(GenerateConstantZone(startPoint, check, isForward).Points);
+        points.AddRange(GenerateVariableZone(points.Last(), endPoint).Points);
         return new Polyline(points);
     }
     private Polyline GenerateConstantZone(Point3D start, bool check, bool isForward)
     {
         var polyline = new Polyline();
         polyline.Add(new Point3D(start.AsGeometryPoint3d()));
-        var tempGridSize = patchRingEdgeHelper.ConstantSizeZoneGridLength * (isForward ? 1 : -1);
+        var gridSize = patchRingEdgeHelper.ConstantSizeZoneGridLength * (isForward ? 1 : -1);
         for (var i = 0; i < patchRingEdgeHelper.ConstantZonePanelCount; i++)
         {
             var prev = polyline[^1];
             // Steps move only in X, so the constant zone stays on the start point's Y line.
-            polyline.Add(new Point3D(prev.X + tempGridSize * (i == 0 & check ? 0.5 : 1), prev.Y));
+            polyline.Add(new Point3D(prev.X + gridSize * (i == 0 & check ? 0.5 : 1), prev.Y));
         }
 
         return polyline;
@@ -81,7 +80,7 @@ public class PatchRingEdge : IPatchRingEdge
     private Polyline GenerateVariableZone(Point3D start, Point3D end)
     {
         var polyline = new Polyline();
-        var remainingDis = 0.0;
+        var coveredDistance = 0.0;
         var xComponent = end.X - start.X;
         var yComponent = end.Y - start.Y;
         var startEndDistance = start.DistanceTo(end);
@@ -92,8 +91,8 @@ public class PatchRingEdge : IPatchRingEdge
         // which absorbs any leftover mismatch.
         for (var i = 0; i < patchRingEdgeHelper.GrowingZonePanelCount - 1; i++)
         {
-            remainingDis += patchRingEdgeHelper.ConstantSizeZoneGridLength * Math.Pow(growthRatio, i + 1);
-            var growingZoneGridRate = remainingDis / startEndDistance;
+            coveredDistance += patchRingEdgeHelper.ConstantSizeZoneGridLength * Math.Pow(growthRatio, i + 1);
+            var growingZoneGridRate = coveredDistance / startEndDistance;
             var currentX = start.X + growingZoneGridRate * xComponent;
             var currentY = start.Y + growingZoneGridRate * yComponent;
             // Near-zero coordinates are snapped to exactly zero so points meant to lie on the axes
@@ -110,7 +109,7 @@ public class PatchRingEdge : IPatchRingEdge
         return polyline; 
     }
     /// <summary>
-    /// Bisection on [0.6, 1.6]; Calc rises with the ratio, so an overshoot lowers the upper bound.
+    /// Bisection on [0.6, 1.6]; the length error rises with the ratio, so an overshoot lowers the upper bound.
     /// Stops after 100 halvings even if the tolerance is not met; a target outside the reachable
     /// range ends near a limit.
     /// </summary>
@@ -119,7 +118,7 @@ public class PatchRingEdge : IPatchRingEdge
         var lowerLimit = 0.6;
         var upperLimit = 1.6;
         var growthRatio = (lowerLimit + upperLimit) / 2;
-        var remainingDistance = Calc(growthRatio, target);
+        var remainingDistance = GrowingZoneLengthError(growthRatio, target);
         var count = 0;
         while (Math.Abs(remainingDistance) > tolerance && count < 100)
         {
@@ -131,7 +130,7 @@ public class PatchRingEdge : IPatchRingEdge
                 lowerLimit = growthRatio;
             
             growthRatio = (lowerLimit + upperLimit) / 2;
-            remainingDistance = Calc(growthRatio, target);
+            remainingDistance = GrowingZoneLengthError(growthRatio, target);
         }
 
         return growthRatio;
@@ -141,15 +140,15 @@ public class PatchRingEdge : IPatchRingEdge
     /// Signed error of the series sum over i = 0..n-1 of grid * ratio^(i+1), measured against the
     /// target length.
     /// </summary>
-    private double Calc(double growthRatio, double target)
+    private double GrowingZoneLengthError(double growthRatio, double target)
     {
-        var tempTotalLength = 0.0;
+        var totalLength = 0.0;
         for (var i = 0; i < patchRingEdgeHelper.GrowingZonePanelCount; i++)
         {
-            tempTotalLength += patchRingEdgeHelper.ConstantSizeZoneGridLength * Math.Pow(growthRatio, i + 1);
+            totalLength += patchRingEdgeHelper.ConstantSizeZoneGridLength * Math.Pow(growthRatio, i + 1);
         }
 
-        return tempTotalLength - target;
+        return totalLength - target;
     }
 
     public Polyline GetCircularEdge(int startIndex, int endIndex)
