@@ -69,19 +69,18 @@ namespace Galdalor.Sesam.HydroMesh.Models
             if(waterline.AftExtension.Count == 0)
             {
                 var point = new Point3D(waterline.TransomStartPoint.X, 0d);
-                var wakeSheetEdgeOnMiddle = patchRingEdge.GetStraightEdge(point.ScalePoint(Scale, true), waterlines.TotalPanelCountOnArc, false);
-                return wakeSheetEdgeOnMiddle;
+                return patchRingEdge.GetStraightEdge(point.ScalePoint(Scale, true), waterlines.TotalPanelCountOnArc, false);
             }
             // The aft extension is moved onto y = 0, then a straight edge is joined from its last
             // point.
-            var shortenPoints = (waterline.AftExtension as Polyline).ScalePolyline(Scale, true);
-            var startPoint = new Polyline();
-            foreach (var item in shortenPoints.Points)
+            var aftExtension = (waterline.AftExtension as Polyline).ScalePolyline(Scale, true);
+            var middleLinePoints = new Polyline();
+            foreach (var item in aftExtension.Points)
             {
-                startPoint.Add(new Point3D(item.X, 0d));
+                middleLinePoints.Add(new Point3D(item.X, 0d));
             }
-            var endPoint = patchRingEdge.GetStraightEdge(startPoint[startPoint.Count - 1], waterlines.TotalPanelCountOnArc, false);
-            return startPoint.Concat(endPoint, true);
+            var straightEdge = patchRingEdge.GetStraightEdge(middleLinePoints[middleLinePoints.Count - 1], waterlines.TotalPanelCountOnArc, false);
+            return middleLinePoints.Concat(straightEdge, true);
         }
         private IPolyline CreateWakeSheetEdge(IWaterline waterline)
         {
