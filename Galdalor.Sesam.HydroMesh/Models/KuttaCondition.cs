@@ -33,7 +33,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
             var kuttaConditions = new List<KuttaCondition>();
             var panels = surfaceMeshModel.RealizedPatches;
             var allHullPatches = hullMeshModel.GetWetPatchEnumerable().ToList();
-            var panelCountsOfAllHullPanels = panels.Sum(x => x.Rows * x.Columns);
+            var panelCountsOfAllSurfacePanels = panels.Sum(x => x.Rows * x.Columns);
             foreach (var wakePatch in surfaceMeshModel.WakePatches)
             {
                 // get the wake sheet bow edge points
@@ -58,7 +58,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
                     var kuttaCond = new KuttaCondition
                     {
                         WakePanelIndex = panelCountsOfWake + panelMiddleYs.IndexOf(panelMiddleY) + 2, // add 2, since it is a global node index and the numbering starts at 1
-                        Node1Index = panelCountsOfAllHullPanels + PanelCountsBeforePatch(allHullPatches, hullPatchConnectedToWake),
+                        Node1Index = panelCountsOfAllSurfacePanels + PanelCountsBeforePatch(allHullPatches, hullPatchConnectedToWake),
                         HullPatchIndex = allHullPatches.IndexOf(hullPatchConnectedToWake) + panels.Count + 1
                     };
                     kuttaCond.Node2Index = kuttaCond.Node1Index;
@@ -77,17 +77,17 @@ namespace Galdalor.Sesam.HydroMesh.Models
             return kuttaConditions;
         }
 
-        private static KuttaCondition GetLocalPanelNumberOnHull(MeshPatchBase patch, bool onPortSide, double point)
+        private static KuttaCondition GetLocalPanelNumberOnHull(MeshPatchBase patch, bool onPortSide, double panelMiddleY)
         {
             var panelMiddleYOnStation = GetPanelMiddleYOnEdge(GetHullPatchStationConnectedToWake(patch));
             if (onPortSide)
                 panelMiddleYOnStation.Reverse();
 
-            var index = Interpolate(panelMiddleYOnStation, point, out var index2);
+            var index = FindIndexAtOrBelow(panelMiddleYOnStation, panelMiddleY, out var index2);
 
             if (onPortSide == false)
             {
-                // Interpolate ran on the station as returned (keel first), so the positions are
+                // FindIndexAtOrBelow ran on the station as returned (keel first), so the positions are
                 // mirrored to count from the waterline down, as on port.
                 index = panelMiddleYOnStation.Count - 1 - index;
                 index2 = panelMiddleYOnStation.Count - 1 - index2;
@@ -124,7 +124,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
         /// in descending order; index2 is the previous position. Above the maximum both are 0, at
         /// or below the minimum both are the last position.
         /// </summary>
-        private static int Interpolate(List<double> points, double point, out int index2)
+        private static int FindIndexAtOrBelow(List<double> points, double point, out int index2)
         {
             var index = 0;
             if (point > points.Max())
@@ -175,7 +175,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
                 // wake point. Any exception, including no match, returns null.
                 return hullPatches
                     .First(x => x.GetBoundaryElements()[IsForwardFirst(x) ? 2 : 0]
-                        .Any(y => y.DistanceTo(point) <= 1E-9));
+                        .Any(y => y.DistanceTo(point) <= Constants.MATH_EPSILON_H));
             }
             catch
             {
