@@ -140,8 +140,7 @@ public class Waterline : Polyline, IWaterline
 
     private void MoveLastPointTo(Point3D point)
     {
-        var lastIndex = Points.Count;
-        Points.RemoveAt(lastIndex - 1);
+        Points.RemoveAt(Points.Count - 1);
         Points.Add(new Point3D(point.AsGeometryPoint3d()));
     }
 
@@ -230,7 +229,7 @@ public class Waterline : Polyline, IWaterline
         var panelCount = distance / _waterlines.RadialGridAspectRatio / panelSize;
         // A distance of zero or nearly zero means the line lies on the symmetry plane, so no
         // panels are needed.
-        if (distance <= 1e-9)
+        if (distance <= Constants.MATH_EPSILON_H)
         {
             // symmetry x = 0    
             return 0;
@@ -306,14 +305,14 @@ public class Waterline : Polyline, IWaterline
     private int GetArcPanelCountAtBow()
     {
         IWaterline line = this;
-        var x = line.RectangularYCount;
+        var count = line.RectangularYCount;
         while (line.NextWaterline != null)
         {
             line = line.NextWaterline;
-            x += line.RectangularYCount;
+            count += line.RectangularYCount;
         }
 
-        return x;
+        return count;
     }
 
 
@@ -322,14 +321,14 @@ public class Waterline : Polyline, IWaterline
     private int GetArcPanelCountAtStern()
     {
         IWaterline line = this;
-        var x = line.RectangularYCount + line.WakeSheetPanelCount;
+        var count = line.RectangularYCount + line.WakeSheetPanelCount;
         while (line.NextWaterline != null)
         {
             line = line.NextWaterline;
-            x += line.RectangularYCount + line.WakeSheetPanelCount;
+            count += line.RectangularYCount + line.WakeSheetPanelCount;
         }
 
-        return x;
+        return count;
     }
 
     /// <summary>
@@ -384,9 +383,9 @@ public class Waterline : Polyline, IWaterline
         return clone;
     }
 
-    private bool IsStartWithVerticalLine => Math.Abs(this[0].X - this[1].X) < 1e-9;
+    private bool IsStartWithVerticalLine => Math.Abs(this[0].X - this[1].X) < Constants.MATH_EPSILON_H;
 
-    private bool IsEndWithVerticalLine => Math.Abs(this[Count - 1].X - this[Count - 2].X) < 1e-9;
+    private bool IsEndWithVerticalLine => Math.Abs(this[Count - 1].X - this[Count - 2].X) < Constants.MATH_EPSILON_H;
 
     private int StartVerticalLinePointCount()
     {
@@ -394,7 +393,7 @@ public class Waterline : Polyline, IWaterline
         var count = 1;
         for (var i = 1; i < Count; i++)
         {
-            if (Math.Abs(this[i].X - this[0].X) >= 1e-9) break;
+            if (Math.Abs(this[i].X - this[0].X) >= Constants.MATH_EPSILON_H) break;
             count++;
         }
 
@@ -407,7 +406,7 @@ public class Waterline : Polyline, IWaterline
         var count = 1;
         for (var i = Count - 2; i >= 0; i--)
         {
-            if (Math.Abs(this[i].X - this[Count - 1].X) >= 1e-9) break;
+            if (Math.Abs(this[i].X - this[Count - 1].X) >= Constants.MATH_EPSILON_H) break;
             count++;
         }
 
@@ -417,17 +416,17 @@ public class Waterline : Polyline, IWaterline
     private bool CanBeRemoved(int i)
     {
         if (i == 0 || i == Count - 1) return false;
-        if (Math.Abs(this[i].X - this[i - 1].X) >= 1e-9) return false;
+        if (Math.Abs(this[i].X - this[i - 1].X) >= Constants.MATH_EPSILON_H) return false;
 
         var firstIndex = i;
-        while (Math.Abs(this[firstIndex - 1].X - this[i].X) < 1e-9)
+        while (Math.Abs(this[firstIndex - 1].X - this[i].X) < Constants.MATH_EPSILON_H)
         {
             firstIndex--;
         }
         var firstY = this[firstIndex].Y;
 
         var lastIndex = i;
-        while (Math.Abs(this[i].X - this[lastIndex + 1].X) < 1e-9)
+        while (Math.Abs(this[i].X - this[lastIndex + 1].X) < Constants.MATH_EPSILON_H)
         {
             lastIndex++;
         }
@@ -436,11 +435,11 @@ public class Waterline : Polyline, IWaterline
         // the point before it.
         if (lastIndex == i)
         {
-            return Math.Abs(this[lastIndex].Y - firstY) < 1e-9;
+            return Math.Abs(this[lastIndex].Y - firstY) < Constants.MATH_EPSILON_H;
         }
 
         var lastY = this[lastIndex].Y;
-        if (Math.Abs(lastY - firstY) < 1e-9) return true;
+        if (Math.Abs(lastY - firstY) < Constants.MATH_EPSILON_H) return true;
 
         // A middle point on a vertical run is removed only when it lies outside the Y span of the
         // run's ends, or when the run's ends share a Y. The 5e-10 margin keeps points sitting at
