@@ -50,8 +50,8 @@ namespace Galdalor.Sesam.HydroMesh.Models
                 {
                     // A cached start index of 0 means there is no split, so the arc total is used
                     // instead.
-                    var LastLineStartIndex = this.LastLineStartIndex != 0 ? this.LastLineStartIndex : this.TotalPanelCountOnArc;
-                    return LastLineStartIndex - (this[this.Count - 1].PolylineForMeshing.Count - 1);
+                    var startIndex = this.LastLineStartIndex != 0 ? this.LastLineStartIndex : this.TotalPanelCountOnArc;
+                    return startIndex - (this[this.Count - 1].PolylineForMeshing.Count - 1);
                 }
                 return this.TotalPanelCountOnArc;
             }
@@ -63,8 +63,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
             {
                 // Cached after the first read. Nothing here clears it, so changes made to the
                 // lines afterwards are not seen.
-                var ret = lastLineStartIndex ?? (int)(lastLineStartIndex = CalcLastLineArcStartIndex());
-                return ret;
+                return lastLineStartIndex ?? (int)(lastLineStartIndex = CalcLastLineArcStartIndex());
             }
         }
 
@@ -90,8 +89,8 @@ namespace Galdalor.Sesam.HydroMesh.Models
             // This needs NextWaterline to be non-null. That holds because the last line is
             // negative, so it follows the chosen one.
             double deltaLast = Math.Abs((lastLine.NextWaterline)[0].Y);
-            double deltaLastAbs = lastLine[0].Y;
-            double deltaLastToNext = deltaLastAbs - (lastLine.NextWaterline)[0].Y;
+            double lastLineY = lastLine[0].Y;
+            double deltaLastToNext = lastLineY - (lastLine.NextWaterline)[0].Y;
             // This is the fraction of the gap to the next line that lies below Y = 0, clamped to
             // [0,1]. For Y 2 and -6 it is 6/8 = 0.75.
             var percentage = deltaLast / deltaLastToNext;
@@ -119,13 +118,13 @@ namespace Galdalor.Sesam.HydroMesh.Models
 
         public void CreateWaterlinesIgnoreType()
         {
-            var tempList = SectionModel.Patches.Select(x => x.CreateOrderedPatch().GetRawWaterline()).Where(x => x != null).ToList();
-            // Each ConcatenateWaterlines call must take items out of tempList. If it does not, the
+            var rawWaterlines = SectionModel.Patches.Select(x => x.CreateOrderedPatch().GetRawWaterline()).Where(x => x != null).ToList();
+            // Each ConcatenateWaterlines call must take items out of rawWaterlines. If it does not, the
             // loop never ends.
-            while (tempList.Any())
+            while (rawWaterlines.Any())
             {
                 Waterline line = new Waterline(this, null, WaterlineOrientation.Port);
-                line.ConcatenateWaterlines(tempList);
+                line.ConcatenateWaterlines(rawWaterlines);
                 _waterlineList.Add(line);
             }
         }
@@ -247,7 +246,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
             var distToLast = lastPt.DistanceTo(firstPt);
             if (distToLast <= wLine.Last2PointDistance) {
                 // A shared end point is skipped to avoid a duplicate.
-                var iStart = (distToLast < 1e-6) ? 1 : 0 ;
+                var iStart = (distToLast < Constants.MATH_EPSILON) ? 1 : 0 ;
                 for (int i = iStart; i < line.Points.Count; ++i) {
                     wLine.Add(new Point3D(line.Points[i].AsGeometryPoint3d()));
                 }
