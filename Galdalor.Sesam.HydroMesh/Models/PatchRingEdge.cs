@@ -97,10 +97,10 @@ public class PatchRingEdge : IPatchRingEdge
             var currentY = start.Y + growingZoneGridRate * yComponent;
             // Near-zero coordinates are snapped to exactly zero so points meant to lie on the axes
             // do so.
-            if (Math.Abs(currentY) < 1E-09)
+            if (Math.Abs(currentY) < Constants.MATH_EPSILON_H)
                 currentY = 0;
 
-            if (Math.Abs(currentX) < 1E-09)
+            if (Math.Abs(currentX) < Constants.MATH_EPSILON_H)
                 currentX = 0;
 
             polyline.Add(new Point3D(currentX, currentY, 0));

@@ -67,7 +67,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
             var end = new Point3D(_waterlines.ShipLength * _waterlines.Extend * 0.5 + _waterlines.EffectiveHullMaxX, _waterline[0].Y);
             double length = end.DistanceTo(_waterline[0]);
             // A length this small would give zero segments, so the result is empty.
-            if (length <= 1e-6)
+            if (length <= Constants.MATH_EPSILON)
             {
                 return extension;
             }
