@@ -99,8 +99,8 @@ namespace Galdalor.Sesam.HydroMesh.Models
             runs.AddRange(open);
             var girthLength = MaxSectionLength(WetCondition.None);
             var span = Span(Sections);
-            var name = wetCondition == WetCondition.TotallySubmerged ? "_wet" : "_dry";
-            return runs.Where(x => x.Count > 1).Select((run, i) => (ISectionPatch)Copy(Name + name + i, run,
+            var suffix = wetCondition == WetCondition.TotallySubmerged ? "_wet" : "_dry";
+            return runs.Where(x => x.Count > 1).Select((run, i) => (ISectionPatch)Copy(Name + suffix + i, run,
                 Share(LongitudeResolution - 1, Span(run), span),
                 Share(GirthResolution - 1, run.Max(x => x.MaxSectionLength(WetCondition.None)), girthLength),
                 wetCondition)).ToList();
