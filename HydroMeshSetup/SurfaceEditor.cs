@@ -315,7 +315,7 @@ namespace HydroMeshSetup
         {
             if (model != null)
             {
-                var extent = model.CaculateExtent();
+                var extent = model.CalculateExtent();
                 double minX = extent.MinX, minY = extent.MinY, maxX = extent.MaxX, maxY = extent.MaxY;
                 foreach (var p in BoundaryOutline().Concat(model.MirroredPatches.SelectMany(m => m.CornerPoints)))
                 {

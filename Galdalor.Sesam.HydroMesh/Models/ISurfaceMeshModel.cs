@@ -73,7 +73,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 		bool UpdatePatchParameters(SurfaceMeshPatch patch, int rows, int columns, double radialA, double radialC, double circumferentialA, double circumferentialC);
 
 		void UpdatePatchBoundaryConditions(SurfaceMeshPatch patch);
-		Rectangle CaculateExtent();
+		Rectangle CalculateExtent();
 
 		void MirrorPatches();
 

@@ -238,7 +238,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
 			return patch;
 		}
 
-		public Rectangle CaculateExtent()
+		public Rectangle CalculateExtent()
 		{
 			var points = BoundaryOutline().Concat(Waterlines.SelectMany(w => w.Points)).Concat(PatchSplittingCurves.SelectMany(c => c.Points)).ToList();
 			if (points.Count == 0)
