@@ -26,7 +26,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
         Scale Scale { get; }
         Polyline GetForwardEdge(IWaterline waterline);
         Polyline GetAftEdge(IWaterline waterline);
-        Polyline GetStraightEdge(Point3D startPoint,int endIndex,bool check=false);
+        Polyline GetStraightEdge(Point3D startPoint,int endIndex,bool halveFirstStep=false);
         Polyline GetCircularEdge(int startIndex, int endIndex);
     }
 

@@ -42,27 +42,27 @@ public class PatchRingEdge : IPatchRingEdge
     {
         var pointsOnWaterline = (waterline.PolylineForMeshing as Polyline)!.ScalePolyline(Scale, true);
         // When the first two waterline points coincide, the first constant-zone step is halved.
-        var check = pointsOnWaterline[0].IsNear(pointsOnWaterline[1]);
-        return GetStraightEdge(pointsOnWaterline[0], waterline.ArcStartIndex, check);
+        var halveFirstStep = pointsOnWaterline[0].IsNear(pointsOnWaterline[1]);
+        return GetStraightEdge(pointsOnWaterline[0], waterline.ArcStartIndex, halveFirstStep);
     }
     public Polyline GetAftEdge(IWaterline waterline)
     {
         var pointsOnWaterline = (waterline.PolylineForMeshing as Polyline)!.ScalePolyline(Scale, true);
-        var check = pointsOnWaterline[^1].IsNear(pointsOnWaterline[^2]);
-        return GetStraightEdge(pointsOnWaterline[^1], waterline.ArcEndIndex, check);
+        var halveFirstStep = pointsOnWaterline[^1].IsNear(pointsOnWaterline[^2]);
+        return GetStraightEdge(pointsOnWaterline[^1], waterline.ArcEndIndex, halveFirstStep);
     }
-    public Polyline GetStraightEdge(Point3D startPoint, int endIndex, bool check = false)
+    public Polyline GetStraightEdge(Point3D startPoint, int endIndex, bool halveFirstStep = false)
     {
         var endPoint = Arc[endIndex];
         // The sign of the constant-zone steps follows whether the arc end lies ahead of or behind
         // the start in X.
         var isForward = endPoint.X > startPoint.X;
         var points = new List<Point3D>();
-        points.AddRange(GenerateConstantZone(startPoint, check, isForward).Points);
+        points.AddRange(GenerateConstantZone(startPoint, halveFirstStep, isForward).Points);
         points.AddRange(GenerateVariableZone(points.Last(), endPoint).Points);
         return new Polyline(points);
     }
-    private Polyline GenerateConstantZone(Point3D start, bool check, bool isForward)
+    private Polyline GenerateConstantZone(Point3D start, bool halveFirstStep, bool isForward)
     {
         var polyline = new Polyline();
         polyline.Add(new Point3D(start.AsGeometryPoint3d()));
@@ -71,7 +71,7 @@ public class PatchRingEdge : IPatchRingEdge
         {
             var prev = polyline[^1];
             // Steps move only in X, so the constant zone stays on the start point's Y line.
-            polyline.Add(new Point3D(prev.X + gridSize * (i == 0 & check ? 0.5 : 1), prev.Y));
+            polyline.Add(new Point3D(prev.X + gridSize * (i == 0 & halveFirstStep ? 0.5 : 1), prev.Y));
         }
 
         return polyline;
