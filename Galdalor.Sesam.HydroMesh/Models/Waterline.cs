@@ -560,9 +560,9 @@ public class Waterline : Polyline, IWaterline
 
     private double LineDistance(IWaterline line1, IWaterline line2)
     {
-        var distance11 = Math.Min(line1.Points.First().DistanceTo(line2.Points.First()), line1.Points.First().DistanceTo(line2.Points.Last()));
-        var distance12 = Math.Min(line1.Points.Last().DistanceTo(line2.Points.First()), line1.Points.Last().DistanceTo(line2.Points.Last()));
-        return Math.Min(distance11, distance12);
+        var firstPointDistance = Math.Min(line1.Points.First().DistanceTo(line2.Points.First()), line1.Points.First().DistanceTo(line2.Points.Last()));
+        var lastPointDistance = Math.Min(line1.Points.Last().DistanceTo(line2.Points.First()), line1.Points.Last().DistanceTo(line2.Points.Last()));
+        return Math.Min(firstPointDistance, lastPointDistance);
     }
     #endregion
 }

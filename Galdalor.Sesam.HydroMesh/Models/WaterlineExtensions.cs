@@ -123,10 +123,10 @@ namespace Galdalor.Sesam.HydroMesh.Models
                 var triDeltaY = Math.Abs(p2.Y - p1.Y) / 2;
                 var triDeltaX = TriangleDeltaX(triDeltaY);
 
-                var minX = Math.Min(p1.X, p2.X) - triDeltaX;
-                var minY = Math.Min(p1.Y, p2.Y) + triDeltaY;
+                var tipX = Math.Min(p1.X, p2.X) - triDeltaX;
+                var tipY = Math.Min(p1.Y, p2.Y) + triDeltaY;
 
-                var end = new Point3D(minX, minY);
+                var end = new Point3D(tipX, tipY);
 
                 double numbersOfPanels = Math.Ceiling(p1.DistanceTo(end) / _waterline.AveragePanelLength);
 
