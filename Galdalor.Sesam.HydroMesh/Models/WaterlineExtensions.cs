@@ -67,7 +67,7 @@ namespace Galdalor.Sesam.HydroMesh.Models
             var end = new Point3D(_waterlines.ShipLength * _waterlines.Extend * 0.5 + _waterlines.EffectiveHullMaxX, _waterline[0].Y);
             double length = end.DistanceTo(_waterline[0]);
             // A length this small would give zero segments, so the result is empty.
-            if (length <= 1e-6)
+            if (length <= Constants.MATH_EPSILON)
             {
                 return extension;
             }
@@ -123,10 +123,10 @@ namespace Galdalor.Sesam.HydroMesh.Models
                 var triDeltaY = Math.Abs(p2.Y - p1.Y) / 2;
                 var triDeltaX = TriangleDeltaX(triDeltaY);
 
-                var minX = Math.Min(p1.X, p2.X) - triDeltaX;
-                var minY = Math.Min(p1.Y, p2.Y) + triDeltaY;
+                var tipX = Math.Min(p1.X, p2.X) - triDeltaX;
+                var tipY = Math.Min(p1.Y, p2.Y) + triDeltaY;
 
-                var end = new Point3D(minX, minY);
+                var end = new Point3D(tipX, tipY);
 
                 double numbersOfPanels = Math.Ceiling(p1.DistanceTo(end) / _waterline.AveragePanelLength);
 
